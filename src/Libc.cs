@@ -1,0 +1,22 @@
+using System.Runtime.InteropServices;
+
+namespace Game {
+    /// <summary>
+    /// Libc P/Invokes
+    /// </summary>
+    public static class Libc {
+        /// <summary>
+        /// Locale category covering the entire locale.
+        /// </summary>
+        public const int LC_ALL = 0;
+
+        /// <summary>
+        /// Sets the locale of the program.
+        /// </summary>
+        /// <param name="category">Category that the locale applies to.</param>
+        /// <param name="locale">Locale formatted as an environment variable.</param>
+        /// <returns>Locale actually set, or null if the operation could not be completed</returns>
+        [DllImport("libc.so.6", SetLastError = true)]
+        public static extern string setlocale(int category, string locale);
+    }
+}
