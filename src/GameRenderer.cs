@@ -90,7 +90,7 @@ namespace Game {
 			if (WriteUtil.saveThread != null) {
 				// The autosave notice appears only while the save task is running; a finished or
 				// faulted task shows nothing.
-				if (WriteUtil.saveThread.Status == System.Threading.Tasks.TaskStatus.Running) {
+				if (WriteUtil.saveThread.Status == global::System.Threading.Tasks.TaskStatus.Running) {
 					Graphics2D.DrawButton(ProgramState.text.GetText("autosaving"), ProgramState.actionInterfaceColour, ProgramState.midScreenX - 5, 1, 2);
 				}
 			}

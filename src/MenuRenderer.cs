@@ -248,7 +248,7 @@ namespace Game {
                 Graphics2D.DrawMenuButton(ProgramState.actionInterfaceColour, Colour.Brighten(ProgramState.actionInterfaceColour), ProgramState.text.GetText("credits"), 'c', ProgramState.midScreenX, (int)ProgramState.menuButtonPosition, true);
                 // Quit is disabled while a save is running, so the program cannot exit partway
                 // through writing.
-                Graphics2D.DrawMenuButton(12, 15, ProgramState.text.GetText("quit"), 'q', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition, !(WriteUtil.saveThread.Status == System.Threading.Tasks.TaskStatus.Running));
+                Graphics2D.DrawMenuButton(12, 15, ProgramState.text.GetText("quit"), 'q', ProgramState.screenWidth - 30, (int)ProgramState.menuButtonPosition, !(WriteUtil.saveThread.Status == global::System.Threading.Tasks.TaskStatus.Running));
 
             }
             else if (ProgramState.menuMode == 1) {
@@ -272,10 +272,10 @@ namespace Game {
 
             // Generating takes priority over saving when both are running, because only one status
             // label is shown.
-            if (WriteUtil.generationThread.Status == System.Threading.Tasks.TaskStatus.Running) {
+            if (WriteUtil.generationThread.Status == global::System.Threading.Tasks.TaskStatus.Running) {
                 Graphics2D.DrawButton(ProgramState.text.GetText("generating"), ProgramState.actionInterfaceColour, 1, 1, 4);
             }
-            else if (WriteUtil.saveThread.Status == System.Threading.Tasks.TaskStatus.Running) {
+            else if (WriteUtil.saveThread.Status == global::System.Threading.Tasks.TaskStatus.Running) {
                 Graphics2D.DrawButton(ProgramState.text.GetText("saving"), ProgramState.actionInterfaceColour, 1, 1, 4);
             }
 
@@ -347,14 +347,14 @@ namespace Game {
 
             // A running generation or save covers the prompt; the "just generated" prompt only
             // shows when neither is running.
-            if (WriteUtil.generationThread.Status == System.Threading.Tasks.TaskStatus.Running) {
+            if (WriteUtil.generationThread.Status == global::System.Threading.Tasks.TaskStatus.Running) {
                 Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, ProgramState.midScreenX - 15, ProgramState.midScreenY - 2, ProgramState.midScreenX + 15, ProgramState.midScreenY + 9);
                 Graphics2D.DrawButton(ProgramState.text.GetText("generating"), 0, ProgramState.midScreenX - ProgramState.text.GetText("generating").Length / 2 - 3, ProgramState.midScreenY, 2);
 
                 ImageDrawUtil.DrawLoadingSpinner(ProgramState.midScreenX - 2, ProgramState.midScreenY + 5);
             }
 
-            else if (WriteUtil.saveThread.Status == System.Threading.Tasks.TaskStatus.Running) {
+            else if (WriteUtil.saveThread.Status == global::System.Threading.Tasks.TaskStatus.Running) {
                 Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, ProgramState.midScreenX - 10, ProgramState.midScreenY - 2, ProgramState.midScreenX + 10, ProgramState.midScreenY + 9);
                 Graphics2D.DrawButton(ProgramState.text.GetText("saving"), 0, ProgramState.midScreenX - ProgramState.text.GetText("saving").Length / 2 - 3, ProgramState.midScreenY, 2);
 

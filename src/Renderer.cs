@@ -1,5 +1,4 @@
 using System.Threading;
-using Startron.src.core.rendering;
 
 namespace Game {
     /// <summary>

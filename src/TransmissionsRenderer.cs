@@ -1,9 +1,9 @@
 namespace Game {
     internal class TransmissionsRenderer {
-		private readonly System.Random random;
+		private readonly global::System.Random random;
 
 		public TransmissionsRenderer() {
-			random = new System.Random();
+			random = new global::System.Random();
 		}
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Game.Spacejack
 		private long lastVerticalMoveUpdate;
 		private long lastHorizontalMoveUpdate;
 		private long lastHaltUpdate;
-		private readonly System.Random random;
+		private readonly global::System.Random random;
 		private Beeper beeper;
 		private Input input;
 
@@ -28,7 +28,7 @@ namespace Game.Spacejack
 		{
 			this.input = input;
 			this.beeper = beeper;
-			random = new System.Random();
+			random = new global::System.Random();
 		}
 
 		public void Process()
