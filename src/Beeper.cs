@@ -22,11 +22,16 @@ namespace Game {
 			while (running) {
 				if (beep) {
 					// Console.Beep takes a frequency in hertz and a duration in milliseconds, and
-					// it blocks until the tone ends.
-					Console.Beep (tone, time);
+					// it blocks until the tone ends. It works only on Windows; elsewhere the
+					// terminal bell rings instead.
+					if (ProgramUtil.isWindows) Console.Beep (tone, time);
+					else Console.Write ('\a');
 					// The flag is cleared only after the tone finishes. A request made while a
 					// tone is playing is cleared here too and never plays.
 					beep = false;
+				} else {
+					// Waits a little between polls rather than holding a core.
+					global::System.Threading.Thread.Sleep (1);
 				}
 			}
 		}

@@ -39,7 +39,8 @@ namespace Game
 				if (systems.entities.Length != 0) {
 					int randomEntityId = random.Next (systems.entities.Length);
 					Entity randomEntity = systems.entities [randomEntityId];
-					switch (randomEntity.type) {
+					// A destroyed body leaves a null slot, which matches no case.
+					switch (randomEntity?.type) {
 					case 1:
 					case 2:
 					case 3:

@@ -105,7 +105,7 @@ namespace Game
 		{
 			if(!ProgramState.keyLock)
 			{
-				if(input.escapeKey || input.qKey)
+				if(!ProgramState.typing && (input.escapeKey || input.qKey))
 				{
 					// Escape or Q saves with transition mode 4, F5 saves with mode 5; the mode is
 					// applied once the save finishes.
@@ -220,6 +220,12 @@ namespace Game
 				{
 					System system = GameState.systems[activeTile.SystemIndex];
 					Entity entity = system.entities[activeTile.EntityIndex];
+					// The tiles of a destroyed body (a null slot) are dropped.
+					if(entity == null)
+					{
+						TileUtil.ClearActiveTile(tileIndex);
+						continue;
+					}
 					// The flood-fill map is shared per entity, so it is cleared only when the
 					// entity changes; consecutive tiles on one entity share visited cells and
 					// cannot fill the same region twice in one pass.

@@ -648,7 +648,11 @@ namespace Game
                 var checkSystem = GameState.systems[i];
                 for (var j = 0; j < checkSystem.entities.Length; j++)
                 {
-                    CheckEntityForActiveTiles(checkSystem.entities[j], i, j);
+                    // A destroyed body leaves a null slot, which is skipped.
+                    if (checkSystem.entities[j] != null)
+                    {
+                        CheckEntityForActiveTiles(checkSystem.entities[j], i, j);
+                    }
                 }
             }
             // Sorting groups the tiles by system and then by entity.

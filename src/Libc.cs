@@ -15,8 +15,8 @@ namespace Game {
         /// </summary>
         /// <param name="category">Category that the locale applies to.</param>
         /// <param name="locale">Locale formatted as an environment variable.</param>
-        /// <returns>Locale actually set, or null if the operation could not be completed</returns>
+        /// <returns>Pointer to the locale actually set (owned by libc), or zero if the operation could not be completed</returns>
         [DllImport("libc.so.6", SetLastError = true)]
-        public static extern string setlocale(int category, string locale);
+        public static extern global::System.IntPtr setlocale(int category, string locale);
     }
 }

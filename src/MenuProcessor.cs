@@ -496,8 +496,8 @@ namespace Game
         }
         private void OutputDevImageToConsole()
         {
-            // Builds one comma-separated line per row, scanning x inside y. Colour 16 is written
-            // as a space.
+            // Writes one comma-separated line per row to standard error, scanning x inside y.
+            // Colour 16 is written as a space.
             for (int y = 0; y < 32; y++)
             {
                 string line = "";
@@ -509,6 +509,7 @@ namespace Game
                     else
                         line = line + Convert.ToString(col) + ",";
                 }
+                Console.Error.WriteLine(line);
             }
         }
 

@@ -271,8 +271,8 @@ namespace Game {
 			Constant.BUILDING_IMAGES.Add(Constant.TILE_PICKER, picker);
 
 			// Item icons are indexed directly by item id constant, so every ITEM_ constant must be
-			// below 255. Ids without an icon stay null, and drawing code must handle that.
-			Resource.items = new short[255][,];
+			// below 256. Ids without an icon stay null, and drawing code must handle that.
+			Resource.items = new short[256][,];
 			Resource.items[Constant.ITEM_LITHROGEN] = ReadUtil.LoadImage("item/lithrogen");
 			Resource.items[Constant.ITEM_CALCYGEN] = ReadUtil.LoadImage("item/calcygen");
 			Resource.items[Constant.ITEM_POTANIUM] = ReadUtil.LoadImage("item/potanium");

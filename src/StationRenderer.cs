@@ -94,7 +94,7 @@ namespace Game
 						if (GameState.stationTorusAngle >= 270 && GameState.stationTorusAngle <= 300)
 						{
 							// bar
-							this.ShowOnScreenPrompt(ProgramState.text.GetText("bar" + (GameState.inEntity % 5)), 'b');
+							this.ShowOnScreenPrompt(ProgramState.text.GetText("bar" + (GameState.inEntity % 6)), 'b');
 						}
 						if (GameState.stationTorusAngle >= 320 && GameState.stationTorusAngle <= 345)
 						{

@@ -61,8 +61,8 @@ namespace Game
 		}
 
 		/// <summary>
-		/// Sends story2N every frame for as long as engines exist without fuel, because storyPoint
-		/// stays the same.
+		/// Sends story2N once while engines exist without fuel, and again only after another
+		/// transmission has followed it; storyPoint stays the same.
 		/// </summary>
 		private void HandleStory2 ()
 		{
@@ -92,8 +92,10 @@ namespace Game
 						GameUtil.SendTransmission (0, ProgramState.text.GetText ("story2"));
 						GameState.storyPoint++;
 					} else {
-						// story 2B
-						GameUtil.SendTransmission (0, ProgramState.text.GetText ("story2N"));
+						// story 2B, sent once until another transmission follows it
+						if (GameState.GetLastTransmission () == null || !GameState.GetLastTransmission ().text.Equals (ProgramState.text.GetText ("story2N"))) {
+							GameUtil.SendTransmission (0, ProgramState.text.GetText ("story2N"));
+						}
 						// do not progress
 					}
 				}

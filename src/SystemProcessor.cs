@@ -601,6 +601,7 @@ namespace Game
                     else
                     {
                         GameState.inSystem = GameState.wormHoleTargetSystem;
+                        GameState.targetEntity = GameState.inEntity = -1;
                         // Re-read so the message names the destination system.
                         inSystem = GameUtil.GetCurrentSystem();
                         ProgramUtil.SetMessage(ProgramState.text.GetText("wormHoled1") + inSystem.name + ProgramState.text.GetText("wormHoled2"));

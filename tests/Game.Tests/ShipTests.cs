@@ -1,0 +1,140 @@
+using System;
+using Xunit;
+
+namespace Game {
+	/// <summary>
+	/// The ship's perspectives, the station shops, the captain's log and the story, each driven
+	/// one frame at a time through GameProcessor as the program joins them.
+	/// </summary>
+	public class ShipTests {
+		private readonly Input input = new Input();
+		private readonly GameProcessor game;
+
+		public ShipTests() {
+			InitialisationUtil.ResetSettings();
+			GameState.transitionCinematics = false;
+			ProgramState.autosaveInterval = 0;
+			ProgramState.mode = Constant.PROGRAM_MODE_GAME;
+			GameUtil.ResetPlayer();
+			var system = new System("Test", 5, 0, 0, 3);
+			system.entities[1] = new Entity("Port", 7, 0, 20, 0);
+			system.entities[2] = new Entity("Rocks", 1, 0, 40, 90);
+			GameState.systems = new System[] { system };
+			GameState.systemCount = 1;
+			GameState.inSystem = 0;
+			GameState.inEntity = 1;
+			GameState.location = 2;
+			GameState.perspective = 5;
+			game = new GameProcessor(input, new Beeper());
+		}
+
+		/// <summary>
+		/// Runs one frame with the given key down, as Processor does between two Resets.
+		/// </summary>
+		private void Press(Action<Input> key) {
+			ProgramState.keyLock = false;
+			key(input);
+			game.Process();
+			input.Reset();
+		}
+
+		private void EnterShop(byte room) {
+			GameState.room = room;
+			GameState.menuChoice = 0;
+			GameState.currentMenu = GameUtil.GetCurrentMenuFromRoom(room);
+		}
+
+		[Fact]
+		public void BuyingInTheShopMovesChitsAndItems() {
+			EnterShop(3);
+			var item = Constant.PARTS_MENU[0];
+			var chits = GameState.chits;
+			var held = InventoryUtil.GetAmount(GameState.inventory, item.ItemId);
+			Press(i => i.enterKey = true);
+			Assert.Equal(chits - GameUtil.AdjustBuyPrice(item.BuyPrice, 1), GameState.chits);
+			Assert.Equal(held + 1, InventoryUtil.GetAmount(GameState.inventory, item.ItemId));
+		}
+
+		[Fact]
+		public void SellingPaysAndTakesOneItem() {
+			EnterShop(6);
+			var item = Constant.SCRAP_MENU[0];
+			InventoryUtil.Give(GameState.inventory, item.ItemId, 2);
+			var chits = GameState.chits;
+			Press(i => i.backSpaceKey = true);
+			Assert.Equal(chits + GameUtil.AdjustSellPrice(item.SellPrice, 1), GameState.chits);
+			Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, item.ItemId));
+		}
+
+		[Fact]
+		public void AnItemTheShopOnlyBuysCannotBeBought() {
+			EnterShop(6);
+			GameState.menuChoice = (byte)Array.FindIndex(Constant.SCRAP_MENU, s => s.BuyPrice == -1);
+			var chits = GameState.chits;
+			Press(i => i.spaceKey = true);
+			Assert.Equal(chits, GameState.chits);
+			Assert.Equal(ProgramState.text.GetText("notAvailable"), ProgramState.warning);
+		}
+
+		[Fact]
+		public void RepairTakesTheResourcesAndClearsTheDamage() {
+			GameState.perspective = 1;
+			GameState.damages[0] = 1;
+			GameState.damageChoice = 0;
+			var template = Array.Find(Constant.REPAIR_MENU, t => t.tile == 1);
+			for (int r = 0; r < template.resources.GetLength(0); r++) {
+				InventoryUtil.Give(GameState.inventory, template.resources[r, 0], template.resources[r, 1]);
+			}
+			var before = InventoryUtil.GetAmount(GameState.inventory, template.resources[0, 0]);
+			Press(i => i.pKey = true);
+			Assert.Equal(0, GameState.damages[0]);
+			Assert.Equal(before - template.resources[0, 1], InventoryUtil.GetAmount(GameState.inventory, template.resources[0, 0]));
+		}
+
+		[Fact]
+		public void SelfDestructReachesTheCutscene() {
+			GameState.perspective = 4;
+			Press(i => i.tKey = true);
+			Press(i => i.dKey = true);
+			Assert.True(GameState.destructionSystemOn);
+			Press(i => i.dKey = true);
+			Press(i => i.eKey = true);
+			Press(i => i.aKey = true);
+			Press(i => i.dKey = true);
+			Assert.Equal(30, GameState.destructionCountdown);
+			// Skips to the last second instead of waiting 30 of them.
+			GameState.destructionCountdown = 1;
+			GameState.lastCountdownTime = 0;
+			Press(i => { });
+			Assert.Equal(Constant.PROGRAM_MODE_CUTSCENE, ProgramState.mode);
+			Assert.Equal(0, GameState.destructionCountdown);
+		}
+
+		[Fact]
+		public void TypingInTheLogStoresTheLineAndQDoesNotLeave() {
+			Press(i => i.gravKey = true);
+			Assert.True(ProgramState.typing);
+			// The letter q typed into the log also sets the Q flag.
+			ProgramState.typedString = "Docked at port q";
+			Press(i => i.qKey = true);
+			Press(i => i.escapeKey = true);
+			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
+			Press(i => i.gravKey = true);
+			Assert.False(ProgramState.typing);
+			Assert.Equal("Docked at port q", GameState.captainsLog[0]);
+		}
+
+		[Fact]
+		public void StoryTwoWithoutFuelIsSentOnce() {
+			GameState.storyPoint = 2;
+			GameState.inEntity = 2;
+			GameState.perspective = 4;
+			GameState.systems[0].entities[2].SetAirRaw(3, 3, 105);
+			Press(i => { });
+			Press(i => { });
+			Assert.Equal(2, GameState.storyPoint);
+			Assert.Single(GameState.transmissions);
+			Assert.Equal(ProgramState.text.GetText("story2N"), GameState.transmissions[0].text);
+		}
+	}
+}
