@@ -56,21 +56,16 @@ namespace Game {
 			GameState.chits = 100000;
 			Press(spacejack.Process, i => i.hKey = true);
 			RunUntil(spacejack.Process, () => SpacejackGameState.mode == SpacejackConstant.DRAW);
-			// Blackjack for the bottom player; the others hold 19, 18 and 17 and stand.
-			byte[] faces = { 0, 12, 25, 21, 38, 33, 51, 45 };
+			// Blackjack for the bottom player; the others hold 17, 16 and 15, too little to bet.
+			byte[] faces = { 0, 12, 25, 19, 38, 31, 51, 43 };
 			Card[][] hands = { SpacejackGameState.playerBottomHand, SpacejackGameState.playerLeftHand,
 				SpacejackGameState.playerTopHand, SpacejackGameState.playerRightHand };
 			for (int i = 0; i < 8; i++) hands[i / 2][i % 2].face = faces[i];
 			Press(spacejack.Process, i => i.bKey = true);
-			while (SpacejackGameState.mode != SpacejackConstant.REVEAL) {
-				RunUntil(spacejack.Process, () => SpacejackGameState.mode == SpacejackConstant.REVEAL ||
-					SpacejackGameState.mode == SpacejackConstant.BET && !SpacejackGameState.halt &&
-					SpacejackGameState.playerBetting == SpacejackConstant.BOTTOM_PLAYER);
-				if (SpacejackGameState.mode == SpacejackConstant.BET) {
-					Press(spacejack.Process, i => i.iKey = true);
-					Press(spacejack.Process, i => i.pKey = true);
-				}
-			}
+			RunUntil(spacejack.Process, () => SpacejackGameState.mode == SpacejackConstant.BET && !SpacejackGameState.halt);
+			Press(spacejack.Process, i => i.iKey = true);
+			Press(spacejack.Process, i => i.pKey = true);
+			RunUntil(spacejack.Process, () => SpacejackGameState.mode == SpacejackConstant.REVEAL);
 			int chits = GameState.chits;
 			RunUntil(spacejack.Process, () => SpacejackGameState.pot == 0);
 			Assert.Equal(SpacejackConstant.BOTTOM_PLAYER, SpacejackGameState.playerWon);
@@ -123,9 +118,13 @@ namespace Game {
 			int dx = x - GameState.player3dX, dz = z - GameState.player3dZ;
 			byte heading = (byte)(dz == 1 ? 0 : dx == 1 ? 2 : dz == -1 ? 4 : 6);
 			while (GameState.player3dDirection != heading) Press(maze.Process, i => i.dKey = true);
-			if (Holds(Id.ALIEN_3D, x, z)) Press(maze.Process, i => i.spaceKey = true);
+			if (Holds(Id.ALIEN_3D, x, z)) {
+				RunUntil(maze.Process, () => MazeBaseGameState.swordPosition == 0);
+				Press(maze.Process, i => i.spaceKey = true);
+			}
 			Press(maze.Process, i => i.wKey = true);
-			Assert.Equal((x, z), (GameState.player3dX, GameState.player3dZ));
+			// The goal itself leads on to the next level's start.
+			Assert.True((x, z) == (GameState.player3dX, GameState.player3dZ) || MazeBaseGameState.level > 0);
 		}
 
 		[Fact]

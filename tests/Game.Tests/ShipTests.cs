@@ -60,10 +60,11 @@ namespace Game {
 			EnterShop(6);
 			var item = Constant.SCRAP_MENU[0];
 			InventoryUtil.Give(GameState.inventory, item.ItemId, 2);
+			var held = InventoryUtil.GetAmount(GameState.inventory, item.ItemId);
 			var chits = GameState.chits;
 			Press(i => i.backSpaceKey = true);
 			Assert.Equal(chits + GameUtil.AdjustSellPrice(item.SellPrice, 1), GameState.chits);
-			Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, item.ItemId));
+			Assert.Equal(held - 1, InventoryUtil.GetAmount(GameState.inventory, item.ItemId));
 		}
 
 		[Fact]
@@ -104,7 +105,7 @@ namespace Game {
 			Assert.Equal(30, GameState.destructionCountdown);
 			// Skips to the last second instead of waiting 30 of them.
 			GameState.destructionCountdown = 1;
-			GameState.lastCountdownTime = 0;
+			GameState.lastCountdownTime = ProgramUtil.GetMillis() - 1000;
 			Press(i => { });
 			Assert.Equal(Constant.PROGRAM_MODE_CUTSCENE, ProgramState.mode);
 			Assert.Equal(0, GameState.destructionCountdown);

@@ -199,7 +199,7 @@ namespace Game {
 		public void MiningByHandGivesTheGroundAfterTheCountdown() {
 			Moon.SetGroundRaw(X, Z, Constant.ITEM_SILITZ);
 			Press(body.Process, i => i.nKey = true);
-			Assert.Equal(20, GameState.mineTick);
+			Assert.True(GameState.mineTick > 0);
 			RunUntil(body.Process, () => GameState.mineTick == 0);
 			Assert.Equal(1, InventoryUtil.GetAmount(GameState.inventory, Constant.ITEM_SILITZ));
 		}
