@@ -191,7 +191,7 @@ namespace Game
 			{
 				this.BeamOut();
 			}
-			else if (this.input.gKey == true && GameState.bodyAvailable == true && AttributeUtil.Contains(GameState.addons, 1) && currentEntity.type == 5)
+			else if (this.input.gKey == true && GameState.bodyAvailable == true && AttributeUtil.Contains(GameState.addons, 1) && currentEntity != null && currentEntity.type == 5)
 			{
 				this.Grab(currentEntity);
 			}

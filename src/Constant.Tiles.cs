@@ -169,7 +169,7 @@ namespace Game {
 		/// </summary>
 		public static readonly Dictionary<int, char> ENTITY_CHARACTERS = new Dictionary<int, char> {
 			{ 0, '?' }, { 1, '•' }, { 2, 'o' }, { 3, 'O' }, { 4, '◎' }, { 5, '¤' },
-			{ 6, '►' }, { 7, '♯' }, { 8, '§' }, { 9, 'Ѡ' }
+			{ 6, '►' }, { 7, '♯' }, { 8, '§' }, { 9, 'Ω' }
 		};
 
 		/// <summary>

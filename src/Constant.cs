@@ -32,9 +32,10 @@ namespace Game {
 		public const int TWELVE = 12;
 
 		/// <summary>
-		/// Marks a byte field that holds no choice yet.
+		/// Marks a byte field that holds no choice yet. It stays below BUILD_MENU.Length, since the
+		/// build menu starts its choice here.
 		/// </summary>
-		public const byte NOTHING = 255;
+		public const byte NOTHING = 17;
 
 		public const int DEGREES_360 = 360;
 		public const double DEGREES_TO_RADIANS = 0.017453292519943295;

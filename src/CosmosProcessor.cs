@@ -184,8 +184,7 @@ namespace Game
         /// <param name="inSystem">Current system.</param>
         private void ProcessSystemControls(System inSystem)
         {
-            // Uses keyLock rather than typing, unlike the movement keys.
-            if (GameState.perspective == 0 && !ProgramState.keyLock)
+            if (GameState.perspective == 0 && !ProgramState.keyLock && !ProgramState.typing)
             {
                 if (input.iKey && GameState.systemAvailable)
                 {

@@ -89,7 +89,8 @@ namespace Game {
 			if (text == null) return;
 			int keyAt = key == '\0' ? -1 : text.IndexOf(key.ToString(), StringComparison.OrdinalIgnoreCase);
 			for (int i = 0; i < text.Length; i++) Set(front, 16, text[i], x + i, y);
-			if (keyAt >= 0) Set(Colour.Brighten(ProgramState.actionInterfaceColour), 16, text[keyAt], x + keyAt, y);
+			short keyColour = ProgramState.actionInterfaceColour < 8 ? Colour.Brighten(ProgramState.actionInterfaceColour) : ProgramState.actionInterfaceColour;
+			if (keyAt >= 0) Set(keyColour, 16, text[keyAt], x + keyAt, y);
 		}
 
 		/// <summary>
@@ -105,7 +106,7 @@ namespace Game {
 		}
 
 		/// <summary>
-		/// Text with its hotkey marked in the brightened action colour.
+		/// Text with its hotkey marked in the action colour (brightened when it is a dark one).
 		/// </summary>
 		public static void DrawText(string text, int x, int y, char key) {
 			Text(WithKey(text, key), 15, x, y, key);
@@ -277,8 +278,8 @@ namespace Game {
 		}
 
 		/// <summary>
-		/// A button of the bottom menu bar, 28 columns wide, with its hotkey in the highlight
-		/// colour. A disabled button is dark grey.
+		/// A button of the bottom menu bar, 28 columns wide: a grey label with its hotkey in the
+		/// highlight colour. A disabled button is dark grey.
 		/// </summary>
 		public static void DrawMenuButton(short colour, short highlight, string label, char key, int x, int y, bool enabled) {
 			if (!enabled) colour = highlight = 8;
@@ -286,7 +287,7 @@ namespace Game {
 			label = WithKey(label, key);
 			if (label == null) return;
 			int start = x + 14 - label.Length / 2;
-			Text(label, enabled ? (short)15 : (short)8, start, y + 1, '\0');
+			Text(label, enabled ? (short)7 : (short)8, start, y + 1, '\0');
 			int keyAt = label.IndexOf(key.ToString(), StringComparison.OrdinalIgnoreCase);
 			if (keyAt >= 0) Set(highlight, 16, label[keyAt], start + keyAt, y + 1);
 		}

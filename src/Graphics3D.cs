@@ -37,7 +37,7 @@ namespace Game {
 		/// Draws map from the camera in GameState, over what the buffer holds. Cells that show no
 		/// surface are left as they are. detail3dLevel 0 casts a ray every second column and leaves
 		/// floors and ceilings untextured, 1 casts every column, and 2 also draws two texel rows per
-		/// cell with half blocks.
+		/// cell with half blocks. flag (true from the maze) changes nothing here.
 		/// </summary>
 		public static void Render3D(Map3D map, bool flag) {
 			if (map == null) return;
@@ -164,7 +164,7 @@ namespace Game {
 			}
 			Array.Sort(distances, entities);
 			foreach (Entity3D entity in entities) {
-				if (entity == null || Resource.textures[entity.type] == null) continue;
+				if (entity == null) continue;
 				double dx = 8 * entity.tileX - GameState.camera3dX, dz = 8 * entity.tileZ - GameState.camera3dZ;
 				double depth = dx * forwardX + dz * forwardZ;
 				if (depth < 0.5) continue;

@@ -1,7 +1,7 @@
 namespace Game {
 	/// <summary>
 	/// Draws playing cards for the arcade card table. A card is placed by its centre column x and
-	/// its top row y: upright it is 7 columns by 5 rows, sideways 11 columns by 3 rows.
+	/// its top row y: upright it is 7 columns by 4 rows, sideways 11 columns by 3 rows.
 	/// </summary>
 	static class MiniGameDrawUtil {
 		private static readonly string[] RANKS = { "A", "2", "3", "4", "5", "6", "7", "8", "9", "10", "J", "Q", "K" };
@@ -12,7 +12,7 @@ namespace Game {
 		/// </summary>
 		public static void DrawingPlayingCardBack(int x, int y, bool sideways, short colour) {
 			int halfWidth = sideways ? 5 : 3;
-			int height = sideways ? 3 : 5;
+			int height = sideways ? 3 : 4;
 			for (int i = -halfWidth; i <= halfWidth; i++) {
 				for (int k = 0; k < height; k++) {
 					Graphics2D.DrawCharacter(15, colour, '░', x + i, y + k);
@@ -26,7 +26,7 @@ namespace Game {
 		/// </summary>
 		public static void DrawingPlayingCardFront(byte face, int x, int y, bool sideways) {
 			int halfWidth = sideways ? 5 : 3;
-			int height = sideways ? 3 : 5;
+			int height = sideways ? 3 : 4;
 			string rank = RANKS[face % 13];
 			char suit = SUITS[face / 13];
 			short ink = (short)(suit == '♥' || suit == '♦' ? 4 : 0);

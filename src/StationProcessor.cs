@@ -38,7 +38,7 @@ namespace Game
             // at the exit all follow the entity currently docked at.
             isPiratePort = GameUtil.IsEntityPiratePort(system, entity);
 
-            if (input.rKey)
+            if (input.rKey && !ProgramState.typing)
             {
                 GameUtil.ToggleTransmissions();
             }

@@ -93,7 +93,7 @@ namespace Game
                     }
                 }
 
-                if (!ProgramState.keyLock)
+                if (!ProgramState.keyLock && !ProgramState.typing)
                 {
                     if (input.fKey)
                     {

@@ -109,6 +109,7 @@ namespace Game.Tests {
 			Assert.Equal(ProgramUtil.isWindows, ProgramState.refreshLinuxTerminalOnDraw);
 			Assert.Equal(8, ProgramState.neutralInterfaceColour);
 			Assert.Equal(2, ProgramState.actionInterfaceColour);
+			InitialisationUtil.ResetSettings();
 		}
 
 		[Fact]
@@ -214,6 +215,8 @@ namespace Game.Tests {
 			Console.SetOut(old);
 			Assert.Contains("\x1b[91m\x1b[44mX", output.ToString());
 			Assert.Contains("\x1b[31m\x1b[42m▀", output.ToString());
+			ProgramState.screenWidth = 128;
+			ProgramState.screenHeight = 64;
 		}
 	}
 }

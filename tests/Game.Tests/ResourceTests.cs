@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using Game;
@@ -71,6 +72,32 @@ namespace Game.Tests {
 				Thread.Sleep(1);
 			}
 			Assert.Equal(Constant.PROGRAM_MODE_MENU, ProgramState.mode);
+		}
+
+		[Fact]
+		public void AnyKeySkipsTheIntro() {
+			Load();
+			GameState.introSlide = 0;
+			ProgramState.mode = Constant.PROGRAM_MODE_INTRO;
+			Input input = new Input();
+			input.Press(new ConsoleKeyInfo('x', ConsoleKey.X, false, false, false));
+			input.Reset();
+			new IntroProcessor(input, new Beeper()).Process();
+			Assert.Equal(Constant.PROGRAM_MODE_MENU, ProgramState.mode);
+		}
+
+		[Fact]
+		public void SelfDestructCutsceneReturnsToTheGameWithItsWarning() {
+			Load();
+			ProgramState.warning = null;
+			GameUtil.SelfDestruct();
+			CutsceneProcessor cutscene = new CutsceneProcessor(new Input());
+			for (int i = 0; i < 20000 && ProgramState.mode == Constant.PROGRAM_MODE_CUTSCENE; i++) {
+				cutscene.Process();
+				Thread.Sleep(1);
+			}
+			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
+			Assert.Equal(ProgramState.text.GetText("selfDestructed"), ProgramState.warning);
 		}
 	}
 }
