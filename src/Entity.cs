@@ -50,6 +50,9 @@ namespace Game {
 			ratingProduction = (byte)production;
 			x = (int)(Math.Sin(angle * (Math.PI / 180)) * distance);
 			z = (int)-(Math.Cos(angle * (Math.PI / 180)) * 0.5 * distance);
+			// The player stands on tile bodyPos + half the width, so the player lands in the middle
+			// of the editable part: on a moon or planet that is a quarter of the width to the left.
+			lastPlayerX = (GetEditableWidth() - GetWidth()) / 2;
 			if (GetWidth() > 0) {
 				ground = new byte[GetWidth(), GetEditableDepth()];
 				air = new byte[GetWidth(), GetEditableDepth()];

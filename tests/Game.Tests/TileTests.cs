@@ -138,6 +138,15 @@ namespace Game {
 		}
 
 		[Fact]
+		public void TheFirstLandingOnABodyStandsOnItsGround() {
+			GameState.location = 1;
+			GameState.bodyAvailable = true;
+			Press(new SystemProcessor(input, beeper).Process, i => i.iKey = true);
+			Press(body.Process);
+			Assert.Equal(98, GameState.transientGroundTile);
+		}
+
+		[Fact]
 		public void BuildingTakesTheResourcesAndTheTileJoinsTheSimulation() {
 			int row = Array.FindIndex(Constant.BUILD_MENU, template => template.tile == Constant.TILE_DWELLING);
 			Press(body.Process, i => i.uKey = true);
