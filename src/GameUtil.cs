@@ -18,6 +18,7 @@ namespace Game
             // when it sets the starting chits.
             GameState.playerDataObfuscated = false;
             GameState.storyPoint = 0;
+            GameState.suppliedMineFlag = GameState.suppliedRefineryFlag = false;
             GameState.visitedSystems = 0;
             GameState.rockBlasterHighScore = 1337;
             GameState.lintorianSystem = -1;

@@ -137,5 +137,15 @@ namespace Game {
 			Assert.Single(GameState.transmissions);
 			Assert.Equal(ProgramState.text.GetText("story2N"), GameState.transmissions[0].text);
 		}
+
+		[Fact]
+		public void ANewGameWaitsForItsOwnMineToBeSupplied() {
+			GameState.suppliedMineFlag = true;
+			GameUtil.ResetPlayer();
+			GameState.storyPoint = 3;
+			GameState.inEntity = 2;
+			Press(i => { });
+			Assert.Equal(3, GameState.storyPoint);
+		}
 	}
 }
