@@ -7,8 +7,6 @@ namespace Game {
 	/// start each game, and the Spacejack hand totals.
 	/// </summary>
 	static class MiniGameUtil {
-		private static readonly global::System.Random random = new global::System.Random();
-
 		/// <summary>
 		/// Puts a new 3D entity into the first free slot; when every slot is taken it is dropped.
 		/// </summary>

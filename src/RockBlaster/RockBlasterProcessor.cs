@@ -135,7 +135,7 @@ namespace Game.RockBlaster {
 		/// Whether the cell lies on the rock: a rock of health h covers 2h-1 columns and, from 3
 		/// up, 3 rows.
 		/// </summary>
-		public static bool Covers(Rock rock, int x, int y) {
+		private static bool Covers(Rock rock, int x, int y) {
 			return global::System.Math.Abs(x - (int)global::System.Math.Round(rock.x)) <= rock.health - 1 &&
 				global::System.Math.Abs(y - (int)global::System.Math.Round(rock.y)) <= (rock.health - 1) / 2;
 		}

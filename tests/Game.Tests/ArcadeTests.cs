@@ -162,8 +162,30 @@ namespace Game {
 		}
 
 		[Fact]
+		public void ADoorOpensOnlyWithAKeyAndUsesIt() {
+			MiniGameUtil.ResetMazeBase();
+			MazeBaseGameState.state = MazeBaseConstant.STATE_GAME;
+			GameState.wall3dTiles = new short[3, 3];
+			GameState.floor3dTiles = new short[3, 3];
+			GameState.ceiling3dTiles = new short[3, 3];
+			GameState.wall3dTiles[1, 2] = Id3d.DOOR_3D;
+			GameState.entities3d = new Entity3D[1];
+			GameState.player3dX = GameState.player3dZ = 1;
+			GameState.player3dDirection = 0;
+			var maze = new MazeBaseProcessor(input, new Beeper());
+			Press(maze.Process, i => i.wKey = true);
+			Assert.Equal(1, GameState.player3dZ);
+			MazeBaseGameState.keys = 1;
+			Press(maze.Process, i => i.wKey = true);
+			Assert.Equal(2, GameState.player3dZ);
+			Assert.Equal(0, MazeBaseGameState.keys);
+			Assert.Equal(Id3d.EMPTY_3D, GameState.wall3dTiles[1, 2]);
+		}
+
+		[Fact]
 		public void ABulletThatMeetsARockTakesItsHealthAndScores() {
 			var rockBlaster = new RockBlasterProcessor(input, new Beeper());
+			Press(rockBlaster.Process, i => i.lKey = true);
 			Press(rockBlaster.Process, i => i.nKey = true);
 			Press(rockBlaster.Process, i => i.rightKey = true);
 			Press(rockBlaster.Process, i => i.spaceKey = true);
@@ -174,6 +196,19 @@ namespace Game {
 			Assert.Equal(1, RockBlasterProcessor.rocks[0].health);
 			Assert.Equal(RockBlasterProcessor.SCORE_PER_HIT, RockBlasterProcessor.score);
 			Assert.Contains(RockBlasterProcessor.rocks, rock => rock != null && rock != RockBlasterProcessor.rocks[0] && rock.health == 1);
+		}
+
+		[Fact]
+		public void ARockOnTheShipEndsTheGameAndABetterScoreIsKept() {
+			var rockBlaster = new RockBlasterProcessor(input, new Beeper());
+			Press(rockBlaster.Process, i => i.lKey = true);
+			Press(rockBlaster.Process, i => i.nKey = true);
+			Array.Clear(RockBlasterProcessor.rocks);
+			RockBlasterProcessor.rocks[0] = new Rock(1, 0, -1, 0, 1);
+			RockBlasterProcessor.score = GameState.rockBlasterHighScore + 1;
+			rockBlaster.Step();
+			Assert.Equal(RockBlasterProcessor.STATE_OVER, RockBlasterProcessor.state);
+			Assert.Equal(RockBlasterProcessor.score, GameState.rockBlasterHighScore);
 		}
 	}
 }
