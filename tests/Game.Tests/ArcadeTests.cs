@@ -11,31 +11,10 @@ namespace Game {
 	/// The bar's arcade games: Spacejack hands and rounds, Maze Base levels and Rock Blaster hits,
 	/// each driven through the game's own processors a frame at a time.
 	/// </summary>
-	public class ArcadeTests {
-		private readonly Input input = new Input();
-
+	public class ArcadeTests : FrameTests {
 		public ArcadeTests() {
 			InitialisationUtil.ResetSettings();
 			GameUtil.ResetPlayer();
-		}
-
-		/// <summary>
-		/// Runs one frame with the given key down, as Processor does between two Resets.
-		/// </summary>
-		private void Press(Action process, Action<Input> key = null) {
-			ProgramState.keyLock = false;
-			key?.Invoke(input);
-			process();
-			input.Reset();
-		}
-
-		private void RunUntil(Action process, Func<bool> done) {
-			DateTime stop = DateTime.Now.AddSeconds(10);
-			while (!done()) {
-				Assert.True(DateTime.Now < stop);
-				Press(process);
-				global::System.Threading.Thread.Sleep(5);
-			}
 		}
 
 		[Fact]

@@ -10,8 +10,7 @@ namespace Game {
 	/// a time on a small hand-made cosmos: two lit systems side by side, each with one moon of
 	/// plain ground.
 	/// </summary>
-	public class TileTests {
-		private readonly Input input = new Input();
+	public class TileTests : FrameTests {
 		private readonly Beeper beeper = new Beeper();
 		private readonly BodyProcessor body;
 
@@ -59,24 +58,6 @@ namespace Game {
 		}
 
 		private static Entity Moon => GameState.systems[1].entities[0];
-
-		/// <summary>
-		/// Runs one frame with the given key down, as the game does between two input resets.
-		/// </summary>
-		private void Press(Action process, Action<Input> key = null) {
-			key?.Invoke(input);
-			process();
-			input.Reset();
-		}
-
-		private void RunUntil(Action process, Func<bool> done) {
-			DateTime stop = DateTime.Now.AddSeconds(10);
-			while (!done()) {
-				Assert.True(DateTime.Now < stop);
-				Press(process);
-				Thread.Sleep(5);
-			}
-		}
 
 		private static void RunTiles(GameProcessor game, Func<bool> done) {
 			GameUtil.CheckCosmosForActiveTiles();
