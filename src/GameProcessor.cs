@@ -25,7 +25,6 @@ namespace Game
 		/// </summary>
 		int pickedFromX2 = 0;
 		int pickedFromZ2 = 0;
-		long lastMessageUpdate = 0;
 		long lastAutosaveUpdate = 0;
 		long lastTransitionUpdate = 0;
 		long lastCosmosUpdate = 0;
@@ -175,7 +174,7 @@ namespace Game
 		void ProcessTimers()
 		{
 			long currentTime = ProgramUtil.GetMillis();
-			ProcessMessaging(currentTime);
+			ProcessMessaging();
 			ProcessAutosave(currentTime);
 			ProcessTransmissions();
 			ProcessTransitions(currentTime);
@@ -848,24 +847,14 @@ namespace Game
 			FindFloodable(entity, x + 1, z, overlookResources, floodableType);
 		}
 
-		void ProcessMessaging(long currentTime)
+		void ProcessMessaging()
 		{
-			// Message timer steps every 100 ms; at zero the message, warning and quantity counter
-			// are cleared.
-			if(currentTime >= lastMessageUpdate + 100)
+			// Processor.ProcessGeneral steps the message timer every 100 ms and clears the message
+			// and warning at zero; the quantity counter is cleared with them.
+			if(ProgramState.messageTick == 0)
 			{
-				if(ProgramState.messageTick > 0)
-				{
-					ProgramState.messageTick--;
-				}
-				else
-				{
-					ProgramState.lastMessageResource = 0;
-					ProgramState.messageQuantity = 1;
-					ProgramState.message = null;
-					ProgramState.warning = null;
-				}
-				lastMessageUpdate = currentTime;
+				ProgramState.lastMessageResource = 0;
+				ProgramState.messageQuantity = 1;
 			}
 		}
 

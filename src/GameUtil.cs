@@ -176,8 +176,8 @@ namespace Game
         {
             if (GameState.cosmosClock > 0 && GameState.cosmosClock % 5000 == 0)
             {
-                // The roll is 1 to 3, so case 4 (telepopper) is never picked here.
-                switch (1 + random.Next(3))
+                // The roll is 1 to 4, one case a damage.
+                switch (1 + random.Next(4))
                 {
                     case 1:
                         // Damage that is already present is not added twice and raises no warning.

@@ -13,7 +13,6 @@ namespace Game
         private readonly static Random random = new();
         private long lastStarTime;
         private long lastGenerationTime;
-        private long lastMessageUpdate;
         private long lastSystemUpdate;
         private long lastCloudsUpdate;
         private long lastWindowUpdate;
@@ -599,19 +598,6 @@ namespace Game
                 if (GameState.windowScale < 1) GameState.windowScale += 0.1f;
                 lastWindowUpdate = millis;
             }
-            // The same message countdown also runs in Processor.ProcessGeneral. While the menu is
-            // shown it therefore drops twice per 100 ms.
-            if (millis >= lastMessageUpdate + 100)
-            {
-                if (ProgramState.messageTick > 0)
-                    ProgramState.messageTick--;
-                else
-                {
-                    ProgramState.message = null;
-                    ProgramState.warning = null;
-                }
-                lastMessageUpdate = millis;
-            }
         }
 
         /// <summary>
@@ -711,8 +697,9 @@ namespace Game
             GameUtil.ResetPlayer();
             GameState.cosmosReadout = null;
             GameState.cosmosName = desiredName;
-            // This relies on ProcessTimers having replaced the finished task with one that is not
-            // yet started.
+            // A task can only be started once, so a finished one is replaced first.
+            if (WriteUtil.generationThread.IsCompleted)
+                WriteUtil.generationThread = new Task(CosmosGenerator.Start);
             WriteUtil.generationThread.Start();
             GameState.justGenerated = true;
         }

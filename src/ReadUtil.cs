@@ -184,6 +184,8 @@ namespace Game {
 			GameState.room = reader.ReadByte();
 			// A save made in a shop resumes with that shop's menu.
 			GameState.currentMenu = GameUtil.GetCurrentMenuFromRoom(GameState.room);
+			// The page is not saved, so a save made in the database resumes on its first page.
+			GameState.page = 0;
 			GameState.destructionCode = reader.ReadByte();
 			GameState.destructionCountdown = reader.ReadByte();
 			GameState.destructionSystemOn = reader.ReadBoolean();

@@ -75,6 +75,9 @@ namespace Game.Tests {
 			ProgramState.mode = Constant.PROGRAM_MODE_MENU;
 			ProgramUtil.SetMessage("hello");
 			ProgramUtil.SetWarning("careful");
+			// One step of the 3 s countdown a tick of 100 ms.
+			Assert.True(RunUntil(processor, () => ProgramState.messageTick < 30));
+			Assert.Equal(29, ProgramState.messageTick);
 			Assert.True(RunUntil(processor, () => ProgramState.message == null && ProgramState.warning == null));
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Xunit;
 
 namespace Game {
@@ -146,6 +147,29 @@ namespace Game {
 			GameState.inEntity = 2;
 			Press(i => { });
 			Assert.Equal(3, GameState.storyPoint);
+		}
+
+		[Fact]
+		public void EveryShipPartCanBeDamaged() {
+			GameState.cosmosClock = 5000;
+			for (int i = 0; i < 200; i++) {
+				GameUtil.CheckForDamage();
+			}
+			for (byte part = 1; part <= 4; part++) {
+				Assert.True(AttributeUtil.Contains(GameState.damages, part));
+			}
+		}
+
+		[Fact]
+		public void AMessageInTheGameStepsOncePerTick() {
+			var processor = new Processor(input, new Beeper());
+			ProgramUtil.SetMessage("hello");
+			// The countdown starts once the clock passes its first 100 ms.
+			while (ProgramState.messageTick == 30) {
+				processor.ProcessFromUnity();
+				Thread.Sleep(5);
+			}
+			Assert.Equal(29, ProgramState.messageTick);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
@@ -192,6 +193,40 @@ namespace Game {
 			GameState.cosmosTick = 0;
 			new GameProcessor(new Input(), new Beeper()).Process();
 			Assert.DoesNotContain(GameState.activeTiles, t => t.SystemIndex == 5 && t.EntityIndex == 0);
+		}
+
+		[Fact]
+		public void GPressedAgainAfterAGenerationGeneratesAgain() {
+			Generate();
+			// R and G come before the menu's 100 ms timer has swapped the finished task.
+			typeof(MenuProcessor).GetField("lastGenerationTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, ProgramUtil.GetMillis());
+			Press(i => i.rKey = true);
+			string second = GameState.desiredCosmosName;
+			Press(i => i.gKey = true);
+			WriteUtil.generationThread.Wait();
+			Assert.Equal(second, GameState.cosmosName);
+			Assert.Contains(ReadUtil.GetCosmoses(), f => f.Name.StartsWith(second));
+		}
+
+		[Fact]
+		public void ASaveMadeInTheDatabaseLoadsOntoItsFirstPage() {
+			string name = Generate();
+			Play(name);
+			GameState.location = 5;
+			GameState.room = 0;
+			GameState.page = 2;
+			SaveWithF5();
+
+			// A fresh start has no page yet.
+			GameState.page = Constant.NOTHING;
+			ProgramState.mode = Constant.PROGRAM_MODE_MENU;
+			Play(name);
+			Assert.Equal(0, GameState.room);
+			ProgramState.screenWidth = 128;
+			ProgramState.screenHeight = 64;
+			Graphics2D.ClearScreenBuffer();
+			new StationRenderer().DrawRooms();
+			Assert.Equal(0, GameState.page);
 		}
 	}
 }
