@@ -394,8 +394,8 @@ namespace Game
         public static void SetLocation(byte location)
         {
             // Leaving an empty type-7 entity removes it from its system by nulling its slot,
-            // before the location changes.
-            if (GameState.inSystem > -1 && GameState.inEntity > -1 && GameState.systems[GameState.inSystem].entities.Length != 0)
+            // before the location changes; a room change keeps the location, so nothing is left.
+            if (location != GameState.location && GameState.inSystem > -1 && GameState.inEntity > -1 && GameState.systems[GameState.inSystem].entities.Length != 0)
             {
                 var entity = GameState.systems[GameState.inSystem].entities[GameState.inEntity];
                 if (entity != null && entity.type == 7 && entity.IsEmpty())
