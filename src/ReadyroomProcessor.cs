@@ -60,16 +60,17 @@ namespace Game
 			}
 			else if (this.input.leftKey == true)
 			{
+				// From no slot (Constant.NOTHING) left goes to the last slot and right to the first.
 				if (GameState.lookingAtCollectible > 0)
 				{
-					GameState.lookingAtCollectible--;
+					GameState.lookingAtCollectible = (byte)(GameState.lookingAtCollectible > 15 ? 15 : GameState.lookingAtCollectible - 1);
 				}
 			}
 			else if (this.input.rightKey == true)
 			{
-				if (GameState.lookingAtCollectible < 15)
+				if (GameState.lookingAtCollectible != 15)
 				{
-					GameState.lookingAtCollectible++;
+					GameState.lookingAtCollectible = (byte)(GameState.lookingAtCollectible > 15 ? 0 : GameState.lookingAtCollectible + 1);
 				}
 			}
 		}
