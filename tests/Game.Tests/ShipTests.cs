@@ -93,6 +93,118 @@ namespace Game {
 		}
 
 		[Fact]
+		public void EachRoomKeyReachesItsPerspective() {
+			GameState.perspective = 0;
+			// Overview to bridge, bridge to ready room, ready room to cargo bay, cargo bay to
+			// engineering, engineering back to the overview.
+			var steps = new (Action<Input> key, byte perspective)[] {
+				(i => i.bKey = true, 4), (i => i.aKey = true, 6), (i => i.cKey = true, 2), (i => i.eKey = true, 1), (i => i.vKey = true, 0)
+			};
+			foreach (var (key, perspective) in steps) {
+				Press(key);
+				Assert.Equal(perspective, GameState.perspective);
+			}
+		}
+
+		[Fact]
+		public void ActionStationsToggleShieldsAndCannotGrabWithoutTheTractor() {
+			var scrap = new Entity("Scrap", 5, 0, 30, 45);
+			GameState.systems[0].entities[2] = scrap;
+			GameState.inEntity = 2;
+			GameState.location = 1;
+			GameState.perspective = 4;
+			GameState.shields = false;
+			// In orbit of the scrap with it in reach, so only the missing tractor stops the grab.
+			GameState.systemPosX = scrap.x;
+			GameState.systemPosZ = scrap.z;
+			GameState.bodyAvailable = true;
+			Press(i => i.tKey = true);
+			Assert.True(GameState.actionStations);
+			Press(i => i.lKey = true);
+			Assert.True(GameState.shields);
+			Press(i => i.lKey = true);
+			Assert.False(GameState.shields);
+			Press(i => i.gKey = true);
+			Assert.Same(scrap, GameState.systems[0].entities[2]);
+		}
+
+		[Fact]
+		public void EnterInTheCargoBayBeamsTheChosenItemOntoTheBody() {
+			GameState.inEntity = 2;
+			GameState.perspective = 2;
+			GameState.cargoChoice = 0;
+			var item = GameState.inventory[0, 0];
+			var held = InventoryUtil.GetAmount(GameState.inventory, (byte)item);
+			Press(i => i.enterKey = true);
+			Assert.Equal(held - 1, InventoryUtil.GetAmount(GameState.inventory, (byte)item));
+			// On a rock field the ship is over the body position plus (32, 16).
+			Assert.Equal(item, GameState.systems[0].entities[2].GetAirRaw(32, 16));
+		}
+
+		[Fact]
+		public void EngineeringUpgradesStorageAndConvertsFuelOnlyWithMaterials() {
+			GameState.perspective = 1;
+			InventoryUtil.Give(GameState.inventory, 130, 10);
+			Press(i => i.uKey = true);
+			Assert.Equal(6, GameState.maxPetroop);
+			Assert.Equal(0, InventoryUtil.GetAmount(GameState.inventory, 130));
+			Press(i => i.fKey = true);
+			Assert.Equal(5, GameState.petroop);
+			Assert.Equal(ProgramState.text.GetText("fuelConvertWarning"), ProgramState.warning);
+			InventoryUtil.Give(GameState.inventory, 138, 10);
+			Press(i => i.fKey = true);
+			Assert.Equal(6, GameState.petroop);
+			Assert.Equal(0, InventoryUtil.GetAmount(GameState.inventory, 138));
+		}
+
+		[Fact]
+		public void TheReadyRoomCursorStaysOnTheSixteenShelfSlots() {
+			GameState.perspective = 6;
+			// A new game looks at no slot.
+			GameState.lookingAtCollectible = Constant.NOTHING;
+			Press(i => i.rightKey = true);
+			Assert.Equal(0, GameState.lookingAtCollectible);
+			Press(i => i.leftKey = true);
+			Assert.Equal(0, GameState.lookingAtCollectible);
+			GameState.lookingAtCollectible = Constant.NOTHING;
+			Press(i => i.leftKey = true);
+			Assert.Equal(15, GameState.lookingAtCollectible);
+			Press(i => i.rightKey = true);
+			Assert.Equal(15, GameState.lookingAtCollectible);
+			Press(i => i.leftKey = true);
+			Assert.Equal(14, GameState.lookingAtCollectible);
+		}
+
+		[Fact]
+		public void RTogglesTransmissionsAndCtrlArrowsChangeTheShownOne() {
+			GameState.perspective = 0;
+			GameState.transmissionsOpen = false;
+			GameUtil.SendTransmission(0, "first");
+			GameUtil.SendTransmission(0, "last");
+			Press(i => i.rKey = true);
+			Assert.True(GameState.transmissionsOpen);
+			Press(i => i.ctrlUpKey = true);
+			Assert.Equal("first", GameState.transmissions[GameState.viewingTransmission].text);
+			Press(i => i.ctrlDownKey = true);
+			Assert.Equal("last", GameState.transmissions[GameState.viewingTransmission].text);
+			Press(i => i.rKey = true);
+			Assert.False(GameState.transmissionsOpen);
+		}
+
+		[Fact]
+		public void F1ShowsTheDebugOverlayAndF3HidesThePanels() {
+			ProgramState.showDebug = false;
+			ProgramState.showUi = true;
+			Press(i => i.f1Key = true);
+			Press(i => i.f3Key = true);
+			Assert.True(ProgramState.showDebug);
+			Assert.False(ProgramState.showUi);
+			Press(i => { i.f1Key = true; i.f3Key = true; });
+			Assert.False(ProgramState.showDebug);
+			Assert.True(ProgramState.showUi);
+		}
+
+		[Fact]
 		public void SelfDestructReachesTheCutscene() {
 			GameState.perspective = 4;
 			Press(i => i.tKey = true);
