@@ -78,6 +78,86 @@ namespace Game {
 		}
 
 		[Fact]
+		public void TheAddonShopFitsAnAddonOnlyOnce() {
+			EnterShop(4);
+			var price = Constant.ADDONS_MENU[0, 1];
+			var chits = GameState.chits;
+			Press(i => i.enterKey = true);
+			Assert.True(AttributeUtil.Contains(GameState.addons, (byte)Constant.ADDONS_MENU[0, 0]));
+			Assert.Equal(chits - price, GameState.chits);
+			Press(i => i.enterKey = true);
+			Assert.Equal(chits - price, GameState.chits);
+			Assert.Equal(ProgramState.text.GetText("alreadyPurchased"), ProgramState.warning);
+		}
+
+		[Fact]
+		public void ABarJobPaysAndTakesTheItemsOnlyWhenTheyAreHeld() {
+			EnterShop(1);
+			GameState.conversation = null;
+			GameState.jobIndex = -1;
+			Press(i => i.oKey = true);
+			Assert.NotNull(GameState.conversation);
+			var job = GameState.jobIndex;
+			var item = (byte)Constant.WORK_OPTIONS[job, 0];
+			var held = InventoryUtil.GetAmount(GameState.inventory, item);
+			var chits = GameState.chits;
+			Press(i => i.hKey = true);
+			Assert.Equal(chits, GameState.chits);
+			Assert.Equal(ProgramState.text.GetText("cannotHandIn"), ProgramState.warning);
+			InventoryUtil.Give(GameState.inventory, item, Constant.WORK_OPTIONS[job, 1]);
+			Press(i => i.hKey = true);
+			Assert.Equal(chits + Constant.WORK_OPTIONS[job, 3], GameState.chits);
+			Assert.Equal(held, InventoryUtil.GetAmount(GameState.inventory, item));
+			Assert.Null(GameState.conversation);
+		}
+
+		[Fact]
+		public void TheBankMovesChitsBothWaysButNoMoreThanThereIs() {
+			EnterShop(10);
+			GameState.bankTransactionSize = 100;
+			GameState.chits = 150;
+			GameState.bankChits = 0;
+			Press(i => i.dKey = true);
+			Assert.Equal((50, 100), (GameState.chits, GameState.bankChits));
+			Press(i => i.dKey = true);
+			Assert.Equal((50, 100), (GameState.chits, GameState.bankChits));
+			Press(i => i.wKey = true);
+			Assert.Equal((150, 0), (GameState.chits, GameState.bankChits));
+			Press(i => i.wKey = true);
+			Assert.Equal((150, 0), (GameState.chits, GameState.bankChits));
+		}
+
+		[Fact]
+		public void DatabasePagesTurnWithinTheirCount() {
+			EnterShop(0);
+			GameState.page = 0;
+			var last = ProgramState.text.database.GetLength(0) - 1;
+			Press(i => i.leftKey = true);
+			Assert.Equal(0, GameState.page);
+			for (var p = 0; p <= last; p++) {
+				Press(i => i.rightKey = true);
+			}
+			Assert.Equal(last, GameState.page);
+			Press(i => i.leftKey = true);
+			Assert.Equal(last - 1, GameState.page);
+		}
+
+		[Fact]
+		public void AFineStopsTheExitUntilAdministrationIsPaid() {
+			EnterShop(5);
+			GameState.stationTorusAngle = 150;
+			GameState.fine = 250;
+			var chits = GameState.chits;
+			Press(i => i.lKey = true);
+			Assert.Equal(12, GameState.room);
+			Assert.Equal(5, GameState.perspective);
+			Press(i => i.pKey = true);
+			Assert.Equal(chits - 250, GameState.chits);
+			Assert.Equal(0, GameState.fine);
+			Assert.Equal(0, GameState.perspective);
+		}
+
+		[Fact]
 		public void RepairTakesTheResourcesAndClearsTheDamage() {
 			GameState.perspective = 1;
 			GameState.damages[0] = 1;
