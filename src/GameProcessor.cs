@@ -210,11 +210,10 @@ namespace Game
 			// are skipped.
 			for(int tileIndex = 0; tileIndex < GameState.lastActiveTile; tileIndex++)
 			{
-				// Reset the excavator cancel target each tile; pickedFromX/Z here still hold the
-				// previous tile's pick and are overwritten before the excavator flood.
+				// Only the excavator sets a cancel target; any other tile's flood must not stop on
+				// the previous tile's pick, or its inputs are used up and its output is lost.
 				cancelFlood = false;
-				cancelFloodOnX = pickedFromX;
-				cancelFloodOnZ = pickedFromZ;
+				cancelFloodOnX = cancelFloodOnZ = -1;
 				ActiveTile activeTile = GameState.activeTiles[tileIndex];
 				if(activeTile.SystemIndex != -1)
 				{
