@@ -113,6 +113,16 @@ namespace Game.Tests {
 		}
 
 		[Fact]
+		public void CreditsOpenOnCAndLGoesBackToTheBar() {
+			Boot();
+			var menu = new MenuProcessor(input, beeper);
+			Tick(menu, Key('c', ConsoleKey.C));
+			Assert.Equal(3, ProgramState.menuMode);
+			Tick(menu, Key('l', ConsoleKey.L));
+			Assert.Equal(0, ProgramState.menuMode);
+		}
+
+		[Fact]
 		public void QuitSavesTheConfigAndStops() {
 			Boot();
 			ProgramState.mode = Constant.PROGRAM_MODE_MENU;

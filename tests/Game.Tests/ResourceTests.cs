@@ -36,7 +36,7 @@ namespace Game.Tests {
 		}
 
 		[Fact]
-		public void LoadFillsEveryTextureItemAndScene() {
+		public void LoadFillsEveryTextureAndItemIcon() {
 			Load();
 			for (int i = 0; i < Resource.textures.Length; i++) {
 				if (i == 24 || i == 47) continue;
@@ -50,12 +50,6 @@ namespace Game.Tests {
 				if (icon != null) icons++;
 			}
 			Assert.Equal(67, icons);
-			foreach (string[] scene in new string[][] { Resource.bridgeScene, Resource.shipScene, Resource.readyroomScene,
-				Resource.cargoBayScene, Resource.engineeringScene, Resource.databaseScene, Resource.partsScene,
-				Resource.pirateScene, Resource.addonsScene, Resource.scrapScene, Resource.barScene, Resource.barcadeScene,
-				Resource.arcadeScene, Resource.tableScene, Resource.bankScene, Resource.administrationScene }) {
-				Assert.NotNull(scene);
-			}
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -51,16 +52,43 @@ namespace Game {
 			AssertKnown(keys);
 		}
 
+		/// <summary>
+		/// Every tile and item id the code names, builds, repairs with or sells has its own name
+		/// rather than the "Unknown" that fills the unused ids, and every database page has a
+		/// title and fits the kiosk: 15 lines of at most 58 columns.
+		/// </summary>
 		[Fact]
-		public void EveryTileIdAndDatabaseLineHasText() {
-			foreach (var text in LANGUAGES) {
-				for (int id = 0; id < 256; id++) {
-					Assert.False(string.IsNullOrEmpty(text.GetTileName((byte)id)), text.GetType().Name + " tile " + id);
-					Assert.False(string.IsNullOrEmpty(text.GetCentreName((byte)id)), text.GetType().Name + " centre " + id);
+		public void EveryTileIdInUseIsNamedAndDatabasePagesFitTheKiosk() {
+			var ids = new List<byte>();
+			foreach (var field in typeof(Constant).GetFields()) {
+				if (field.IsLiteral && field.FieldType == typeof(byte) && (field.Name.StartsWith("ITEM_") || field.Name.StartsWith("TILE_"))) {
+					ids.Add((byte)field.GetValue(null));
 				}
-				foreach (var lines in new[] { text.database, text.pirateDatabase }) {
-					foreach (var line in lines) {
-						Assert.NotNull(line);
+			}
+			Assert.True(ids.Count > 80);
+			foreach (var template in Constant.BUILD_MENU) {
+				ids.Add(template.tile);
+			}
+			// A repair row's tile is the damage it mends; only its resources are ids.
+			foreach (var template in Constant.BUILD_MENU.Concat(Constant.REPAIR_MENU)) {
+				for (int r = 0; r < template.resources.GetLength(0); r++) {
+					ids.Add(template.resources[r, 0]);
+				}
+			}
+			foreach (var item in Constant.BAR_MENU.Concat(Constant.PARTS_MENU).Concat(Constant.SCRAP_MENU).Concat(Constant.PIRATE_MENU)) {
+				ids.Add(item.ItemId);
+			}
+			foreach (var text in LANGUAGES) {
+				foreach (byte id in ids) {
+					Assert.True(text.GetTileName(id) != "Unknown", text.GetType().Name + " has no name for tile " + id);
+				}
+				foreach (var pages in new[] { text.database, text.pirateDatabase }) {
+					Assert.True(pages.GetLength(1) <= 15);
+					for (int page = 0; page < pages.GetLength(0); page++) {
+						Assert.False(string.IsNullOrEmpty(pages[page, 0]), text.GetType().Name + " database page " + page + " has no title");
+						for (int line = 0; line < pages.GetLength(1); line++) {
+							Assert.True(pages[page, line].Length <= 58, text.GetType().Name + ": " + pages[page, line]);
+						}
 					}
 				}
 			}

@@ -39,7 +39,13 @@ namespace Game {
 			GameState.checkForSuperStructureX = GameState.checkForSuperStructureZ = -1;
 			GameState.bodyPosX = X - 64;
 			GameState.bodyPosZ = Z - 16;
+			GameState.wormHoleTargetSystem = -1;
+			GameState.centreScale = 1.0f;
 			ProgramState.keyLock = ProgramState.typing = false;
+			// The processors' timers first step once the program clock has passed their period.
+			while (ProgramUtil.GetMillis() < 100) {
+				Thread.Sleep(5);
+			}
 			body = new BodyProcessor(input, beeper);
 		}
 
@@ -125,6 +131,31 @@ namespace Game {
 			Press(new SystemProcessor(input, beeper).Process, i => i.iKey = true);
 			Press(body.Process);
 			Assert.Equal(98, GameState.transientGroundTile);
+		}
+
+		[Fact]
+		public void SpaceOnTheDockingPortDocksAtTheStation() {
+			// Docking builds the 3D station from the loaded textures.
+			Constant.BUILDING_IMAGES.Clear();
+			Resource.Load();
+			Moon.SetGroundRaw(X, Z, 104);
+			Press(body.Process, i => i.spaceKey = true);
+			Assert.Equal(5, GameState.perspective);
+			Assert.Equal(2, GameState.location);
+		}
+
+		[Fact]
+		public void ThePumpSellsPetroopUntilTheTankIsFull() {
+			Moon.SetGroundRaw(X, Z, 126);
+			Moon.ratingScience = 100;
+			GameState.petroop = 4;
+			int chits = GameState.chits;
+			Press(body.Process, i => i.spaceKey = true);
+			Assert.Equal(5, GameState.petroop);
+			Assert.Equal(chits - 200, GameState.chits);
+			Press(body.Process, i => i.spaceKey = true);
+			Assert.Equal(5, GameState.petroop);
+			Assert.Equal(chits - 200, GameState.chits);
 		}
 
 		[Fact]

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -47,7 +49,16 @@ namespace Game {
 		/// Menu G opens the generation screen, G generates, and the readout appears when done.
 		/// </summary>
 		private string Generate() {
+			// The menu swaps a finished generation task for a fresh one on its 100 ms timer.
+			while (WriteUtil.generationThread.IsCompleted) {
+				Thread.Sleep(10);
+				Press(i => { });
+			}
 			Press(i => i.gKey = true);
+			// R draws another name while this one is already saved.
+			while (File.Exists(WriteUtil.GetCosmosPath(GameState.desiredCosmosName))) {
+				Press(i => i.rKey = true);
+			}
 			string name = GameState.desiredCosmosName;
 			Press(i => i.gKey = true);
 			WriteUtil.generationThread.Wait();
@@ -63,6 +74,10 @@ namespace Game {
 			GameState.highlightedCosmos = Array.FindIndex(GameState.cosmosInfos, c => c.PrettyName == name);
 			Press(i => i.pKey = true);
 			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
+		}
+
+		private static string SavedText(string name) {
+			return Encoding.UTF8.GetString(File.ReadAllBytes(WriteUtil.GetCosmosPath(name)));
 		}
 
 		private static void SaveWithF5() {
@@ -138,7 +153,7 @@ namespace Game {
 			GameUtil.SendTransmission(0, 2, 1, "hello<br/>there");
 			SaveWithF5();
 
-			Assert.Equal(!obfuscate, Encoding.UTF8.GetString(File.ReadAllBytes(WriteUtil.GetCosmosPath(name))).Contains("a note to find"));
+			Assert.Equal(!obfuscate, SavedText(name).Contains("a note to find"));
 
 			ProgramState.mode = Constant.PROGRAM_MODE_MENU;
 			Play(name);
@@ -192,6 +207,74 @@ namespace Game {
 			GameState.cosmosTick = 0;
 			new GameProcessor(new Input(), new Beeper()).Process();
 			Assert.DoesNotContain(GameState.activeTiles, t => t.SystemIndex == 5 && t.EntityIndex == 0);
+		}
+
+		[Fact]
+		public void WAndSMoveTheChoiceAndPPlaysTheChosenSave() {
+			Generate();
+			Press(i => i.lKey = true);
+			Generate();
+			Press(i => i.pKey = true);
+			Assert.Equal(2, GameState.cosmosInfos.Length);
+			GameState.highlightedCosmos = 0;
+			Press(i => i.sKey = true);
+			Assert.Equal(1, GameState.highlightedCosmos);
+			Press(i => i.wKey = true);
+			Assert.Equal(0, GameState.highlightedCosmos);
+			// Up from the top wraps round to the bottom.
+			Press(i => i.wKey = true);
+			Assert.Equal(1, GameState.highlightedCosmos);
+			Press(i => i.pKey = true);
+			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
+			Assert.Equal(GameState.cosmosInfos[1].PrettyName, GameState.cosmosName);
+		}
+
+		[Fact]
+		public void F5SavesAndPlayGoesOnAndEscapeSavesAndGoesToTheMenu() {
+			ProgramState.obfuscatePlayerData = false;
+			string name = Generate();
+			Play(name);
+			// The whole program's frames, which hold the loading screen until the save is done.
+			var processor = new Processor(input, new Beeper());
+			void RunUntil(Func<bool> done) {
+				for (int i = 0; i < 1000 && !done(); i++) {
+					processor.ProcessFromUnity();
+					Thread.Sleep(5);
+				}
+			}
+			GameState.captainsLog[0] = "saved on F5";
+			input.f5Key = true;
+			RunUntil(() => ProgramState.mode == Constant.PROGRAM_MODE_LOADING);
+			RunUntil(() => ProgramState.mode != Constant.PROGRAM_MODE_LOADING);
+			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
+			Assert.Contains("saved on F5", SavedText(name));
+
+			GameState.captainsLog[0] = "saved on Escape";
+			input.escapeKey = true;
+			RunUntil(() => ProgramState.mode == Constant.PROGRAM_MODE_MENU);
+			Assert.Equal(Constant.PROGRAM_MODE_MENU, ProgramState.mode);
+			Assert.Contains("saved on Escape", SavedText(name));
+		}
+
+		[Fact]
+		public void AutosaveWritesTheSaveOnceItsIntervalHasPassed() {
+			ProgramState.obfuscatePlayerData = false;
+			string name = Generate();
+			Play(name);
+			ProgramState.autosaveInterval = 600000;
+			var game = new GameProcessor(new Input(), new Beeper());
+			FieldInfo lastAutosave = typeof(GameProcessor).GetField("lastAutosaveUpdate", BindingFlags.NonPublic | BindingFlags.Instance);
+			GameState.captainsLog[0] = "autosaved";
+			Task idle = WriteUtil.saveThread;
+			lastAutosave.SetValue(game, ProgramUtil.GetMillis());
+			game.Process();
+			Assert.Same(idle, WriteUtil.saveThread);
+			lastAutosave.SetValue(game, ProgramUtil.GetMillis() - ProgramState.autosaveInterval);
+			game.Process();
+			Assert.NotSame(idle, WriteUtil.saveThread);
+			WriteUtil.saveThread.Wait();
+			Assert.Contains("autosaved", SavedText(name));
+			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
 		}
 	}
 }
