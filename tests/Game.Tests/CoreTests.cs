@@ -45,7 +45,7 @@ namespace Game.Tests {
 			input.Reset();
 		}
 
-		static bool RunUntil(Processor processor, Func<bool> done) {
+		internal static bool RunUntil(Processor processor, Func<bool> done) {
 			for (int i = 0; i < 1000 && !done(); i++) {
 				processor.ProcessFromUnity();
 				Thread.Sleep(5);

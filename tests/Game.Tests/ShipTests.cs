@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Xunit;
 
 namespace Game {
@@ -357,10 +356,7 @@ namespace Game {
 			var processor = new Processor(input, new Beeper());
 			ProgramUtil.SetMessage("hello");
 			// The countdown starts once the clock passes its first 100 ms.
-			while (ProgramState.messageTick == 30) {
-				processor.ProcessFromUnity();
-				Thread.Sleep(5);
-			}
+			Assert.True(Tests.CoreTests.RunUntil(processor, () => ProgramState.messageTick < 30));
 			Assert.Equal(29, ProgramState.messageTick);
 		}
 	}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -265,22 +264,16 @@ namespace Game {
 			Play(name);
 			// The whole program's frames, which hold the loading screen until the save is done.
 			var processor = new Processor(input, new Beeper());
-			void RunUntil(Func<bool> done) {
-				for (int i = 0; i < 1000 && !done(); i++) {
-					processor.ProcessFromUnity();
-					Thread.Sleep(5);
-				}
-			}
 			GameState.captainsLog[0] = "saved on F5";
 			input.f5Key = true;
-			RunUntil(() => ProgramState.mode == Constant.PROGRAM_MODE_LOADING);
-			RunUntil(() => ProgramState.mode != Constant.PROGRAM_MODE_LOADING);
+			Tests.CoreTests.RunUntil(processor, () => ProgramState.mode == Constant.PROGRAM_MODE_LOADING);
+			Tests.CoreTests.RunUntil(processor, () => ProgramState.mode != Constant.PROGRAM_MODE_LOADING);
 			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
 			Assert.Contains("saved on F5", SavedText(name));
 
 			GameState.captainsLog[0] = "saved on Escape";
 			input.escapeKey = true;
-			RunUntil(() => ProgramState.mode == Constant.PROGRAM_MODE_MENU);
+			Tests.CoreTests.RunUntil(processor, () => ProgramState.mode == Constant.PROGRAM_MODE_MENU);
 			Assert.Equal(Constant.PROGRAM_MODE_MENU, ProgramState.mode);
 			Assert.Contains("saved on Escape", SavedText(name));
 		}
