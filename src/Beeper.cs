@@ -6,10 +6,10 @@ namespace Game {
 	/// fields that Start polls.
 	/// </summary>
 	class Beeper {
-		public bool running = false;
+		public volatile bool running = false;
 		public bool on = false;
 
-		public bool beep = false;
+		public volatile bool beep = false;
 		public int tone;
 		public int time;
 

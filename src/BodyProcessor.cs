@@ -304,7 +304,7 @@ namespace Game {
                 }
                 // The rating must be adjusted from the air tile before DeconstructTile clears it.
                 // If these two lines were swapped, the rating penalty would read an empty tile.
-                CheckTileDestroyedRatings(entity, entity.GetAirRaw(playerTileX, playerTileZ));
+                CheckTileDestroyedRatings(entity, entity.type != 7 ? entity.GetAirRaw(playerTileX, playerTileZ) : (byte) 0);
                 TileUtil.DeconstructTile(entity, playerTileX, playerTileZ, true);
             }
         }

@@ -462,13 +462,13 @@ namespace Game
                                     second = ((offsetCloudMapRowIndex != 0) && (entity.GetAirRaw(offsetCloudMapRowIndex - 1, z) == 93));
                                     break;
                                 case 2:
-                                    second = ((offsetCloudMapRowIndex != editableWidth - 1) && (entity.GetAirRaw(offsetCloudMapRowIndex + 1, z) == 93));
+                                    second = ((offsetCloudMapRowIndex != totalWidth - 1) && (entity.GetAirRaw(offsetCloudMapRowIndex + 1, z) == 93));
                                     break;
                                 case 3:
                                     second = ((offsetCloudMapRowIndex == 0) || (entity.GetAirRaw(offsetCloudMapRowIndex - 1, z) != 93));
                                     break;
                                 default:
-                                    second = ((offsetCloudMapRowIndex == editableWidth - 1) || (entity.GetAirRaw(offsetCloudMapRowIndex + 1, z) != 93));
+                                    second = ((offsetCloudMapRowIndex == totalWidth - 1) || (entity.GetAirRaw(offsetCloudMapRowIndex + 1, z) != 93));
                                     break;
                             }
 

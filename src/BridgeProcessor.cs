@@ -70,8 +70,7 @@ namespace Game
 			{
 				this.AbortSelfDestruct();
 			}
-
-			if (GameState.destructionCountdown == 0)
+			else if (GameState.destructionCountdown == 0)
 			{
 				switch (GameState.destructionCode)
 				{

@@ -292,8 +292,9 @@ namespace Game
 			Graphics2D.DrawText(ProgramState.text.GetText("generalStats"), ProgramState.midScreenX - 29, ProgramState.midScreenY + 6);
 			Graphics2D.DrawLine(15, ProgramState.midScreenX - 29, ProgramState.midScreenY + 7, ProgramState.midScreenX + 28, ProgramState.midScreenY + 7);
 			Graphics2D.DrawText(ProgramState.text.GetText("crew"), ProgramState.midScreenX - 29, ProgramState.midScreenY + 8);
-			// All 12 crew slots are listed, one row each, starting 9 rows below the centre.
-			for (byte i = 0; i < 12; i++)
+			// The three rows between the crew label and the stats line list the first three crew
+			// slots, one row each, starting 9 rows below the centre.
+			for (byte i = 0; i < 3; i++)
 			{
 				Graphics2D.DrawText(LanguageUtil.GetCrewName(GameState.crew[i, 0], GameState.crew[i, 1]), ProgramState.midScreenX - 28, ProgramState.midScreenY + 9 + i);
 			}

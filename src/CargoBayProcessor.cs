@@ -168,16 +168,16 @@ namespace Game
 				if (GameState.inventory[GameState.cargoChoice, 0] != 0 && GameState.inventory[GameState.cargoChoice, 1] > 0)
 				{
 					// Item 97 on air tile 103 becomes tile 121 and raises a rating by 25. The
-					// headline is set only if all three ratings are still 0 after that change.
+					// headline is set only if all three ratings were 0 before that change.
 					if (GameState.inventory[GameState.cargoChoice, 0] == 97 && entity.GetAirRaw(x, z) == 103)
 					{
-						GameUtil.ModifyEntityRating(entity, 1, 25);
-						entity.SetAirRaw(x, z, 121);
-						InventoryUtil.Take(GameState.inventory, (byte)GameState.inventory[GameState.cargoChoice, 0]);
 						if (entity.ratingScience == 0 && entity.ratingTourism == 0 && entity.ratingProduction == 0)
 						{
 							GameState.headline = ProgramState.text.GetText("eventColony") + entity.name;
 						}
+						GameUtil.ModifyEntityRating(entity, 1, 25);
+						entity.SetAirRaw(x, z, 121);
+						InventoryUtil.Take(GameState.inventory, (byte)GameState.inventory[GameState.cargoChoice, 0]);
 					}
 					else if (entity.GetAirRaw(x, z) == 113 || entity.GetAirRaw(x, z) == 87)
 					{

@@ -175,8 +175,8 @@ namespace Game {
                     var nz1 = GameState.systems[current.e].z - GameState.cosmosPosZ + ProgramState.midScreenY;
                     var tmpX = (nx1 + cx) / 2;
                     var tmpZ = (nz1 + cz) / 2;
-                    Graphics2D.DrawLine(1, nx1, nz1, tmpX, tmpZ, 0);
-                    Graphics2D.DrawLine(1, tmpX, tmpZ, cx, cz, 1);
+                    Graphics2D.DrawLine(1, cx, cz, tmpX, tmpZ, 0);
+                    Graphics2D.DrawLine(1, tmpX, tmpZ, nx1, nz1, 1);
                     Graphics2D.DrawCharacter(10, '→', tmpX, tmpZ);
                 }
 

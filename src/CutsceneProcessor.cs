@@ -28,6 +28,10 @@ namespace Game
 			// At 100 ms per tick, a slide with displayFor 20 shows for about 2.1 seconds, since
 			// the switch comes only once the count exceeds it.
 			if (now >= lastTick + 100) {
+				// A new cutscene starts with cutsceneFrame 0, so no count is left from the last one.
+				if (GameState.cutsceneFrame == 0) {
+					frameCount = 0;
+				}
 				frameCount++;
 				GameState.cutsceneFrame++;
 				if (GameState.cutsceneSlide >= Resource.cutsceneSlides.Length) {

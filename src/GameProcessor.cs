@@ -398,9 +398,9 @@ namespace Game
 					break;
 					case 108: //miner (bioengineering miner)
 						PickResource(entity, groundTile, airTile, x, z);
-						// Unlike the other miners, there is no check on pickedResource; a miss
-						// gives 0 and is placed as such if a free cell is found.
-						if(TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, 127, empty))
+						// As with the other miners, a miss gives 0, which counts as passable and
+						// skips the work, so no inputs are used.
+						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, 127, empty))
 						{
 							FindLocationToPlace(entity, x, z, 109);
 							if(lastFilledX > -1 && lastFilledZ > -1)
@@ -773,9 +773,9 @@ namespace Game
 					}
 				break;
 				case 113: //excavator
-					// Offsets range from -3 to +1, so the sample area leans toward lower x and z.
-					pickedFromX = x + random.Next(5) - 3;
-					pickedFromZ = z + random.Next(5) - 3;
+					// Offsets range from -2 to +2 around the tile.
+					pickedFromX = x + random.Next(5) - 2;
+					pickedFromZ = z + random.Next(5) - 2;
 					air = entity.GetAir(pickedFromX, pickedFromZ);
 					// Only resources that match this tile's own ground are dug.
 					if(air == groundTile && (air < 32 || (air > 127 && air < 192)))

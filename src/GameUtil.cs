@@ -719,14 +719,17 @@ namespace Game
 
         public static void AddTileToActiveTiles(int systemIndex, int entityIndex, int x, int z)
         {
-            // Filling a hole leaves firstUnusedActiveTile on the filled slot until
-            // UpdateFirstFreeActiveTile runs again. Only appending at the end moves it on. Nothing
-            // here checks the 8192 limit.
+            // Filling a hole moves firstUnusedActiveTile on to the next hole, or past the end.
+            // Nothing here checks the 8192 limit.
             GameState.activeTiles[GameState.firstUnusedActiveTile] = new ActiveTile(systemIndex, entityIndex, x, z);
             if (GameState.firstUnusedActiveTile == GameState.lastActiveTile)
             {
                 GameState.lastActiveTile++;
                 GameState.firstUnusedActiveTile = GameState.lastActiveTile;
+            }
+            else
+            {
+                UpdateFirstFreeActiveTile();
             }
         }
 

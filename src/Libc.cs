@@ -8,7 +8,7 @@ namespace Game {
         /// <summary>
         /// Locale category covering the entire locale.
         /// </summary>
-        public const int LC_ALL = 0;
+        public const int LC_ALL = 6;
 
         /// <summary>
         /// Sets the locale of the program.

@@ -44,9 +44,7 @@ namespace Game {
 		/// buttons, and the intro buffers.
 		/// </summary>
 		public static void SetScreenDependentValues() {
-			// Line 1 moves 4 a step until it is past -midScreenX; starting one column right of
-			// the centre it can never land on -midScreenX exactly, where it would stop.
-			ProgramState.creditsSplashPosition1 = ProgramState.midScreenX + 1;
+			ProgramState.creditsSplashPosition1 = ProgramState.midScreenX;
 			ProgramState.creditsSplashPosition2 = ProgramState.midScreenX;
 			ProgramState.menuTitlePosition = 0;
 			ProgramState.menuButtonPosition = ProgramState.screenHeight;

@@ -112,11 +112,12 @@ namespace Game.Spacejack
 							break;
 						case SpacejackConstant.OTHER_PLAYERS_DRAW:
 							// Each opponent draws at most one card per halt. Halt sets the flag,
-							// so the later checks in this same call are skipped, and the next
-							// opponent waits until the halt clears about a second later.
+							// so the rest of its loop and the later checks in this same call are
+							// skipped, and the next card waits until the halt clears about a
+							// second later.
 							if (!SpacejackGameState.halt)
 							{
-								for (int i = 0; i < SpacejackConstant.MAX_HAND; i++)
+								for (int i = 0; i < SpacejackConstant.MAX_HAND && !SpacejackGameState.halt; i++)
 								{
 									leftTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerLeftHand);
 
@@ -134,7 +135,7 @@ namespace Game.Spacejack
 
 							if (!SpacejackGameState.halt)
 							{
-								for (int i = 0; i < SpacejackConstant.MAX_HAND; i++)
+								for (int i = 0; i < SpacejackConstant.MAX_HAND && !SpacejackGameState.halt; i++)
 								{
 									topTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerTopHand);
 
@@ -148,7 +149,7 @@ namespace Game.Spacejack
 
 							if (!SpacejackGameState.halt)
 							{
-								for (int i = 0; i < SpacejackConstant.MAX_HAND; i++)
+								for (int i = 0; i < SpacejackConstant.MAX_HAND && !SpacejackGameState.halt; i++)
 								{
 									rightTotals = MiniGameUtil.GetTotalsWithAces(SpacejackGameState.playerRightHand);
 

@@ -56,6 +56,15 @@ namespace Game {
 			RunUntil(spacejack.Process, () => SpacejackGameState.mode == SpacejackConstant.DRAW);
 			Assert.Equal(8, SpacejackGameState.cards.Count(card => card != null));
 			Assert.All(hands, hand => Assert.Equal(2, hand.Count(card => card != null)));
+
+			// An opponent far below its limit still takes one card a halt: from an empty hand only
+			// an ace would stop a second one in the same call.
+			for (int round = 0; round < 5; round++) {
+				MiniGameUtil.ResetSpacejack();
+				SpacejackGameState.mode = SpacejackConstant.OTHER_PLAYERS_DRAW;
+				Press(spacejack.Process);
+				Assert.Equal(1, SpacejackGameState.playerLeftLastCard);
+			}
 		}
 
 		/// <summary>

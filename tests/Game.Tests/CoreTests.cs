@@ -55,7 +55,7 @@ namespace Game.Tests {
 
 		[Fact]
 		public void SplashScrollsOffAndEndsAtTheIntroWithoutSaves() {
-			// midScreenX 64 is even: a line starting at midScreenX would land on -64 and stop.
+			// midScreenX 64 is a multiple of 2: line 1 steps from 64 by 4 onto -64 exactly.
 			var processor = Boot();
 			Assert.True(RunUntil(processor, () => ProgramState.mode != Constant.PROGRAM_MODE_SPLASH));
 			Assert.Equal(Constant.PROGRAM_MODE_INTRO, ProgramState.mode);

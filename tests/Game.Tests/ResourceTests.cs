@@ -92,6 +92,27 @@ namespace Game.Tests {
 			}
 			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
 			Assert.Equal(ProgramState.text.GetText("selfDestructed"), ProgramState.warning);
+
+			// A key skips the next one mid-slide; the one after still holds its first slide for
+			// displayFor + 1 ticks.
+			Input input = new Input();
+			cutscene = new CutsceneProcessor(input);
+			GameUtil.SelfDestruct();
+			while (GameState.cutsceneFrame < 5) {
+				cutscene.Process();
+				Thread.Sleep(1);
+			}
+			input.Press(new ConsoleKeyInfo('x', ConsoleKey.X, false, false, false));
+			input.Reset();
+			cutscene.Process();
+			Assert.Equal(Constant.PROGRAM_MODE_GAME, ProgramState.mode);
+			input.Reset();
+			GameUtil.SelfDestruct();
+			while (GameState.cutsceneSlide == 0) {
+				cutscene.Process();
+				Thread.Sleep(1);
+			}
+			Assert.Equal(Resource.cutsceneSlides[0].displayFor + 1, GameState.cutsceneFrame);
 		}
 	}
 }

@@ -218,7 +218,16 @@ namespace Game {
 			Press(i => i.enterKey = true);
 			Assert.Equal(held - 1, InventoryUtil.GetAmount(GameState.inventory, (byte)item));
 			// On a rock field the ship is over the body position plus (32, 16).
-			Assert.Equal(item, GameState.systems[0].entities[2].GetAirRaw(32, 16));
+			Entity rocks = GameState.systems[0].entities[2];
+			Assert.Equal(item, rocks.GetAirRaw(32, 16));
+
+			// Item 97 on air 103 of a body with no ratings yet founds a colony.
+			InventoryUtil.Give(GameState.inventory, 97, 1);
+			while (GameState.inventory[GameState.cargoChoice, 0] != 97) GameState.cargoChoice++;
+			rocks.SetAirRaw(32, 16, 103);
+			Press(i => i.enterKey = true);
+			Assert.Equal(121, rocks.GetAirRaw(32, 16));
+			Assert.Equal(ProgramState.text.GetText("eventColony") + rocks.name, GameState.headline);
 		}
 
 		[Fact]

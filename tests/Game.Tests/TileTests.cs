@@ -214,6 +214,12 @@ namespace Game {
 			Assert.False(GameUtil.TileIsInActiveTiles(1, 0, 10, 10));
 			Press(body.Process, i => i.gKey = true);
 			Assert.Equal(Constant.TILE_MINE, Moon.GetAirRaw(10, 10));
+
+			// The next scan puts the mine back in the hole it left and a new one after it.
+			Moon.SetAirRaw(20, 20, Constant.TILE_MINE);
+			GameUtil.CheckCosmosForActiveTiles();
+			Assert.True(GameUtil.TileIsInActiveTiles(1, 0, 10, 10));
+			Assert.True(GameUtil.TileIsInActiveTiles(1, 0, 20, 20));
 		}
 
 		[Fact]
@@ -263,6 +269,15 @@ namespace Game {
 			Moon.SetGroundRaw(10, 11, 98);
 			RunTiles(new GameProcessor(input, beeper), () => false);
 			Assert.Equal(0, Moon.GetAirRaw(11, 10));
+		}
+
+		[Fact]
+		public void AFactoryWithNothingToConvertKeepsItsInputs() {
+			SetUpMachine(Constant.TILE_FACTORY, 98);
+			RunTiles(new GameProcessor(input, beeper), () => false);
+			Assert.Equal(97, Moon.GetAirRaw(9, 10));
+			Assert.Equal(127, Moon.GetAirRaw(10, 11));
+			Assert.Equal(0, Moon.ratingProduction);
 		}
 
 		[Fact]
