@@ -285,7 +285,7 @@ namespace Game
 			{
 				switch(airTile)
 				{
-					case 121:
+					case Constant.TILE_DWELLING:
 						// Tile 121 next to pollution (17) on any side turns into 103, loses 25
 						// rating and sets the pollution headline; bounds are checked because raw
 						// getters are used.
@@ -300,13 +300,13 @@ namespace Game
 							bool process = false;
 							// Without the listed neighbours it still produces, but only on every
 							// third tick.
-							if(TileUtil.TileIsAdjacentToGround(entity, x, z, 101) || TileUtil.TileIsAdjacentToGround(entity, x, z, 100) || TileUtil.TileIsAdjacentToAir(entity, x, z, 94) || TileUtil.TileIsAdjacentToAir(entity, x, z, 122) || GameState.activeTileTick % 3 == 0)
+							if(TileUtil.TileIsAdjacentToGround(entity, x, z, 101) || TileUtil.TileIsAdjacentToGround(entity, x, z, 100) || TileUtil.TileIsAdjacentToAir(entity, x, z, Constant.TILE_GARDEN) || TileUtil.TileIsAdjacentToAir(entity, x, z, Constant.TILE_BIOSPHERE) || GameState.activeTileTick % 3 == 0)
 							{
 								process = true;
 							}
 							if(process)
 							{
-								FindLocationToPlace(entity, x, z, 192);
+								FindLocationToPlace(entity, x, z, Constant.TILE_PATH);
 								if(lastFilledX > -1 && lastFilledZ > -1)
 								{
 									entity.SetAirRaw(lastFilledX, lastFilledZ, 97);
@@ -314,7 +314,7 @@ namespace Game
 							}
 						}
 					break;
-					case 110: //producer (plant)
+					case Constant.TILE_SUNLIGHT_ABSORBER: //producer (plant)
 						bool doGrowth = true;
 						// Next to ground 101 or pollution, the plant grows only on every third
 						// tick.
@@ -327,35 +327,35 @@ namespace Game
 						}
 						if(systemLit && doGrowth) //producer
 						{
-							FindLocationToPlace(entity, x, z, 196);
+							FindLocationToPlace(entity, x, z, Constant.TILE_CONDUIT);
 							if(lastFilledX > -1 && lastFilledZ > -1)
 							{
 								entity.SetAirRaw(lastFilledX, lastFilledZ, 127);
 							}
 						}
 					break;
-					case 111: //producer (mine)
+					case Constant.TILE_EXPLOSION_CHAMBER: //producer (mine)
 						PickResource(entity, groundTile, airTile, x, z);
 						// Impassable means the pick is a real resource; the mine's source cell is
 						// emptied before output is placed.
 						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource))
 						{
 							entity.SetAirRaw(pickedFromX, pickedFromZ, empty);
-							FindLocationToPlace(entity, x, z, 196);
+							FindLocationToPlace(entity, x, z, Constant.TILE_CONDUIT);
 							if(lastFilledX > -1 && lastFilledZ > -1)
 							{
 								entity.SetAirRaw(lastFilledX, lastFilledZ, 127);
 							}
 						}
 					break;
-					case 105: case 106: //miner (deep miner, scoop miner)
+					case Constant.TILE_MINE: case Constant.TILE_EXTRACTOR: //miner (deep miner, scoop miner)
 						PickResource(entity, groundTile, airTile, x, z);
 						// Both inputs, 97 and 127, are consumed before the output spot is
 						// searched, so they are used even when no free output cell is found.
 						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, 127, empty))
 						{
 							GameState.suppliedMineFlag = true;
-							FindLocationToPlace(entity, x, z, 109);
+							FindLocationToPlace(entity, x, z, Constant.TILE_PARK);
 							if(lastFilledX > -1 && lastFilledZ > -1)
 							{
 								GameUtil.ModifyEntityRating(entity, 2, 1);
@@ -369,7 +369,7 @@ namespace Game
 							}
 						}
 					break;
-					case 107: //miner (refinery)
+					case Constant.TILE_REFINERY: //miner (refinery)
 						pickedFromX2 = pickedFromZ2 = -1;
 						PickResource(entity, groundTile, airTile, x, z);
 						// A refinery picks at random within ±2 cells; a miss sets pickedResource
@@ -377,7 +377,7 @@ namespace Game
 						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, 127, empty))
 						{
 							GameState.suppliedRefineryFlag = true;
-							FindLocationToPlace(entity, x, z, 109);
+							FindLocationToPlace(entity, x, z, Constant.TILE_PARK);
 							if(lastFilledX > -1 && lastFilledZ > -1)
 							{
 								GameUtil.ModifyEntityRating(entity, 2, 2);
@@ -396,13 +396,13 @@ namespace Game
 							}
 						}
 					break;
-					case 108: //miner (bioengineering miner)
+					case Constant.TILE_FACTORY: //miner (bioengineering miner)
 						PickResource(entity, groundTile, airTile, x, z);
 						// As with the other miners, a miss gives 0, which counts as passable and
 						// skips the work, so no inputs are used.
 						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, 127, empty))
 						{
-							FindLocationToPlace(entity, x, z, 109);
+							FindLocationToPlace(entity, x, z, Constant.TILE_PARK);
 							if(lastFilledX > -1 && lastFilledZ > -1)
 							{
 								GameUtil.ModifyEntityRating(entity, 2, 2);
@@ -497,14 +497,14 @@ namespace Game
 							}
 						}
 						break;
-					case 112: //scattered
+					case Constant.TILE_INCINERATOR: //scattered
 						PickResource(entity, groundTile, airTile, x, z);
 						if(pickedTileResult > -1 && TileUtil.UseResource(entity, x, z, 127, empty))
 						{
 							entity.SetAirRaw(pickedFromX, pickedFromZ, empty);
 						}
 					break;
-					case 124: //guest house
+					case Constant.TILE_LAB: //guest house
 						PickResource(entity, groundTile, airTile, x, z);
 						if(pickedTileResult > -1 && TileUtil.UseResource(entity, x, z, 127, empty))
 						{
@@ -517,14 +517,14 @@ namespace Game
 						if(pickedResource > -1)
 						{
 							// The pit searches for output from two rows above itself (z - 2).
-							FindLocationToPlace(entity, x, z - 2, 109);
+							FindLocationToPlace(entity, x, z - 2, Constant.TILE_PARK);
 							if(lastFilledX > -1 && lastFilledZ > -1)
 							{
 								entity.SetAirRaw(lastFilledX, lastFilledZ, (byte)pickedResource);
 							}
 						}
 						break;
-					case 113: //excavator
+					case Constant.TILE_PICKER: //excavator
 						PickResource(entity, groundTile, airTile, x, z);
 						if(pickedResource > -1 && TileUtil.UseResource(entity, x, z, 127, empty))
 						{
@@ -532,7 +532,7 @@ namespace Game
 							// never moved into the cell it was taken from.
 							cancelFloodOnX = pickedFromX;
 							cancelFloodOnZ = pickedFromZ;
-							FindLocationToPlace(entity, x, z, 109);
+							FindLocationToPlace(entity, x, z, Constant.TILE_PARK);
 							if(!cancelFlood && lastFilledX > -1 && lastFilledZ > -1)
 							{
 								entity.SetAirRaw(lastFilledX, lastFilledZ, (byte)pickedResource);
@@ -616,7 +616,7 @@ namespace Game
 			pickedTileResult = -1;
 			switch(airTile)
 			{
-				case 111: //producer (mine)
+				case Constant.TILE_EXPLOSION_CHAMBER: //producer (mine)
 					// A mine takes resource 1 from ground or air on one side, checking left,
 					// right, up, then down.
 					if(entity.GetGround(x - 1, z) == 1 || entity.GetAir(x - 1, z) == 1)
@@ -644,7 +644,7 @@ namespace Game
 						pickedResource = 1;
 					}
 				break;
-				case 105: //miner (deep miner)
+				case Constant.TILE_MINE: //miner (deep miner)
 					// Each run has a 1 in 20 chance to dig; of those, 1 in 100 gives 144 instead
 					// of the ground itself.
 					if(TileUtil.TileIsMinable(groundTile) && random.Next(20) == 0)
@@ -659,7 +659,7 @@ namespace Game
 						}
 					}
 				break;
-				case 106: //miner (scoop miner)
+				case Constant.TILE_EXTRACTOR: //miner (scoop miner)
 					if(TileUtil.TileIsExtractable(groundTile))
 					{
 						if(random.Next(100) == 0)
@@ -684,7 +684,7 @@ namespace Game
 						}
 					}
 				break;
-				case 107: //miner (refinery)
+				case Constant.TILE_REFINERY: //miner (refinery)
 					pickedFromX = x + random.Next(5) - 2;
 					pickedFromZ = z + random.Next(5) - 2;
 					switch(entity.GetAir(pickedFromX, pickedFromZ))
@@ -726,7 +726,7 @@ namespace Game
 						default: pickedResource = 0; break;
 					}
 				break;
-				case 108: //miner (bioengineering miner)
+				case Constant.TILE_FACTORY: //miner (bioengineering miner)
 					pickedFromX = x + random.Next(5) - 2;
 					pickedFromZ = z + random.Next(5) - 2;
 					switch(entity.GetAir(pickedFromX, pickedFromZ))
@@ -748,7 +748,7 @@ namespace Game
 						default: pickedResource = 0; break;
 					}
 				break;
-				case 112: //scattered
+				case Constant.TILE_INCINERATOR: //scattered
 					pickedFromX = x + random.Next(3) - 1;
 					pickedFromZ = z + random.Next(3) - 1;
 					byte air = entity.GetAir(pickedFromX, pickedFromZ);
@@ -757,7 +757,7 @@ namespace Game
 						pickedTileResult = air;
 					}
 				break;
-				case 124: //guest house
+				case Constant.TILE_LAB: //guest house
 					pickedFromX = x + random.Next(3) - 1;
 					pickedFromZ = z + random.Next(3) - 1;
 					air = entity.GetAir(pickedFromX, pickedFromZ);
@@ -772,7 +772,7 @@ namespace Game
 						pickedResource = 142;
 					}
 				break;
-				case 113: //excavator
+				case Constant.TILE_PICKER: //excavator
 					// Offsets range from -2 to +2 around the tile.
 					pickedFromX = x + random.Next(5) - 2;
 					pickedFromZ = z + random.Next(5) - 2;
