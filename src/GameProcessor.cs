@@ -330,7 +330,7 @@ namespace Game
 							FindLocationToPlace(entity, x, z, Constant.TILE_CONDUIT);
 							if(lastFilledX > -1 && lastFilledZ > -1)
 							{
-								entity.SetAirRaw(lastFilledX, lastFilledZ, 127);
+								entity.SetAirRaw(lastFilledX, lastFilledZ, Constant.ITEM_ORGANICS);
 							}
 						}
 					break;
@@ -344,7 +344,7 @@ namespace Game
 							FindLocationToPlace(entity, x, z, Constant.TILE_CONDUIT);
 							if(lastFilledX > -1 && lastFilledZ > -1)
 							{
-								entity.SetAirRaw(lastFilledX, lastFilledZ, 127);
+								entity.SetAirRaw(lastFilledX, lastFilledZ, Constant.ITEM_ORGANICS);
 							}
 						}
 					break;
@@ -352,7 +352,7 @@ namespace Game
 						PickResource(entity, groundTile, airTile, x, z);
 						// Both inputs, 97 and 127, are consumed before the output spot is
 						// searched, so they are used even when no free output cell is found.
-						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, 127, empty))
+						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, Constant.ITEM_ORGANICS, empty))
 						{
 							GameState.suppliedMineFlag = true;
 							FindLocationToPlace(entity, x, z, Constant.TILE_PARK);
@@ -374,7 +374,7 @@ namespace Game
 						PickResource(entity, groundTile, airTile, x, z);
 						// A refinery picks at random within ±2 cells; a miss sets pickedResource
 						// 0, which counts as passable and skips the work.
-						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, 127, empty))
+						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, Constant.ITEM_ORGANICS, empty))
 						{
 							GameState.suppliedRefineryFlag = true;
 							FindLocationToPlace(entity, x, z, Constant.TILE_PARK);
@@ -400,7 +400,7 @@ namespace Game
 						PickResource(entity, groundTile, airTile, x, z);
 						// As with the other miners, a miss gives 0, which counts as passable and
 						// skips the work, so no inputs are used.
-						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, 127, empty))
+						if(pickedResource > -1 && !TileUtil.TileIsPassable((byte)pickedResource) && TileUtil.UseResource(entity, x, z, 97, empty) && TileUtil.UseResource(entity, x, z, Constant.ITEM_ORGANICS, empty))
 						{
 							FindLocationToPlace(entity, x, z, Constant.TILE_PARK);
 							if(lastFilledX > -1 && lastFilledZ > -1)
@@ -499,14 +499,14 @@ namespace Game
 						break;
 					case Constant.TILE_INCINERATOR: //scattered
 						PickResource(entity, groundTile, airTile, x, z);
-						if(pickedTileResult > -1 && TileUtil.UseResource(entity, x, z, 127, empty))
+						if(pickedTileResult > -1 && TileUtil.UseResource(entity, x, z, Constant.ITEM_ORGANICS, empty))
 						{
 							entity.SetAirRaw(pickedFromX, pickedFromZ, empty);
 						}
 					break;
 					case Constant.TILE_LAB: //guest house
 						PickResource(entity, groundTile, airTile, x, z);
-						if(pickedTileResult > -1 && TileUtil.UseResource(entity, x, z, 127, empty))
+						if(pickedTileResult > -1 && TileUtil.UseResource(entity, x, z, Constant.ITEM_ORGANICS, empty))
 						{
 							GameUtil.ModifyEntityRating(entity, 0, 5);
 							entity.SetAirRaw(pickedFromX, pickedFromZ, empty);
@@ -526,7 +526,7 @@ namespace Game
 						break;
 					case Constant.TILE_PICKER: //excavator
 						PickResource(entity, groundTile, airTile, x, z);
-						if(pickedResource > -1 && TileUtil.UseResource(entity, x, z, 127, empty))
+						if(pickedResource > -1 && TileUtil.UseResource(entity, x, z, Constant.ITEM_ORGANICS, empty))
 						{
 							// The excavator's own source cell aborts the flood, so a resource is
 							// never moved into the cell it was taken from.
@@ -651,7 +651,7 @@ namespace Game
 					{
 						if(random.Next(100) == 0)
 						{
-							pickedResource = 144;
+							pickedResource = Constant.ITEM_HARD_PLATING;
 						}
 						else
 						{
@@ -664,7 +664,7 @@ namespace Game
 					{
 						if(random.Next(100) == 0)
 						{
-							pickedResource = 129;
+							pickedResource = Constant.ITEM_JUICE;
 						}
 						else
 						{
@@ -680,7 +680,7 @@ namespace Game
 						if(entity.GetAir(pickedFromX, pickedFromZ) == 204) //jobling; autonomous scoop miners should remove jobs, but...
 						{
 							pickedTileResult = entity.type == 3 ? (byte)15 : (byte)0;
-							pickedResource = 128;
+							pickedResource = Constant.ITEM_LIFE_FORMS;
 						}
 					}
 				break;
@@ -769,7 +769,7 @@ namespace Game
 				case 213: //pit
 					if(random.Next(20) == 0)
 					{
-						pickedResource = 142;
+						pickedResource = Constant.ITEM_PLASNON_CANISTER;
 					}
 				break;
 				case Constant.TILE_PICKER: //excavator
