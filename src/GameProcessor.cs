@@ -108,7 +108,7 @@ namespace Game
 				{
 					// Escape or Q saves with transition mode 4, F5 saves with mode 5; the mode is
 					// applied once the save finishes.
-					Save(4);
+					Save(Constant.PROGRAM_MODE_MENU);
 				}
 				if(input.gravKey)
 				{
@@ -155,7 +155,7 @@ namespace Game
 			}
 			if(input.f5Key)
 			{
-				Save(5);
+				Save(Constant.PROGRAM_MODE_GAME);
 			}
 		}
 
@@ -163,7 +163,7 @@ namespace Game
 		{
 			// Mode 1 is the saving mode; savingTick is shorter on Windows (15) than elsewhere
 			// (40).
-			ProgramState.mode = 1;
+			ProgramState.mode = Constant.PROGRAM_MODE_LOADING;
 			ProgramState.savingTick = (short)(ProgramUtil.isWindows ? 15 : 40);
 			ProgramUtil.SetMessage(null);
 			WriteUtil.saveThread = WriteUtil.GetNewSaveThread();

@@ -111,7 +111,7 @@ namespace Game
 
         public static void SelfDestruct()
         {
-            ProgramState.mode = 6;
+            ProgramState.mode = Constant.PROGRAM_MODE_CUTSCENE;
             GameState.cutscene = 0;
             GameState.cutsceneFrame = 0;
             GameState.cutsceneSlide = 0;
