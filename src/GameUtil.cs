@@ -98,12 +98,12 @@ namespace Game
             }
             // Starting cargo goes into the freshly cleared inventory, so each Give here lands in
             // its own empty slot.
-            InventoryUtil.Give(GameState.inventory, 132, 10);
-            InventoryUtil.Give(GameState.inventory, 134, 25);
-            InventoryUtil.Give(GameState.inventory, 3, 10);
-            InventoryUtil.Give(GameState.inventory, 141, 10);
-            InventoryUtil.Give(GameState.inventory, 135, 10);
-            InventoryUtil.Give(GameState.inventory, 136, 4);
+            InventoryUtil.Give(GameState.inventory, Constant.ITEM_SUPPORT, 10);
+            InventoryUtil.Give(GameState.inventory, Constant.ITEM_PLATING, 25);
+            InventoryUtil.Give(GameState.inventory, Constant.ITEM_POTANIUM, 10);
+            InventoryUtil.Give(GameState.inventory, Constant.ITEM_SOFT_PLATING, 10);
+            InventoryUtil.Give(GameState.inventory, Constant.ITEM_CONDUCTOR, 10);
+            InventoryUtil.Give(GameState.inventory, Constant.ITEM_SUNLIGHT_CUP, 4);
             // The crew array was just cleared, so these two crew members always fit.
             AddCrew(1, 1);
             AddCrew(2, 7);
