@@ -660,7 +660,7 @@ namespace Game
             SortActiveTiles();
         }
 
-        public static void CheckEntityForActiveTiles(Entity entity, int s, int e)
+        public static void CheckEntityForActiveTiles(Entity entity, int systemIndex, int entityIndex)
         {
             // Only entity types 1 to 4 are scanned. Tiles already tracked are skipped, so scanning
             // again adds no duplicates.
@@ -675,9 +675,9 @@ namespace Game
                     {
                         if (TileUtil.AirTileTypeIsActive(entity.GetAirRaw(x, z)))
                         {
-                            if (!TileIsInActiveTiles(s, e, x, z))
+                            if (!TileIsInActiveTiles(systemIndex, entityIndex, x, z))
                             {
-                                AddTileToActiveTiles(s, e, x, z);
+                                AddTileToActiveTiles(systemIndex, entityIndex, x, z);
                             }
                         }
                     }
