@@ -13,8 +13,8 @@ namespace Game
         /// </summary>
         public static void Give(short[,] inventory, byte resource, short amount)
         {
-            var resourceIndex = false;
-            for (var k = 0; k < 30 && !resourceIndex; k++)
+            var givenToResourceSlot = false;
+            for (var k = 0; k < 30 && !givenToResourceSlot; k++)
             {
                 // give to resource slot
                 if (inventory[k, 0] == resource)
@@ -29,10 +29,10 @@ namespace Game
                     {
                         inventory[k, 1] = 32766;
                     }
-                    resourceIndex = true;
+                    givenToResourceSlot = true;
                 }
             }
-            if (!resourceIndex)
+            if (!givenToResourceSlot)
             {
                 // give to blank slot
                 bool given = false;
