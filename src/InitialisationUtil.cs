@@ -56,25 +56,24 @@ namespace Game
 
         public static byte[,] GenerateStarField(int screenWidth, int screenHeight)
         {
-            // The map is indexed [column, row]. Loop variable z runs over the width and x over the
-            // height.
+            // The map is indexed [column, row].
             var starMap = new byte[screenWidth, screenHeight];
-            for (short z = 0; z < screenWidth; z++)
+            for (short x = 0; x < screenWidth; x++)
             {
-                for (short x = 0; x < screenHeight; x++)
+                for (short z = 0; z < screenHeight; z++)
                 {
                     // Each cell has a 1 in 50 chance of each star shade 1 to 3, so about 6% of
                     // cells hold a star.
                     switch (random.Next(50))
                     {
                         case 0:
-                            starMap[z, x] = 1;
+                            starMap[x, z] = 1;
                             break;
                         case 1:
-                            starMap[z, x] = 2;
+                            starMap[x, z] = 2;
                             break;
                         case 2:
-                            starMap[z, x] = 3;
+                            starMap[x, z] = 3;
                             break;
                     }
                 }
