@@ -20,7 +20,7 @@ namespace Game {
 		/// </summary>
 		public Entity target;
 		public byte varB;
-		public int varC;
+		public int completedJobs;
 		public byte ratingScience;
 		public byte ratingTourism;
 		public byte ratingProduction;

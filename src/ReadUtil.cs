@@ -127,7 +127,7 @@ namespace Game {
 			entity.x = reader.ReadInt32();
 			entity.z = reader.ReadInt32();
 			entity.varB = reader.ReadByte();
-			entity.varC = reader.ReadInt32();
+			entity.completedJobs = reader.ReadInt32();
 			entity.ratingScience = reader.ReadByte();
 			entity.ratingTourism = reader.ReadByte();
 			entity.ratingProduction = reader.ReadByte();

@@ -709,9 +709,9 @@ namespace Game
 
         private void ProposeJob(Entity entity)
         {
-            // The job depends on system, entity and varC, so it stays the same on repeated asks
-            // and changes only after a job is completed, which increments varC.
-            int task = (GameState.inSystem + GameState.inEntity + entity.varC) % Constant.WORK_OPTIONS.GetLength(0);
+            // The job depends on system, entity and completedJobs, so it stays the same on repeated
+            // asks and changes only after a job is completed, which increments completedJobs.
+            int task = (GameState.inSystem + GameState.inEntity + entity.completedJobs) % Constant.WORK_OPTIONS.GetLength(0);
             byte resource = (byte)Constant.WORK_OPTIONS[task, 0];
             short resourceAmount = Constant.WORK_OPTIONS[task, 1];
             byte frame = (byte)Constant.WORK_OPTIONS[task, 2];
@@ -775,7 +775,7 @@ namespace Game
                     byte rating = (byte)Constant.WORK_OPTIONS[GameState.jobIndex, 4];
                     // Column 4 picks which station rating gains 50.
                     GameUtil.ModifyEntityRating(entity, rating, 50);
-                    entity.varC++;
+                    entity.completedJobs++;
                     ProgramUtil.SetMessage(ProgramState.text.GetText("gained") + Constant.WORK_OPTIONS[GameState.jobIndex, 3]);
                     GameState.jobIndex = -1;
                     GameState.conversation = null;

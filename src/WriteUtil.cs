@@ -133,7 +133,7 @@ namespace Game {
 			writer.Write(entity.x);
 			writer.Write(entity.z);
 			writer.Write(entity.varB);
-			writer.Write(entity.varC);
+			writer.Write(entity.completedJobs);
 			writer.Write(entity.ratingScience);
 			writer.Write(entity.ratingTourism);
 			writer.Write(entity.ratingProduction);
