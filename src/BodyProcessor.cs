@@ -1142,11 +1142,11 @@ namespace Game {
                     GameState.energyFunnelDrawToX++;
                 }
                 // moving?
-                if (GameState.bodyPosX != GameState.lastBodyPosX || GameState.bodyPosZ != GameState.lastBodyPosY) {
+                if (GameState.bodyPosX != GameState.lastBodyPosX || GameState.bodyPosZ != GameState.lastBodyPosZ) {
                     EmitParticle(8, GameState.bodyPosX, GameState.bodyPosZ, random.Next(50), GameState.engineColour);
                 }
                 GameState.lastBodyPosX = GameState.bodyPosX;
-                GameState.lastBodyPosY = GameState.bodyPosZ;
+                GameState.lastBodyPosZ = GameState.bodyPosZ;
                 foreach (Particle particle in GameState.particles) {
                     ParticleUtil.ProcessParticle(particle);
                 }

@@ -239,9 +239,9 @@ namespace Game {
 		/// </summary>
 		public static int targetEntity = Constant.NOTHING;
 		public static int lastSystemPosX = 0;
-		public static int lastSystemPosY = 0;
+		public static int lastSystemPosZ = 0;
 		public static int lastBodyPosX = 0;
-		public static int lastBodyPosY = 0;
+		public static int lastBodyPosZ = 0;
 		public static int evasionAngle;
 		public static int player3dX;
 		public static int player3dZ;

@@ -703,12 +703,12 @@ namespace Game
                 }
 
                 // engine particles
-                if (GameState.systemPosX != GameState.lastSystemPosX || GameState.systemPosZ != GameState.lastSystemPosY)
+                if (GameState.systemPosX != GameState.lastSystemPosX || GameState.systemPosZ != GameState.lastSystemPosZ)
                 {
                     EmitParticle(8, GameState.systemPosX, GameState.systemPosZ, random.Next(50), GameState.engineColour);
                 }
                 GameState.lastSystemPosX = GameState.systemPosX;
-                GameState.lastSystemPosY = GameState.systemPosZ;
+                GameState.lastSystemPosZ = GameState.systemPosZ;
 
                 // process particles
                 foreach (Particle particle in GameState.particles)
