@@ -252,7 +252,7 @@ namespace Game
                     {
                         for (int z = 0; z < editableDepth; z++)
                         {
-                            bool first;
+                            bool neighbourLit;
 
                             // A tile is lit only when the neighbour on the chosen side matches the
                             // rule for that side. Cases 1 and 2 need ground next to the tile,
@@ -260,20 +260,20 @@ namespace Game
                             switch (lightFrom)
                             {
                                 case 1:
-                                    first = ((x != 0) && (entity.GetGroundRaw(x - 1, z) != 0));
+                                    neighbourLit = ((x != 0) && (entity.GetGroundRaw(x - 1, z) != 0));
                                     break;
                                 case 2:
-                                    first = ((x != editableWidth - 1) && (entity.GetGroundRaw(x + 1, z) != 0));
+                                    neighbourLit = ((x != editableWidth - 1) && (entity.GetGroundRaw(x + 1, z) != 0));
                                     break;
                                 case 3:
-                                    first = ((x == 0) || (entity.GetGroundRaw(x - 1, z) == 0));
+                                    neighbourLit = ((x == 0) || (entity.GetGroundRaw(x - 1, z) == 0));
                                     break;
                                 default:
-                                    first = ((x == editableWidth - 1) || (entity.GetGroundRaw(x + 1, z) == 0));
+                                    neighbourLit = ((x == editableWidth - 1) || (entity.GetGroundRaw(x + 1, z) == 0));
                                     break;
                             }
 
-                            TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(x, z), entity.GetGroundRaw(x, z), drawStartX, drawStartY, x, z, x, systemLit && first, 8);
+                            TileDrawUtil.DrawAirOnGround(entity, entity.GetAirRaw(x, z), entity.GetGroundRaw(x, z), drawStartX, drawStartY, x, z, x, systemLit && neighbourLit, 8);
                         }
                     }
 
@@ -314,7 +314,7 @@ namespace Game
                     {
                         // flipSide shows the far hemisphere by shifting the map column by
                         // editableWidth. The screen column x stays the same.
-                        int offsetCloudMapRowIndex = x + (GameState.flipSide ? editableWidth : 0);
+                        int mapX = x + (GameState.flipSide ? editableWidth : 0);
                         // The cloud column that shades the terrain comes from the opposite half of
                         // the cloud map to the one the flip selects for the terrain.
                         int cloudMapRowIndex = x + (GameState.flipSide ? 0 : halfCloudMapWidth);
@@ -324,17 +324,17 @@ namespace Game
                             // band shifted by plus or minus fullWidth, so the band wraps around
                             // the map seam. With top 96, bottom 160 and width 128, column 20 is
                             // lit because 20 < 160 - 128.
-                            bool second = (((offsetCloudMapRowIndex > cloudLineTop) && (offsetCloudMapRowIndex < cloudLineBottom))
-                                    || (offsetCloudMapRowIndex > fullWidth + cloudLineTop)
-                                    || (offsetCloudMapRowIndex < cloudLineBottom - fullWidth));
+                            bool inLitBand = (((mapX > cloudLineTop) && (mapX < cloudLineBottom))
+                                    || (mapX > fullWidth + cloudLineTop)
+                                    || (mapX < cloudLineBottom - fullWidth));
 
                             // Terrain under a cloud is always drawn dim. The scale factors are
                             // both 1, so the cloud map is read one to one.
                             bool clouded = cloudMap[(int)(cloudMapRowIndex * translationHorizontal), (int)(z * translationVertical)];
 
-                            byte airRaw = entity.GetAirRaw(offsetCloudMapRowIndex, z);
+                            byte airRaw = entity.GetAirRaw(mapX, z);
 
-                            TileDrawUtil.DrawAirOnGround(entity, airRaw, entity.GetGroundRaw(offsetCloudMapRowIndex, z), drawStartX, drawStartY, x, z, offsetCloudMapRowIndex, systemLit && second && !clouded, groundColour);
+                            TileDrawUtil.DrawAirOnGround(entity, airRaw, entity.GetGroundRaw(mapX, z), drawStartX, drawStartY, x, z, mapX, systemLit && inLitBand && !clouded, groundColour);
                         }
                     }
 
@@ -348,21 +348,21 @@ namespace Game
                     {
                         for (int z = 0; z < editableDepth; z++)
                         {
-                            bool first;
+                            bool neighbourLit;
 
                             switch (lightFrom)
                             {
                                 case 1:
-                                    first = ((x != 0) && (entity.GetGroundRaw(x - 1, z) != 0));
+                                    neighbourLit = ((x != 0) && (entity.GetGroundRaw(x - 1, z) != 0));
                                     break;
                                 case 2:
-                                    first = ((x != 31) && (entity.GetGroundRaw(x + 1, z) != 0));
+                                    neighbourLit = ((x != 31) && (entity.GetGroundRaw(x + 1, z) != 0));
                                     break;
                                 case 3:
-                                    first = ((x == 0) || (entity.GetGroundRaw(x - 1, z) == 0));
+                                    neighbourLit = ((x == 0) || (entity.GetGroundRaw(x - 1, z) == 0));
                                     break;
                                 default:
-                                    first = ((x == 31) || (entity.GetGroundRaw(x + 1, z) == 0));
+                                    neighbourLit = ((x == 31) || (entity.GetGroundRaw(x + 1, z) == 0));
                                     break;
                             }
 
@@ -372,7 +372,7 @@ namespace Game
                                 // Ship tiles (type 7) are drawn only where the ground is non-zero.
                                 // The raw ground byte is passed in the air slot, over a fixed
                                 // ground tile.
-                                TileDrawUtil.DrawAirOnGround(entity, groundRaw, 134, drawStartX, drawStartY, x, z, x, systemLit && first, 8);
+                                TileDrawUtil.DrawAirOnGround(entity, groundRaw, 134, drawStartX, drawStartY, x, z, x, systemLit && neighbourLit, 8);
                             }
                         }
                     }
@@ -436,22 +436,22 @@ namespace Game
         {
             for (int x = 0; x < editableWidth; x++)
             {
-                int offsetCloudMapRowIndex = x + (GameState.flipSide ? editableWidth : 0);
+                int mapX = x + (GameState.flipSide ? editableWidth : 0);
                 for (int z = 0; z < editableDepth; z++)
                 {
                     // This is the same wrapped lit-band test as in DrawBody, with sunMin and
                     // sunMax being cloudLineTop and cloudLineBottom.
-                    bool first = (((offsetCloudMapRowIndex > sunMin) && (offsetCloudMapRowIndex < sunMax))
-                            || (offsetCloudMapRowIndex > totalWidth + sunMin)
-                            || (offsetCloudMapRowIndex < sunMax - totalWidth));
+                    bool inLitBand = (((mapX > sunMin) && (mapX < sunMax))
+                            || (mapX > totalWidth + sunMin)
+                            || (mapX < sunMax - totalWidth));
 
-                    byte airRaw = entity.GetAirRaw(offsetCloudMapRowIndex, z);
+                    byte airRaw = entity.GetAirRaw(mapX, z);
 
                     if ((airRaw != 15) && (airRaw != 0))
                     {
                         if (airRaw == 93)
                         {
-                            bool second;
+                            bool neighbourLit;
 
                             // Tile 93 is lit only where the neighbouring tile 93 on the light side
                             // matches the rule, the same neighbour rule used for ground on flat
@@ -459,16 +459,16 @@ namespace Game
                             switch (lightFrom)
                             {
                                 case 1:
-                                    second = ((offsetCloudMapRowIndex != 0) && (entity.GetAirRaw(offsetCloudMapRowIndex - 1, z) == 93));
+                                    neighbourLit = ((mapX != 0) && (entity.GetAirRaw(mapX - 1, z) == 93));
                                     break;
                                 case 2:
-                                    second = ((offsetCloudMapRowIndex != totalWidth - 1) && (entity.GetAirRaw(offsetCloudMapRowIndex + 1, z) == 93));
+                                    neighbourLit = ((mapX != totalWidth - 1) && (entity.GetAirRaw(mapX + 1, z) == 93));
                                     break;
                                 case 3:
-                                    second = ((offsetCloudMapRowIndex == 0) || (entity.GetAirRaw(offsetCloudMapRowIndex - 1, z) != 93));
+                                    neighbourLit = ((mapX == 0) || (entity.GetAirRaw(mapX - 1, z) != 93));
                                     break;
                                 default:
-                                    second = ((offsetCloudMapRowIndex == totalWidth - 1) || (entity.GetAirRaw(offsetCloudMapRowIndex + 1, z) != 93));
+                                    neighbourLit = ((mapX == totalWidth - 1) || (entity.GetAirRaw(mapX + 1, z) != 93));
                                     break;
                             }
 
@@ -476,10 +476,10 @@ namespace Game
                             // view is mirrored relative to the light direction.
                             if (GameState.flipSide)
                             {
-                                second = !second;
+                                neighbourLit = !neighbourLit;
                             }
 
-                            TileDrawUtil.DrawNormalGroundTile(airRaw, drawX + x, drawY + z, x, z, groundColour, first && second);
+                            TileDrawUtil.DrawNormalGroundTile(airRaw, drawX + x, drawY + z, x, z, groundColour, inLitBand && neighbourLit);
                         }
                         else
                         {
@@ -549,30 +549,30 @@ namespace Game
                 int drawStartX = (int)ProgramState.midScreenX - quarterCloudMapWidth - GameState.camPosX - cloudSphereSize + cloudTrimX;
                 int drawStartY = (int)ProgramState.midScreenY - halfCloudMapDepth - GameState.camPosZ + cloudTrimZ;
 
-                int lightFrom;
+                int cloudLineTop;
 
                 // These are the same band bounds as the terrain's, but in cloud-map columns using
                 // the entity width. The +20 and +40 shifts move the lit edges to fit the cloud
                 // layout.
-                lightFrom = (int)(((360 - entity.angle - 90) / 360f) * entityWidth);
-                int sunInFrontMin = (int)(((360 - entity.angle + 90) / 360f) * entityWidth);
+                cloudLineTop = (int)(((360 - entity.angle - 90) / 360f) * entityWidth);
+                int cloudLineBottom = (int)(((360 - entity.angle + 90) / 360f) * entityWidth);
 
-                lightFrom += 20;
-                sunInFrontMin += 40;
+                cloudLineTop += 20;
+                cloudLineBottom += 40;
 
                 // Only cells inside the radius (cloudSphereSize + cloudHeight) are drawn. For a
                 // planet that is (64 + 6)^2 = 4900.
                 int cloudHeightSizeSquared = (cloudSphereSize + cloudHeight) * (cloudSphereSize + cloudHeight);
-                for (int roleX = 0; roleX < halfCloudMapWidth; roleX++)
+                for (int column = 0; column < halfCloudMapWidth; column++)
                 {
                     // When flipSide equals front, the first half of the cloud map is read, and
                     // otherwise the second half. So front and rear always show opposite halves.
-                    int offsetCloudMapRowIndex = roleX + (GameState.flipSide != front ? halfCloudMapWidth : 0);
-                    int xSquaredCentreDistance = (quarterCloudMapWidth - roleX) * (quarterCloudMapWidth - roleX);
+                    int offsetCloudMapRowIndex = column + (GameState.flipSide != front ? halfCloudMapWidth : 0);
+                    int xSquaredCentreDistance = (quarterCloudMapWidth - column) * (quarterCloudMapWidth - column);
 
                     for (int z = 0; z < cloudMapDepth; z++)
                     {
-                        bool border = false;
+                        bool interior = false;
 
                         // The z distance is doubled, so the cloud shell is half as deep as it is
                         // wide. On a planet, row 0 gives (40 * 2)^2 = 6400, which is outside 4900,
@@ -590,17 +590,17 @@ namespace Game
                                     && cloudMap[offsetCloudMapRowIndex, z - 1]
                                     && cloudMap[offsetCloudMapRowIndex, z + 1])
                             {
-                                border = true;
+                                interior = true;
                             }
 
                             // A cloud cell is lit when the system has sunlight and the column
                             // falls in the lit region, as shifted above. Each layer has its own
                             // lit and dim colours.
-                            Graphics2D.DrawCharacter(systemLit && ((offsetCloudMapRowIndex <= lightFrom) || (offsetCloudMapRowIndex >= sunInFrontMin))
-                                                            && ((offsetCloudMapRowIndex <= entityWidth + lightFrom) && (offsetCloudMapRowIndex >= sunInFrontMin - entityWidth)) ?
+                            Graphics2D.DrawCharacter(systemLit && ((offsetCloudMapRowIndex <= cloudLineTop) || (offsetCloudMapRowIndex >= cloudLineBottom))
+                                                            && ((offsetCloudMapRowIndex <= entityWidth + cloudLineTop) && (offsetCloudMapRowIndex >= cloudLineBottom - entityWidth)) ?
                                                     (front ? litFrontCloudColour : litRearCloudColour) : (front ? dimFrontCloudColour : dimRearCloudColour),
-                                                    front ? (border ? '█' : '▓') : (border ? '▓' : '▒'),
-                                                    front ? (drawStartX + roleX) : (drawStartX + halfCloudMapWidth - roleX),
+                                                    front ? (interior ? '█' : '▓') : (interior ? '▓' : '▒'),
+                                                    front ? (drawStartX + column) : (drawStartX + halfCloudMapWidth - column),
                                                     drawStartY + z);
                         }
                     }
