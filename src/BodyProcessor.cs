@@ -558,7 +558,7 @@ namespace Game {
             // take back resources
             if (!GameState.buildUnlimited) {
                 for (int i = 0; i < buildTemplate.resources.GetLength(0); i++) {
-                    InventoryUtil.Take(GameState.inventory, buildTemplate.resources[i, 0], (short) buildTemplate.resources[i, 1]);
+                    InventoryUtil.Take(GameState.inventory, buildTemplate.resources[i, 0], buildTemplate.resources[i, 1]);
                 }
             }
             ProgramUtil.SetMessage(ProgramState.text.GetTileName(tile) + ProgramState.text.GetText("built"));
@@ -1041,10 +1041,10 @@ namespace Game {
                 i++;
             }
             if (random.Next(2) == 0) {
-                newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateUnknownName(), 8, (byte)0, random.Next(40, 180), random.Next(36) * 10, 
+                newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateUnknownName(), 8, 0, random.Next(40, 180), random.Next(36) * 10, 
                     true, 30, 4, 100);
             } else {
-                newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateUnknownName(), 9, (byte)0, random.Next(40, 180), random.Next(36) * 10, 
+                newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateUnknownName(), 9, 0, random.Next(40, 180), random.Next(36) * 10, 
                     false, 20, 100, 25);
             }
             // The array is copied a second time into a fresh array of the same length. Nothing
@@ -1072,11 +1072,11 @@ namespace Game {
                 newEntities[i] = currentEntity;
                 i++;
             }
-            newEntities[newEntities.Length - 3] = new Entity(LanguageUtil.GenerateVesselName(), 6, (byte)0, random.Next(40, 200), random.Next(36) * 10, 
+            newEntities[newEntities.Length - 3] = new Entity(LanguageUtil.GenerateVesselName(), 6, 0, random.Next(40, 200), random.Next(36) * 10, 
                 true, 0, 100, 100);
-            newEntities[newEntities.Length - 2] = new Entity(LanguageUtil.GenerateVesselName(), 6, (byte)0, random.Next(40, 200), random.Next(36) * 10, 
+            newEntities[newEntities.Length - 2] = new Entity(LanguageUtil.GenerateVesselName(), 6, 0, random.Next(40, 200), random.Next(36) * 10, 
                 true, 0, 100, 100);
-            newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateVesselName(), 6, (byte)0, random.Next(40, 200), random.Next(36) * 10, 
+            newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateVesselName(), 6, 0, random.Next(40, 200), random.Next(36) * 10, 
                 true, 0, 100, 100);
             system.entities = new Entity[newEntities.Length];
             i = 0;

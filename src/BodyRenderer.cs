@@ -141,7 +141,7 @@ namespace Game
                     quarterWidth = 8;
                     break;
                 default: // Invalid.
-                    Graphics2D.DrawText(ProgramState.text.GetText("invalid"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY);
+                    Graphics2D.DrawText(ProgramState.text.GetText("invalid"), ProgramState.midScreenX, ProgramState.midScreenY);
                     break;
             }
 
@@ -230,8 +230,8 @@ namespace Game
             {
                 case 1:
                 case 4:
-                    drawStartX = (int)ProgramState.midScreenX - halfEditableWidth - GameState.camPosX;
-                    drawStartY = (int)ProgramState.midScreenY - halfDepth - GameState.camPosZ;
+                    drawStartX = ProgramState.midScreenX - halfEditableWidth - GameState.camPosX;
+                    drawStartY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 
                     if (entity.type == 4)
                     {
@@ -283,8 +283,8 @@ namespace Game
                 case 3:
                     // Spheres show one hemisphere of editableWidth columns. So the start is offset
                     // by a full editableWidth rather than half.
-                    drawStartX = (int)ProgramState.midScreenX - editableWidth - GameState.camPosX;
-                    drawStartY = (int)ProgramState.midScreenY - halfDepth - GameState.camPosZ;
+                    drawStartX = ProgramState.midScreenX - editableWidth - GameState.camPosX;
+                    drawStartY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 
                     // These are the bounds of the lit longitude band, in map columns. For example,
                     // angle 0 and fullWidth 128 give top = 270/360*128 = 96 and bottom =
@@ -341,8 +341,8 @@ namespace Game
                     DrawExtraSphereLayer(entity, editableWidth, editableDepth, lightFrom, drawStartX, drawStartY, cloudLineTop, cloudLineBottom, fullWidth, groundColour);
                     break;
                 case 7:
-                    drawStartX = (int)ProgramState.midScreenX - halfEditableWidth - GameState.camPosX;
-                    drawStartY = (int)ProgramState.midScreenY - halfDepth - GameState.camPosZ;
+                    drawStartX = ProgramState.midScreenX - halfEditableWidth - GameState.camPosX;
+                    drawStartY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 
                     for (int x = 0; x < editableWidth; x++)
                     {
@@ -379,7 +379,7 @@ namespace Game
 
                     break;
                 default: // Invalid.
-                    Graphics2D.DrawText(ProgramState.text.GetText("invalid"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY);
+                    Graphics2D.DrawText(ProgramState.text.GetText("invalid"), ProgramState.midScreenX, ProgramState.midScreenY);
                     break;
             }
         }
@@ -546,8 +546,8 @@ namespace Game
                 int entityWidth = entity.GetWidth();
                 // The cloud box is centred on the body, with cloudTrimX and cloudTrimZ shifting
                 // it. The gas giant uses a trim of 64 to offset its wider sphere.
-                int drawStartX = (int)ProgramState.midScreenX - quarterCloudMapWidth - GameState.camPosX - cloudSphereSize + cloudTrimX;
-                int drawStartY = (int)ProgramState.midScreenY - halfCloudMapDepth - GameState.camPosZ + cloudTrimZ;
+                int drawStartX = ProgramState.midScreenX - quarterCloudMapWidth - GameState.camPosX - cloudSphereSize + cloudTrimX;
+                int drawStartY = ProgramState.midScreenY - halfCloudMapDepth - GameState.camPosZ + cloudTrimZ;
 
                 int cloudLineTop;
 
@@ -616,8 +616,8 @@ namespace Game
         {
             if (entity.type == 3 || entity.type == 2)
             {
-                int drawStartX = (int)ProgramState.midScreenX - entity.GetEditableWidth() - GameState.camPosX;
-                int drawStartY = (int)ProgramState.midScreenY - halfDepth - GameState.camPosZ;
+                int drawStartX = ProgramState.midScreenX - entity.GetEditableWidth() - GameState.camPosX;
+                int drawStartY = ProgramState.midScreenY - halfDepth - GameState.camPosZ;
 
                 Graphics2D.DrawCharacter(ProgramState.flash ? (short)4 : (short)1, ProgramState.flash ? (short)1 : (short)4, '◄', drawStartX - 2, drawStartY + halfDepth);
                 Graphics2D.DrawCharacter(ProgramState.flash ? (short)4 : (short)1, ProgramState.flash ? (short)1 : (short)4, '►', drawStartX + entity.GetEditableWidth() + 2, drawStartY + halfDepth);
@@ -638,7 +638,7 @@ namespace Game
                 }
                 else
                 {
-                    TileDrawUtil.DrawNormalAirTile(Constant.BUILD_MENU[(int)GameState.buildChoice].tile, drawX, drawY, 0, 0, true);
+                    TileDrawUtil.DrawNormalAirTile(Constant.BUILD_MENU[GameState.buildChoice].tile, drawX, drawY, 0, 0, true);
                 }
             }
             else
@@ -1139,8 +1139,8 @@ namespace Game
             // The box height grows with the menu length. Row 3 + i holds entry i, and the
             // instructions go two rows after the last entry.
             Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, ProgramState.screenWidth - 24, 1, ProgramState.screenWidth, 6 + Constant.BUILD_MENU.Length);
-            Graphics2D.DrawCharacter(4, '→', ProgramState.screenWidth - 23, 3 + (int)GameState.buildChoice);
-            Graphics2D.DrawCharacter(4, '←', ProgramState.screenWidth - 3, 3 + (int)GameState.buildChoice);
+            Graphics2D.DrawCharacter(4, '→', ProgramState.screenWidth - 23, 3 + GameState.buildChoice);
+            Graphics2D.DrawCharacter(4, '←', ProgramState.screenWidth - 3, 3 + GameState.buildChoice);
 
             Graphics2D.DrawText(ProgramState.text.GetText("buildMenu"), ProgramState.screenWidth - 23, 2, 'u');
 
@@ -1156,7 +1156,7 @@ namespace Game
 
         private void DrawBuildOverview()
         {
-            BuildTemplate buildTemplate = Constant.BUILD_MENU[(int)GameState.buildChoice];
+            BuildTemplate buildTemplate = Constant.BUILD_MENU[GameState.buildChoice];
 
             Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, 0, 1, 30, 20);
 
