@@ -69,9 +69,9 @@ namespace Game {
         }
 
         void GrabGroundAndAir(System system, Entity entity, int playerTileX, int playerTileZ) {
-            // Blueprint tiles (air 110) report a different status depending on whether the system
+            // Sunlight absorbers (air 110) report a different status depending on whether the system
             // type is one of 1, 7 or 3.
-            bool scanningBlueprint = system.type != 1 && system.type != 7 && system.type != 3;
+            bool systemLit = system.type != 1 && system.type != 7 && system.type != 3;
             int startXPos = 0, sizeXPos = entity.GetEditableWidth();
             // On two-sided bodies (types 2 and 3) only one half can be edited at a time. The flip
             // side picks the range [editableWidth, width) instead of [0, editableWidth).
@@ -99,7 +99,7 @@ namespace Game {
                         }
                         break;
                     case 110:
-                        if (scanningBlueprint) {
+                        if (systemLit) {
                             if (TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 101)) {
                                 GameState.transientAirStatus = 6;
                             } else {
@@ -503,35 +503,35 @@ namespace Game {
                     }
                 }
                 if (canAfford || GameState.buildUnlimited) {
-                    bool isWaterOrPassable; 
+                    bool canPlace; 
                     if (Constant.BUILD_MENU[GameState.buildChoice].tile == 105) {
                         // can only tillage minable ground
-                        isWaterOrPassable = TileUtil.TileIsMinable(GameState.transientGroundTile);
+                        canPlace = TileUtil.TileIsMinable(GameState.transientGroundTile);
                     } else if (Constant.BUILD_MENU[GameState.buildChoice].tile == 106) {
                         // can build irrigation anywhere
-                        isWaterOrPassable = true;
+                        canPlace = true;
                     } else {
                         // On body types 1 and 4, tiles that need no ground may also go where the
                         // ground is 0. Other bodies always need ground 98 or 99.
                         if (entity.type == 1 || entity.type == 4) {
                             if (TileUtil.RequiresGround(Constant.BUILD_MENU[GameState.buildChoice].tile)) {
-                                isWaterOrPassable = GameState.transientGroundTile == 98 ||
+                                canPlace = GameState.transientGroundTile == 98 ||
                                     GameState.transientGroundTile == 99;
                             } else {
-                                isWaterOrPassable = GameState.transientGroundTile == 0 ||
+                                canPlace = GameState.transientGroundTile == 0 ||
                                     GameState.transientGroundTile == 98 ||
                                     GameState.transientGroundTile == 99;
                             }
                         } else {
                             // air tiles can go onto passable ground (ie space ground)
-                            isWaterOrPassable = GameState.transientGroundTile == 98 ||
+                            canPlace = GameState.transientGroundTile == 98 ||
                                 GameState.transientGroundTile == 99;
                         }
                     }
                     // Whatever the ground rule is, the air tile must always be passable before
                     // anything can be placed.
-                    isWaterOrPassable &= TileUtil.TileIsPassable(GameState.transientAirTile);
-                    if (isWaterOrPassable) {
+                    canPlace &= TileUtil.TileIsPassable(GameState.transientAirTile);
+                    if (canPlace) {
                         beeper.BeepAcknowledge();
                         BuildTemplate(entity, playerTileX, playerTileZ, buildTemplate);
                     } else {
