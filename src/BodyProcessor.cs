@@ -86,11 +86,11 @@ namespace Game {
                 // as 0.
                 GameState.transientAirTile = entity.type != 7 ? entity.GetAirRaw(playerTileX, playerTileZ) : (byte) 0;
                 switch (GameState.transientAirTile) {
-                    case 121: 
+                    case Constant.TILE_DWELLING: 
                         if (TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 101) 
                             || TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 100) 
-                            || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, 94)
-                            || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, 122)) {
+                            || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, Constant.TILE_GARDEN)
+                            || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, Constant.TILE_BIOSPHERE)) {
                             // A status of 4 versus 3 reflects whether tile 121 touches ground
                             // 100/101 or air 94/122.
                             GameState.transientAirStatus = 4;
@@ -98,7 +98,7 @@ namespace Game {
                             GameState.transientAirStatus = 3;
                         }
                         break;
-                    case 110:
+                    case Constant.TILE_SUNLIGHT_ABSORBER:
                         if (systemLit) {
                             if (TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 101)) {
                                 GameState.transientAirStatus = 6;
@@ -109,7 +109,7 @@ namespace Game {
                             GameState.transientAirStatus = 5;
                         }
                         break;
-                    case 111:
+                    case Constant.TILE_EXPLOSION_CHAMBER:
                         if (TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 1)
                             || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, 1)) {
                             GameState.transientAirStatus = 8;
@@ -117,12 +117,12 @@ namespace Game {
                             GameState.transientAirStatus = 9;
                         }
                         break;
-                    case 105:
-                    case 106:
-                    case 107:
-                    case 108:
-                    case 112:
-                    case 113:
+                    case Constant.TILE_MINE:
+                    case Constant.TILE_EXTRACTOR:
+                    case Constant.TILE_REFINERY:
+                    case Constant.TILE_FACTORY:
+                    case Constant.TILE_INCINERATOR:
+                    case Constant.TILE_PICKER:
                         GameState.transientAirStatus = 2;
                         break;
                     case 87:
@@ -219,7 +219,7 @@ namespace Game {
                         if (GameState.transientGroundTile == 104 || GameState.transientAirTile == 104) {
                             Dock(inSystem, entity);
                         // Refuelling
-                        } else if (GameState.transientGroundTile == 126 || GameState.transientAirTile == 126) {
+                        } else if (GameState.transientGroundTile == Constant.TILE_CRYSTAL || GameState.transientAirTile == Constant.TILE_CRYSTAL) {
                             Refuel(entity);
                         }
                     // Look Up
@@ -336,7 +336,7 @@ namespace Game {
                 byte foundPlant = entity.GetAirRaw(x, z);
                 // Harvesting needs a non-passable air tile standing on ground 109. Everything else
                 // is rejected with a warning before any state changes.
-                if (TileUtil.TileIsPassable(foundPlant) || entity.GetGroundRaw(x, z) != 109) {
+                if (TileUtil.TileIsPassable(foundPlant) || entity.GetGroundRaw(x, z) != Constant.TILE_PARK) {
                     beeper.BeepError();
                     ProgramUtil.SetWarning(ProgramState.text.GetText("warnHarvest"));
                     return;
@@ -366,7 +366,7 @@ namespace Game {
             // recursing. Recursion depth grows with the size of the region, so a very large
             // connected yard means very deep recursion. Neighbours at x-1 or z-1 can be negative;
             // nothing here checks bounds before GetGroundRaw and floodFillMap are indexed.
-            if (entity.GetGroundRaw(x, z) != 109 || GameState.floodFillMap[x, z]) {
+            if (entity.GetGroundRaw(x, z) != Constant.TILE_PARK || GameState.floodFillMap[x, z]) {
                 return;
             }
             // The tile is marked before the neighbours are visited, so the fill never returns to
@@ -394,41 +394,41 @@ namespace Game {
 
         void Toggle(Entity entity, int x, int z) {
             switch (entity.GetAir(x, z)) {
-                case 105:
+                case Constant.TILE_MINE:
                     entity.SetAir(x, z, 89);
                     break;
-                case 106:
+                case Constant.TILE_EXTRACTOR:
                     entity.SetAir(x, z, 90);
                     break;
-                case 107:
+                case Constant.TILE_REFINERY:
                     entity.SetAir(x, z, 91);
                     break;
-                case 108:
+                case Constant.TILE_FACTORY:
                     entity.SetAir(x, z, 92);
                     break;
-                case 112:
+                case Constant.TILE_INCINERATOR:
                     entity.SetAir(x, z, 88);
                     break;
-                case 113:
+                case Constant.TILE_PICKER:
                     entity.SetAir(x, z, 87);
                     break;
                 case 89:
-                    entity.SetAir(x, z, 105);
+                    entity.SetAir(x, z, Constant.TILE_MINE);
                     break;
                 case 90:
-                    entity.SetAir(x, z, 106);
+                    entity.SetAir(x, z, Constant.TILE_EXTRACTOR);
                     break;
                 case 91:
-                    entity.SetAir(x, z, 107);
+                    entity.SetAir(x, z, Constant.TILE_REFINERY);
                     break;
                 case 92:
-                    entity.SetAir(x, z, 108);
+                    entity.SetAir(x, z, Constant.TILE_FACTORY);
                     break;
                 case 88:
-                    entity.SetAir(x, z, 112);
+                    entity.SetAir(x, z, Constant.TILE_INCINERATOR);
                     break;
                 case 87:
-                    entity.SetAir(x, z, 113);
+                    entity.SetAir(x, z, Constant.TILE_PICKER);
                     break;
             }
         }
@@ -504,10 +504,10 @@ namespace Game {
                 }
                 if (canAfford || GameState.buildUnlimited) {
                     bool canPlace; 
-                    if (Constant.BUILD_MENU[GameState.buildChoice].tile == 105) {
+                    if (Constant.BUILD_MENU[GameState.buildChoice].tile == Constant.TILE_MINE) {
                         // can only tillage minable ground
                         canPlace = TileUtil.TileIsMinable(GameState.transientGroundTile);
-                    } else if (Constant.BUILD_MENU[GameState.buildChoice].tile == 106) {
+                    } else if (Constant.BUILD_MENU[GameState.buildChoice].tile == Constant.TILE_EXTRACTOR) {
                         // can build irrigation anywhere
                         canPlace = true;
                     } else {
@@ -574,14 +574,14 @@ namespace Game {
         /// </summary>
         void CheckTileBuiltRatings(Entity entity, byte tile) {
             switch (tile) { 
-                case 122:
+                case Constant.TILE_BIOSPHERE:
                     GameUtil.ModifyEntityRating(entity, 0, 15);
                     GameUtil.ModifyEntityRating(entity, 1, 10);
                     break;
-                case 123:
+                case Constant.TILE_HOTEL:
                     GameUtil.ModifyEntityRating(entity, 1, 25);
                     break;
-                case 94:
+                case Constant.TILE_GARDEN:
                     GameUtil.ModifyEntityRating(entity, 1, 5);
                     break;
             }
@@ -589,14 +589,14 @@ namespace Game {
 
         void CheckTileDestroyedRatings(Entity entity, byte tile) {
             switch (tile) { 
-                case 122:
+                case Constant.TILE_BIOSPHERE:
                     GameUtil.ModifyEntityRating(entity, 0, -15);
                     GameUtil.ModifyEntityRating(entity, 1, -10);
                     break;
-                case 123:
+                case Constant.TILE_HOTEL:
                     GameUtil.ModifyEntityRating(entity, 1, -25);
                     break;
-                case 94:
+                case Constant.TILE_GARDEN:
                     GameUtil.ModifyEntityRating(entity, 1, -5);
                     break;
             }
