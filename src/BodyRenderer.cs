@@ -449,7 +449,7 @@ namespace Game
 
                     if ((airRaw != 15) && (airRaw != 0))
                     {
-                        if (airRaw == 93)
+                        if (airRaw == Constant.TILE_WALL)
                         {
                             bool neighbourLit;
 
@@ -459,16 +459,16 @@ namespace Game
                             switch (lightFrom)
                             {
                                 case 1:
-                                    neighbourLit = ((mapX != 0) && (entity.GetAirRaw(mapX - 1, z) == 93));
+                                    neighbourLit = ((mapX != 0) && (entity.GetAirRaw(mapX - 1, z) == Constant.TILE_WALL));
                                     break;
                                 case 2:
-                                    neighbourLit = ((mapX != totalWidth - 1) && (entity.GetAirRaw(mapX + 1, z) == 93));
+                                    neighbourLit = ((mapX != totalWidth - 1) && (entity.GetAirRaw(mapX + 1, z) == Constant.TILE_WALL));
                                     break;
                                 case 3:
-                                    neighbourLit = ((mapX == 0) || (entity.GetAirRaw(mapX - 1, z) != 93));
+                                    neighbourLit = ((mapX == 0) || (entity.GetAirRaw(mapX - 1, z) != Constant.TILE_WALL));
                                     break;
                                 default:
-                                    neighbourLit = ((mapX == totalWidth - 1) || (entity.GetAirRaw(mapX + 1, z) != 93));
+                                    neighbourLit = ((mapX == totalWidth - 1) || (entity.GetAirRaw(mapX + 1, z) != Constant.TILE_WALL));
                                     break;
                             }
 
@@ -682,16 +682,16 @@ namespace Game
 
             switch (tile)
             {
-                case 111:
+                case Constant.TILE_EXPLOSION_CHAMBER:
                     Graphics2D.SetBackgroundRaw(colour, drawX + 1, drawY);
                     Graphics2D.SetBackgroundRaw(colour, drawX - 1, drawY);
                     Graphics2D.SetBackgroundRaw(colour, drawX, drawY + 1);
                     Graphics2D.SetBackgroundRaw(colour, drawX, drawY - 1);
                     break;
-                case 106:
-                case 107:
-                case 108:
-                case 113:
+                case Constant.TILE_EXTRACTOR:
+                case Constant.TILE_REFINERY:
+                case Constant.TILE_FACTORY:
+                case Constant.TILE_PICKER:
                     for (int x = drawX - 2; x <= drawX + 2; x++)
                     {
                         for (int z = drawY - 2; z <= drawY + 2; z++)
@@ -700,8 +700,8 @@ namespace Game
                         }
                     }
                     break;
-                case 112:
-                case 124:
+                case Constant.TILE_INCINERATOR:
+                case Constant.TILE_LAB:
                     for (int x = drawX - 1; x <= drawX + 1; x++)
                     {
                         for (int z = drawY - 1; z <= drawY + 1; z++)
@@ -710,8 +710,8 @@ namespace Game
                         }
                     }
                     break;
-                case 109:
-                case 110:
+                case Constant.TILE_PARK:
+                case Constant.TILE_SUNLIGHT_ABSORBER:
                     break;
             }
         }
@@ -783,7 +783,7 @@ namespace Game
             {
                 Graphics2D.DrawText(ProgramState.text.GetText("deconstruct"), 1, ProgramState.screenHeight - 7, 't');
 
-                if (GameState.transientGroundTile == 109)
+                if (GameState.transientGroundTile == Constant.TILE_PARK)
                 {
                     Graphics2D.DrawText(ProgramState.text.GetText("collect"), 1, ProgramState.screenHeight - 6, 'l');
                 }
@@ -824,7 +824,7 @@ namespace Game
             {
                 Graphics2D.DrawText(ProgramState.text.GetText("dock"), 1, ProgramState.screenHeight - 5, 'k');
             }
-            if (GameState.transientGroundTile == 126 || GameState.transientAirTile == 126)
+            if (GameState.transientGroundTile == Constant.TILE_CRYSTAL || GameState.transientAirTile == Constant.TILE_CRYSTAL)
             {
                 Graphics2D.DrawText(ProgramState.text.GetText("refuel"), 1, ProgramState.screenHeight - 5);
             }
