@@ -48,7 +48,7 @@ namespace Game {
 		/// path and conduit are ground tiles and the wall is drawn as terrain, so they show as such.
 		/// </summary>
 		public static void DrawNormalAirTile(byte tile, int x, int y, int mapX, int mapZ, bool lit) {
-			if (tile == 93 || tile == 109 || tile == 192 || tile == 196) {
+			if (tile == Constant.TILE_WALL || tile == Constant.TILE_PARK || tile == Constant.TILE_PATH || tile == Constant.TILE_CONDUIT) {
 				DrawNormalGroundTile(tile, x, y, mapX, mapZ, 8, lit);
 			} else if (tile != 0 && tile != 15) {
 				GetAirLook(tile, mapX, mapZ, out char character, out short colour);
@@ -60,7 +60,7 @@ namespace Game {
 		/// One ground tile at a screen cell. The wall (air 93) is drawn as raised terrain.
 		/// </summary>
 		public static void DrawNormalGroundTile(byte tile, int x, int y, int mapX, int mapZ, short groundColour, bool lit) {
-			if (tile == 93) {
+			if (tile == Constant.TILE_WALL) {
 				Graphics2D.DrawCharacter(Shade(groundColour, lit), '█', x, y);
 				return;
 			}
@@ -105,7 +105,7 @@ namespace Game {
 			if (air == 0 || air == 15) {
 				return;
 			}
-			if (air == 93) {
+			if (air == Constant.TILE_WALL) {
 				Graphics2D.DrawCharacter(Shade(groundColour, lit), back, '█', screenX, screenY);
 				return;
 			}

@@ -22,9 +22,9 @@ namespace Game {
 		/// </summary>
 		public static bool AirTileTypeIsActive(byte air) {
 			switch (air) {
-				case 105: case 106: case 107: case 108:
-				case 110: case 111: case 112: case 113:
-				case 121: case 124: case 204: case 205: case 213:
+				case Constant.TILE_MINE: case Constant.TILE_EXTRACTOR: case Constant.TILE_REFINERY: case Constant.TILE_FACTORY:
+				case Constant.TILE_SUNLIGHT_ABSORBER: case Constant.TILE_EXPLOSION_CHAMBER: case Constant.TILE_INCINERATOR: case Constant.TILE_PICKER:
+				case Constant.TILE_DWELLING: case Constant.TILE_LAB: case 204: case 205: case 213:
 					return true;
 			}
 			return false;
@@ -81,7 +81,7 @@ namespace Game {
 		/// (97 along paths 192, anything else along conduits 196) and empties it.
 		/// </summary>
 		public static bool UseResource(Entity entity, int x, int z, byte resource, byte empty) {
-			byte carrier = resource == 97 ? (byte) 192 : (byte) 196;
+			byte carrier = resource == 97 ? Constant.TILE_PATH : Constant.TILE_CONDUIT;
 			int width = entity.GetWidth();
 			int depth = entity.GetEditableDepth();
 			bool[,] visited = new bool[width, depth];
@@ -129,7 +129,7 @@ namespace Game {
 		/// </summary>
 		public static bool TileCanBeToggled(byte air) {
 			switch (air) {
-				case 105: case 106: case 107: case 108: case 112: case 113:
+				case Constant.TILE_MINE: case Constant.TILE_EXTRACTOR: case Constant.TILE_REFINERY: case Constant.TILE_FACTORY: case Constant.TILE_INCINERATOR: case Constant.TILE_PICKER:
 				case 87: case 88: case 89: case 90: case 91: case 92:
 					return true;
 			}
@@ -171,20 +171,20 @@ namespace Game {
 		/// recipes are at the top of this file.
 		/// </summary>
 		public static byte FindSuperStructure(Entity entity, int x, int z) {
-			if (IsRing(entity, x, z, 3, 93, false) && entity.GetAir(x + 1, z + 1) == 108) {
+			if (IsRing(entity, x, z, 3, Constant.TILE_WALL, false) && entity.GetAir(x + 1, z + 1) == Constant.TILE_FACTORY) {
 				return 214;
 			}
 			byte centre = entity.GetAir(x + 2, z + 2);
-			if (centre == 126 && IsRing(entity, x, z, 5, 93, false)) {
+			if (centre == Constant.TILE_CRYSTAL && IsRing(entity, x, z, 5, Constant.TILE_WALL, false)) {
 				return 212;
 			}
-			if (centre == 111 && IsRing(entity, x, z, 5, 196, true)) {
+			if (centre == Constant.TILE_EXPLOSION_CHAMBER && IsRing(entity, x, z, 5, Constant.TILE_CONDUIT, true)) {
 				return 213;
 			}
-			if (centre == 122 && IsRing(entity, x, z, 5, 94, false)) {
+			if (centre == Constant.TILE_BIOSPHERE && IsRing(entity, x, z, 5, Constant.TILE_GARDEN, false)) {
 				return 215;
 			}
-			if (centre == 124 && IsRing(entity, x, z, 5, 110, false)) {
+			if (centre == Constant.TILE_LAB && IsRing(entity, x, z, 5, Constant.TILE_SUNLIGHT_ABSORBER, false)) {
 				return 216;
 			}
 			return 0;
@@ -220,7 +220,7 @@ namespace Game {
 		/// Park, path and conduit are laid as ground.
 		/// </summary>
 		static bool IsGroundTile(byte tile) {
-			return tile == 109 || tile == 192 || tile == 196;
+			return tile == Constant.TILE_PARK || tile == Constant.TILE_PATH || tile == Constant.TILE_CONDUIT;
 		}
 
 		static bool IsRing(Entity entity, int x, int z, int size, byte tile, bool ground) {
