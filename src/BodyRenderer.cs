@@ -387,11 +387,11 @@ namespace Game
         // Sometimes special tiles.
         private void DrawExtraFlatLayer(Entity entity, int editableWidth, int height, int drawX, int drawY, short groundColour)
         {
-            for (int z = 0; z < editableWidth; z++)
+            for (int x = 0; x < editableWidth; x++)
             {
-                for (int x = 0; x < height; x++)
+                for (int z = 0; z < height; z++)
                 {
-                    byte airRaw = entity.GetAirRaw(z, x);
+                    byte airRaw = entity.GetAirRaw(x, z);
 
                     if ((airRaw != 15) && (airRaw != 0))
                     {
@@ -403,7 +403,7 @@ namespace Game
                             case 215:
                             case 216:
                             case 217:
-                                TileDrawUtil.DrawSpecialAirTile(airRaw, drawX + z, drawY + x, groundColour, false);
+                                TileDrawUtil.DrawSpecialAirTile(airRaw, drawX + x, drawY + z, groundColour, false);
                                 // The beam is drawn only while energyFunnelFired is positive. It
                                 // is drawn once for each special tile present, all from the same
                                 // start point.
