@@ -69,9 +69,9 @@ namespace Game {
         }
 
         void GrabGroundAndAir(System system, Entity entity, int playerTileX, int playerTileZ) {
-            // Blueprint tiles (air 110) report a different status depending on whether the system
+            // Sunlight absorbers (air 110) report a different status depending on whether the system
             // type is one of 1, 7 or 3.
-            bool scanningBlueprint = system.type != 1 && system.type != 7 && system.type != 3;
+            bool systemLit = system.type != 1 && system.type != 7 && system.type != 3;
             int startXPos = 0, sizeXPos = entity.GetEditableWidth();
             // On two-sided bodies (types 2 and 3) only one half can be edited at a time. The flip
             // side picks the range [editableWidth, width) instead of [0, editableWidth).
@@ -86,11 +86,11 @@ namespace Game {
                 // as 0.
                 GameState.transientAirTile = entity.type != 7 ? entity.GetAirRaw(playerTileX, playerTileZ) : (byte) 0;
                 switch (GameState.transientAirTile) {
-                    case 121: 
+                    case Constant.TILE_DWELLING: 
                         if (TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 101) 
                             || TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 100) 
-                            || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, 94)
-                            || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, 122)) {
+                            || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, Constant.TILE_GARDEN)
+                            || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, Constant.TILE_BIOSPHERE)) {
                             // A status of 4 versus 3 reflects whether tile 121 touches ground
                             // 100/101 or air 94/122.
                             GameState.transientAirStatus = 4;
@@ -98,8 +98,8 @@ namespace Game {
                             GameState.transientAirStatus = 3;
                         }
                         break;
-                    case 110:
-                        if (scanningBlueprint) {
+                    case Constant.TILE_SUNLIGHT_ABSORBER:
+                        if (systemLit) {
                             if (TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 101)) {
                                 GameState.transientAirStatus = 6;
                             } else {
@@ -109,7 +109,7 @@ namespace Game {
                             GameState.transientAirStatus = 5;
                         }
                         break;
-                    case 111:
+                    case Constant.TILE_EXPLOSION_CHAMBER:
                         if (TileUtil.TileIsAdjacentToGround(entity, playerTileX, playerTileZ, 1)
                             || TileUtil.TileIsAdjacentToAir(entity, playerTileX, playerTileZ, 1)) {
                             GameState.transientAirStatus = 8;
@@ -117,12 +117,12 @@ namespace Game {
                             GameState.transientAirStatus = 9;
                         }
                         break;
-                    case 105:
-                    case 106:
-                    case 107:
-                    case 108:
-                    case 112:
-                    case 113:
+                    case Constant.TILE_MINE:
+                    case Constant.TILE_EXTRACTOR:
+                    case Constant.TILE_REFINERY:
+                    case Constant.TILE_FACTORY:
+                    case Constant.TILE_INCINERATOR:
+                    case Constant.TILE_PICKER:
                         GameState.transientAirStatus = 2;
                         break;
                     case 87:
@@ -219,7 +219,7 @@ namespace Game {
                         if (GameState.transientGroundTile == 104 || GameState.transientAirTile == 104) {
                             Dock(inSystem, entity);
                         // Refuelling
-                        } else if (GameState.transientGroundTile == 126 || GameState.transientAirTile == 126) {
+                        } else if (GameState.transientGroundTile == Constant.TILE_CRYSTAL || GameState.transientAirTile == Constant.TILE_CRYSTAL) {
                             Refuel(entity);
                         }
                     // Look Up
@@ -336,7 +336,7 @@ namespace Game {
                 byte foundPlant = entity.GetAirRaw(x, z);
                 // Harvesting needs a non-passable air tile standing on ground 109. Everything else
                 // is rejected with a warning before any state changes.
-                if (TileUtil.TileIsPassable(foundPlant) || entity.GetGroundRaw(x, z) != 109) {
+                if (TileUtil.TileIsPassable(foundPlant) || entity.GetGroundRaw(x, z) != Constant.TILE_PARK) {
                     beeper.BeepError();
                     ProgramUtil.SetWarning(ProgramState.text.GetText("warnHarvest"));
                     return;
@@ -366,7 +366,7 @@ namespace Game {
             // recursing. Recursion depth grows with the size of the region, so a very large
             // connected yard means very deep recursion. Neighbours at x-1 or z-1 can be negative;
             // nothing here checks bounds before GetGroundRaw and floodFillMap are indexed.
-            if (entity.GetGroundRaw(x, z) != 109 || GameState.floodFillMap[x, z]) {
+            if (entity.GetGroundRaw(x, z) != Constant.TILE_PARK || GameState.floodFillMap[x, z]) {
                 return;
             }
             // The tile is marked before the neighbours are visited, so the fill never returns to
@@ -394,41 +394,41 @@ namespace Game {
 
         void Toggle(Entity entity, int x, int z) {
             switch (entity.GetAir(x, z)) {
-                case 105:
+                case Constant.TILE_MINE:
                     entity.SetAir(x, z, 89);
                     break;
-                case 106:
+                case Constant.TILE_EXTRACTOR:
                     entity.SetAir(x, z, 90);
                     break;
-                case 107:
+                case Constant.TILE_REFINERY:
                     entity.SetAir(x, z, 91);
                     break;
-                case 108:
+                case Constant.TILE_FACTORY:
                     entity.SetAir(x, z, 92);
                     break;
-                case 112:
+                case Constant.TILE_INCINERATOR:
                     entity.SetAir(x, z, 88);
                     break;
-                case 113:
+                case Constant.TILE_PICKER:
                     entity.SetAir(x, z, 87);
                     break;
                 case 89:
-                    entity.SetAir(x, z, 105);
+                    entity.SetAir(x, z, Constant.TILE_MINE);
                     break;
                 case 90:
-                    entity.SetAir(x, z, 106);
+                    entity.SetAir(x, z, Constant.TILE_EXTRACTOR);
                     break;
                 case 91:
-                    entity.SetAir(x, z, 107);
+                    entity.SetAir(x, z, Constant.TILE_REFINERY);
                     break;
                 case 92:
-                    entity.SetAir(x, z, 108);
+                    entity.SetAir(x, z, Constant.TILE_FACTORY);
                     break;
                 case 88:
-                    entity.SetAir(x, z, 112);
+                    entity.SetAir(x, z, Constant.TILE_INCINERATOR);
                     break;
                 case 87:
-                    entity.SetAir(x, z, 113);
+                    entity.SetAir(x, z, Constant.TILE_PICKER);
                     break;
             }
         }
@@ -503,35 +503,35 @@ namespace Game {
                     }
                 }
                 if (canAfford || GameState.buildUnlimited) {
-                    bool isWaterOrPassable; 
-                    if (Constant.BUILD_MENU[GameState.buildChoice].tile == 105) {
+                    bool canPlace; 
+                    if (Constant.BUILD_MENU[GameState.buildChoice].tile == Constant.TILE_MINE) {
                         // can only tillage minable ground
-                        isWaterOrPassable = TileUtil.TileIsMinable(GameState.transientGroundTile);
-                    } else if (Constant.BUILD_MENU[GameState.buildChoice].tile == 106) {
+                        canPlace = TileUtil.TileIsMinable(GameState.transientGroundTile);
+                    } else if (Constant.BUILD_MENU[GameState.buildChoice].tile == Constant.TILE_EXTRACTOR) {
                         // can build irrigation anywhere
-                        isWaterOrPassable = true;
+                        canPlace = true;
                     } else {
                         // On body types 1 and 4, tiles that need no ground may also go where the
                         // ground is 0. Other bodies always need ground 98 or 99.
                         if (entity.type == 1 || entity.type == 4) {
                             if (TileUtil.RequiresGround(Constant.BUILD_MENU[GameState.buildChoice].tile)) {
-                                isWaterOrPassable = GameState.transientGroundTile == 98 ||
+                                canPlace = GameState.transientGroundTile == 98 ||
                                     GameState.transientGroundTile == 99;
                             } else {
-                                isWaterOrPassable = GameState.transientGroundTile == 0 ||
+                                canPlace = GameState.transientGroundTile == 0 ||
                                     GameState.transientGroundTile == 98 ||
                                     GameState.transientGroundTile == 99;
                             }
                         } else {
                             // air tiles can go onto passable ground (ie space ground)
-                            isWaterOrPassable = GameState.transientGroundTile == 98 ||
+                            canPlace = GameState.transientGroundTile == 98 ||
                                 GameState.transientGroundTile == 99;
                         }
                     }
                     // Whatever the ground rule is, the air tile must always be passable before
                     // anything can be placed.
-                    isWaterOrPassable &= TileUtil.TileIsPassable(GameState.transientAirTile);
-                    if (isWaterOrPassable) {
+                    canPlace &= TileUtil.TileIsPassable(GameState.transientAirTile);
+                    if (canPlace) {
                         beeper.BeepAcknowledge();
                         BuildTemplate(entity, playerTileX, playerTileZ, buildTemplate);
                     } else {
@@ -558,7 +558,7 @@ namespace Game {
             // take back resources
             if (!GameState.buildUnlimited) {
                 for (int i = 0; i < buildTemplate.resources.GetLength(0); i++) {
-                    InventoryUtil.Take(GameState.inventory, buildTemplate.resources[i, 0], (short) buildTemplate.resources[i, 1]);
+                    InventoryUtil.Take(GameState.inventory, buildTemplate.resources[i, 0], buildTemplate.resources[i, 1]);
                 }
             }
             ProgramUtil.SetMessage(ProgramState.text.GetTileName(tile) + ProgramState.text.GetText("built"));
@@ -574,14 +574,14 @@ namespace Game {
         /// </summary>
         void CheckTileBuiltRatings(Entity entity, byte tile) {
             switch (tile) { 
-                case 122:
+                case Constant.TILE_BIOSPHERE:
                     GameUtil.ModifyEntityRating(entity, 0, 15);
                     GameUtil.ModifyEntityRating(entity, 1, 10);
                     break;
-                case 123:
+                case Constant.TILE_HOTEL:
                     GameUtil.ModifyEntityRating(entity, 1, 25);
                     break;
-                case 94:
+                case Constant.TILE_GARDEN:
                     GameUtil.ModifyEntityRating(entity, 1, 5);
                     break;
             }
@@ -589,14 +589,14 @@ namespace Game {
 
         void CheckTileDestroyedRatings(Entity entity, byte tile) {
             switch (tile) { 
-                case 122:
+                case Constant.TILE_BIOSPHERE:
                     GameUtil.ModifyEntityRating(entity, 0, -15);
                     GameUtil.ModifyEntityRating(entity, 1, -10);
                     break;
-                case 123:
+                case Constant.TILE_HOTEL:
                     GameUtil.ModifyEntityRating(entity, 1, -25);
                     break;
-                case 94:
+                case Constant.TILE_GARDEN:
                     GameUtil.ModifyEntityRating(entity, 1, -5);
                     break;
             }
@@ -1041,10 +1041,10 @@ namespace Game {
                 i++;
             }
             if (random.Next(2) == 0) {
-                newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateUnknownName(), 8, (byte)0, random.Next(40, 180), random.Next(36) * 10, 
+                newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateUnknownName(), 8, 0, random.Next(40, 180), random.Next(36) * 10, 
                     true, 30, 4, 100);
             } else {
-                newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateUnknownName(), 9, (byte)0, random.Next(40, 180), random.Next(36) * 10, 
+                newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateUnknownName(), 9, 0, random.Next(40, 180), random.Next(36) * 10, 
                     false, 20, 100, 25);
             }
             // The array is copied a second time into a fresh array of the same length. Nothing
@@ -1072,11 +1072,11 @@ namespace Game {
                 newEntities[i] = currentEntity;
                 i++;
             }
-            newEntities[newEntities.Length - 3] = new Entity(LanguageUtil.GenerateVesselName(), 6, (byte)0, random.Next(40, 200), random.Next(36) * 10, 
+            newEntities[newEntities.Length - 3] = new Entity(LanguageUtil.GenerateVesselName(), 6, 0, random.Next(40, 200), random.Next(36) * 10, 
                 true, 0, 100, 100);
-            newEntities[newEntities.Length - 2] = new Entity(LanguageUtil.GenerateVesselName(), 6, (byte)0, random.Next(40, 200), random.Next(36) * 10, 
+            newEntities[newEntities.Length - 2] = new Entity(LanguageUtil.GenerateVesselName(), 6, 0, random.Next(40, 200), random.Next(36) * 10, 
                 true, 0, 100, 100);
-            newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateVesselName(), 6, (byte)0, random.Next(40, 200), random.Next(36) * 10, 
+            newEntities[newEntities.Length - 1] = new Entity(LanguageUtil.GenerateVesselName(), 6, 0, random.Next(40, 200), random.Next(36) * 10, 
                 true, 0, 100, 100);
             system.entities = new Entity[newEntities.Length];
             i = 0;
