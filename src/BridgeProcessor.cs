@@ -190,7 +190,7 @@ namespace Game
 			{
 				this.BeamOut();
 			}
-			else if (this.input.gKey == true && GameState.bodyAvailable == true && AttributeUtil.Contains(GameState.addons, 1) && currentEntity != null && currentEntity.type == 5)
+			else if (this.input.gKey == true && GameState.bodyAvailable == true && AttributeUtil.Contains(GameState.addons, Addon.TRACTOR) && currentEntity != null && currentEntity.type == 5)
 			{
 				this.Grab(currentEntity);
 			}
@@ -377,10 +377,10 @@ namespace Game
 			GameState.systems[GameState.inSystem].entities[GameState.inEntity] = null;
 			// A 1 in 10 chance gives collectible 242 instead of loot, and only if it is not
 			// already owned.
-			if (AttributeUtil.Contains(GameState.collectibles, 242) == false && this.random.Next(10) == 0)
+			if (AttributeUtil.Contains(GameState.collectibles, Constant.ITEM_RECORD) == false && this.random.Next(10) == 0)
 			{
-				AttributeUtil.Add(GameState.collectibles, 242);
-				ProgramUtil.SetMessage(ProgramState.text.GetText("collectedCollectible") + ProgramState.text.GetTileName(242));
+				AttributeUtil.Add(GameState.collectibles, Constant.ITEM_RECORD);
+				ProgramUtil.SetMessage(ProgramState.text.GetText("collectedCollectible") + ProgramState.text.GetTileName(Constant.ITEM_RECORD));
 				GameState.headline = ProgramState.text.GetText("eventCollectible") + currentEntity.name;
 			}
 			else

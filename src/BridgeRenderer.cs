@@ -186,7 +186,7 @@ namespace Game
 								byte tile = inEntity.GetGroundRaw(i, j);
 								// Empty tiles (0) are skipped. The edge detail needs both the
 								// system check and the neighbour flag.
-								if (tile > 0) { TileDrawUtil.DrawAirOnGround(inEntity, tile, 134, x, y, i, j, i, detailed & nextNull, 8); }
+								if (tile > 0) { TileDrawUtil.DrawAirOnGround(inEntity, tile, Constant.ITEM_PLATING, x, y, i, j, i, detailed & nextNull, 8); }
 							}
 						}
 

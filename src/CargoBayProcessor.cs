@@ -176,10 +176,10 @@ namespace Game
 							GameState.headline = ProgramState.text.GetText("eventColony") + entity.name;
 						}
 						GameUtil.ModifyEntityRating(entity, 1, 25);
-						entity.SetAirRaw(x, z, 121);
+						entity.SetAirRaw(x, z, Constant.TILE_DWELLING);
 						InventoryUtil.Take(GameState.inventory, (byte)GameState.inventory[GameState.cargoChoice, 0]);
 					}
-					else if (entity.GetAirRaw(x, z) == 113 || entity.GetAirRaw(x, z) == 87)
+					else if (entity.GetAirRaw(x, z) == Constant.TILE_PICKER || entity.GetAirRaw(x, z) == 87)
 					{
 						entity.SetGroundRaw(x, z, (byte)GameState.inventory[GameState.cargoChoice, 0]);
 						InventoryUtil.Take(GameState.inventory, (byte)GameState.inventory[GameState.cargoChoice, 0]);

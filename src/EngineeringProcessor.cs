@@ -148,12 +148,12 @@ namespace Game
 			// Storage is capped at 15. At the cap the key does nothing, with no beep or warning.
 			if (GameState.maxPetroop < 15)
 			{
-				if (InventoryUtil.GetAmount(GameState.inventory, 130) >= 10 || GameState.buildUnlimited == true)
+				if (InventoryUtil.GetAmount(GameState.inventory, Constant.ITEM_FLUFF) >= 10 || GameState.buildUnlimited == true)
 				{
 					beeper.BeepAcknowledge();
 					if (GameState.buildUnlimited == false)
 					{
-						InventoryUtil.Take(GameState.inventory, 130, 10);
+						InventoryUtil.Take(GameState.inventory, Constant.ITEM_FLUFF, 10);
 					}
 					GameState.maxPetroop++;
 					ProgramUtil.SetMessage(ProgramState.text.GetText("petroopUpgradeSuccess"));
@@ -171,12 +171,12 @@ namespace Game
 			if (GameState.petroop < GameState.maxPetroop)
 			{
 				// Each unit of fuel costs 10 of item 138; nothing happens once the tank is full.
-				if (InventoryUtil.GetAmount(GameState.inventory, 138) >= 10 || GameState.buildUnlimited == true)
+				if (InventoryUtil.GetAmount(GameState.inventory, Constant.ITEM_FUEL) >= 10 || GameState.buildUnlimited == true)
 				{
 					beeper.BeepAcknowledge();
 					if (GameState.buildUnlimited == false)
 					{
-						InventoryUtil.Take(GameState.inventory, 138, 10);
+						InventoryUtil.Take(GameState.inventory, Constant.ITEM_FUEL, 10);
 					}
 					GameState.petroop++;
 					ProgramUtil.SetMessage(ProgramState.text.GetText("fuelConvertSuccess"));

@@ -122,13 +122,13 @@ internal class EngineeringRenderer
 		if (GameState.maxPetroop < 15)
 		{
 			Graphics2D.DrawText(ProgramState.text.GetText("upgradePetroop"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 14, 'u');
-			Graphics2D.DrawText("(" + ProgramState.text.GetTileName(130) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 15);
+			Graphics2D.DrawText("(" + ProgramState.text.GetTileName(Constant.ITEM_FLUFF) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 15);
 		}
 		// Converting fuel is offered only when the tank is below max.
 		if (GameState.petroop < GameState.maxPetroop)
 		{
 			Graphics2D.DrawText(ProgramState.text.GetText("convertFuel"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 16, 'f');
-			Graphics2D.DrawText("(" + ProgramState.text.GetTileName(138) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 17);
+			Graphics2D.DrawText("(" + ProgramState.text.GetTileName(Constant.ITEM_FUEL) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 17);
 		}
 		if (GameState.destructionSystemOn && GameState.destructionCountdown > 0)
 		{

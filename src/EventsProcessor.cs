@@ -71,7 +71,7 @@ namespace Game
 			// Needs ground at the cell and an air value below 240, so that cells already at 240 or
 			// above are never overwritten.
 			if (randomEntity.GetGroundRaw (chooseX, chooseY) > 0 && randomEntity.GetAirRaw (chooseX, chooseY) < 240) {
-				randomEntity.SetAirRaw (chooseX, chooseY, 47);
+				randomEntity.SetAirRaw (chooseX, chooseY, Constant.ITEM_METEOR);
 				return true;
 			}
 			return false;

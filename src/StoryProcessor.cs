@@ -53,11 +53,11 @@ namespace Game
 
 		private bool Story1Complete ()
 		{
-			return (InventoryUtil.GetAmount (GameState.inventory, 129) >= 4
-			&& InventoryUtil.GetAmount (GameState.inventory, 133) >= 4
-			&& InventoryUtil.GetAmount (GameState.inventory, 38) >= 3
-			&& InventoryUtil.GetAmount (GameState.inventory, 143) >= 1
-			&& InventoryUtil.GetAmount (GameState.inventory, 128) >= 1);
+			return (InventoryUtil.GetAmount (GameState.inventory, Constant.ITEM_JUICE) >= 4
+			&& InventoryUtil.GetAmount (GameState.inventory, Constant.ITEM_CRAYONS) >= 4
+			&& InventoryUtil.GetAmount (GameState.inventory, Constant.ITEM_IRD_BAR) >= 3
+			&& InventoryUtil.GetAmount (GameState.inventory, Constant.ITEM_STIFF_FIBRES) >= 1
+			&& InventoryUtil.GetAmount (GameState.inventory, Constant.ITEM_LIFE_FORMS) >= 1);
 		}
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace Game
 				if (entity.type == 1 || entity.type == 2 || entity.type == 3 || entity.type == 4) {
 					for (int x = 0; x < entity.GetWidth (); x++) {
 						for (int y = 0; y < entity.GetEditableDepth (); y++) {
-							if (entity.GetAirRaw (x, y) == 105) {
+							if (entity.GetAirRaw (x, y) == Constant.TILE_MINE) {
 								hasEngines = true;
 								byte ground = entity.GetGroundRaw (x, y);
 								// Fuel counts only when it is under an engine cell: ground 2 to 10
@@ -120,7 +120,7 @@ namespace Game
 				if (entity.type == 1 || entity.type == 2 || entity.type == 3 || entity.type == 4) {
 					for (int x = 0; x < entity.GetWidth (); x++) {
 						for (int y = 0; y < entity.GetEditableDepth (); y++) {
-							if (entity.GetAirRaw (x, y) == 107) {
+							if (entity.GetAirRaw (x, y) == Constant.TILE_REFINERY) {
 								hasRefinery = true;
 							}
 						}
