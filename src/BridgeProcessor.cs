@@ -589,9 +589,7 @@ namespace Game
 					if (GameState.drawEvasion)
 					{
 						GameState.evasionAngle = ProgramUtil.WrapValue(GameState.evasionAngle + 18);
-						// 0.017453292519943295 is pi/180, converting degrees to radians for
-						// Math.Sin.
-						GameState.bridgeDrawOffsetX = (short)(ProgramState.midScreenX + (double)(Math.Sin(GameState.evasionAngle * 0.017453292519943295) * 5));
+						GameState.bridgeDrawOffsetX = (short)(ProgramState.midScreenX + (double)(Math.Sin(GameState.evasionAngle * Constant.DEGREES_TO_RADIANS) * 5));
 					}
 					GameState.encounterCountdown--;
 				}

@@ -223,8 +223,8 @@ namespace Game
             int ran = random.Next(8) * 45;
             // The entry angle is a multiple of 45 degrees, so the ship starts on one of eight
             // points on a circle of radius 128; for example 90 degrees gives X 128 and Z 0.
-            GameState.systemPosX = (int)(128 * Math.Sin(ran * 0.017453292519943295));
-            GameState.systemPosZ = (int)(128 * Math.Cos(ran * 0.017453292519943295));
+            GameState.systemPosX = (int)(128 * Math.Sin(ran * Constant.DEGREES_TO_RADIANS));
+            GameState.systemPosZ = (int)(128 * Math.Cos(ran * Constant.DEGREES_TO_RADIANS));
 
             // Welcome transmissions and the visit count happen on the first entry only, because
             // visited is set straight after.

@@ -368,8 +368,8 @@ namespace Game
                         {
                             // The orbit is an ellipse twice as wide as it is tall; for orbit size
                             // 5 at angle 0 the point is 10 units to the side of the body.
-                            int orbitPosX = (int)(Math.Cos(GameState.orbitAngle * 0.017453292519943295) * orbitSize * 2);
-                            int orbitPosZ = (int)(Math.Sin(GameState.orbitAngle * 0.017453292519943295) * orbitSize);
+                            int orbitPosX = (int)(Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize * 2);
+                            int orbitPosZ = (int)(Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * orbitSize);
 
                             GameState.bodyAvailable = true;
 
@@ -462,8 +462,8 @@ namespace Game
                                 // Other entities sit on an ellipse half as tall as wide, set only
                                 // by angle and distance, so their positions are recomputed every
                                 // tick.
-                                entity.x = (int)(Math.Sin(entity.angle * 0.017453292519943295) * entity.distance);
-                                entity.z = (int)(-Math.Cos(entity.angle * 0.017453292519943295) * 0.5 * entity.distance);
+                                entity.x = (int)(Math.Sin(entity.angle * Constant.DEGREES_TO_RADIANS) * entity.distance);
+                                entity.z = (int)(-Math.Cos(entity.angle * Constant.DEGREES_TO_RADIANS) * 0.5 * entity.distance);
                             }
                         }
                         curr++;
@@ -479,8 +479,8 @@ namespace Game
                 // size.
                 if (!onOrbit)
                 {
-                    int orbitPosX = (int)(Math.Cos(GameState.orbitAngle * 0.017453292519943295) * systemOrbitSize * 2);
-                    int orbitPosZ = (int)(Math.Sin(GameState.orbitAngle * 0.017453292519943295) * systemOrbitSize);
+                    int orbitPosX = (int)(Math.Cos(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize * 2);
+                    int orbitPosZ = (int)(Math.Sin(GameState.orbitAngle * Constant.DEGREES_TO_RADIANS) * systemOrbitSize);
 
                     // Set true even with no body, so zooming in is tried and does nothing when no
                     // body is found.
@@ -510,14 +510,14 @@ namespace Game
                     int dir = random.Next(360);
                     // Type 1 emits fast dust every tick from a point on a 30 by 15 ellipse, moving
                     // roughly at right angles to its start direction.
-                    EmitDustParticle((int)(Math.Sin(dir * 0.017453292519943295) * 30.0), (int)(Math.Cos(dir * 0.017453292519943295) * 15.0), (float)(Math.Sin((dir + 80 + random.Next(20)) * 0.017453292519943295) * 1.5), (float)(Math.Cos((dir + 80 + random.Next(20)) * 0.017453292519943295) * 1.5), 500, random.Next(2) == 0 ? (short)7 : (short)8);
+                    EmitDustParticle((int)(Math.Sin(dir * Constant.DEGREES_TO_RADIANS) * 30.0), (int)(Math.Cos(dir * Constant.DEGREES_TO_RADIANS) * 15.0), (float)(Math.Sin((dir + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5), (float)(Math.Cos((dir + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 1.5), 500, random.Next(2) == 0 ? (short)7 : (short)8);
                 }
                 else if (inSystem.type == 3)
                 {
                     if (random.Next(20) == 0)
                     {
                         int dir = random.Next(360);
-                        EmitDustParticle((int)(Math.Sin(dir * 0.017453292519943295) * 30.0), (int)(Math.Cos(dir * 0.017453292519943295) * 15.0), (float)(Math.Sin((dir + 80 + random.Next(20)) * 0.017453292519943295) * 0.2f), (float)(Math.Cos((dir + 80 + random.Next(20)) * 0.017453292519943295) * 0.2f), 500, random.Next(2) == 0 ? (short)7 : (short)8);
+                        EmitDustParticle((int)(Math.Sin(dir * Constant.DEGREES_TO_RADIANS) * 30.0), (int)(Math.Cos(dir * Constant.DEGREES_TO_RADIANS) * 15.0), (float)(Math.Sin((dir + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2f), (float)(Math.Cos((dir + 80 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2f), 500, random.Next(2) == 0 ? (short)7 : (short)8);
                     }
                 }
                 else
@@ -530,7 +530,7 @@ namespace Game
 
                         if (entity != null && entity.type != 6)
                         {
-                            EmitDustParticle(entity.x, entity.z, (float)(Math.Sin((entity.angle - 130 + random.Next(20)) * 0.017453292519943295) * 0.2f), (float)(-Math.Cos((entity.angle - 130 + random.Next(20)) * 0.017453292519943295) * 0.2f), 500, random.Next(2) == 0 ? (short)7 : (short)8);
+                            EmitDustParticle(entity.x, entity.z, (float)(Math.Sin((entity.angle - 130 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2f), (float)(-Math.Cos((entity.angle - 130 + random.Next(20)) * Constant.DEGREES_TO_RADIANS) * 0.2f), 500, random.Next(2) == 0 ? (short)7 : (short)8);
                         }
                     }
 
@@ -761,13 +761,13 @@ namespace Game
                         // Types 1 and 3 push a hundred times harder than other systems.
                         if (inSystem.type == 1 || inSystem.type == 3)
                         {
-                            dustParticle.vx += (float)(Math.Sin(dir * 0.017453292519943295) * diff * diff * 0.00001f);
-                            dustParticle.vy += (float)(Math.Cos(dir * 0.017453292519943295) * diff * diff * 0.00001f);
+                            dustParticle.vx += (float)(Math.Sin(dir * Constant.DEGREES_TO_RADIANS) * diff * diff * 0.00001f);
+                            dustParticle.vy += (float)(Math.Cos(dir * Constant.DEGREES_TO_RADIANS) * diff * diff * 0.00001f);
                         }
                         else
                         {
-                            dustParticle.vx += (float)(Math.Sin(dir * 0.017453292519943295) * diff * diff * 0.0000001f);
-                            dustParticle.vy += (float)(Math.Cos(dir * 0.017453292519943295) * diff * diff * 0.0000001f);
+                            dustParticle.vx += (float)(Math.Sin(dir * Constant.DEGREES_TO_RADIANS) * diff * diff * 0.0000001f);
+                            dustParticle.vy += (float)(Math.Cos(dir * Constant.DEGREES_TO_RADIANS) * diff * diff * 0.0000001f);
                         }
                     }
                 }
@@ -854,8 +854,8 @@ namespace Game
         {
             // Corona particles start at a random point on an ellipse half as tall as wide.
             int ran = random.Next(360);
-            int x = (int)(Math.Cos(ran * 0.017453292519943295) * radius);
-            int z = (int)(Math.Sin(ran * 0.017453292519943295) * radius * 0.5);
+            int x = (int)(Math.Cos(ran * Constant.DEGREES_TO_RADIANS) * radius);
+            int z = (int)(Math.Sin(ran * Constant.DEGREES_TO_RADIANS) * radius * 0.5);
 
             if (GameState.coronaParticles[GameState.lastCoronaParticle] == null)
             {

@@ -328,7 +328,7 @@ namespace Game
                         break;
                     }
                     // A chain of five spheres spaced 3 columns apart. Each is shifted vertically
-                    // by sin(wormAngle + 30°·k), where 0.01745… converts degrees to radians, so
+                    // by sin(wormAngle + 30°·k), so
                     // the chain forms a wave that moves as wormAngle changes. Adding 0.5 before
                     // the int cast rounds toward +∞ at half steps. For example, sin(90°) = 1 gives
                     // +1.5 and truncates to +1. The markers span -5 to +16 to bracket the whole
@@ -344,10 +344,10 @@ namespace Game
                         SpaceDrawUtil.DrawSphere(12, 4, screenPosX, screenPosY, 3, entity.angle, entity.distance / 10);
                         // The head sphere has no offset, so each following segment's vertical
                         // shift is measured from it.
-                        SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 3, (int)(screenPosY + Math.Sin((GameState.wormAngle + 30f) * 0.017453292519943295) + 0.5), 2, entity.angle, entity.distance / 10);
-                        SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 6, (int)(screenPosY + Math.Sin((GameState.wormAngle + 60f) * 0.017453292519943295) + 0.5), 2, entity.angle, entity.distance / 10);
-                        SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 9, (int)(screenPosY + Math.Sin((GameState.wormAngle + 90f) * 0.017453292519943295) + 0.5), 2, entity.angle, entity.distance / 10);
-                        SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 12, (int)(screenPosY + Math.Sin((GameState.wormAngle + 120f) * 0.017453292519943295) + 0.5), 2, entity.angle, entity.distance / 10);
+                        SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 3, (int)(screenPosY + Math.Sin((GameState.wormAngle + 30f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
+                        SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 6, (int)(screenPosY + Math.Sin((GameState.wormAngle + 60f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
+                        SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 9, (int)(screenPosY + Math.Sin((GameState.wormAngle + 90f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
+                        SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 12, (int)(screenPosY + Math.Sin((GameState.wormAngle + 120f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
                         Graphics2D.DrawCharacter((short)7, ProgramState.wipeColour, '◄', screenPosX - 3, screenPosY - 1);
                         Graphics2D.DrawCharacter((short)7, ProgramState.wipeColour, '◄', screenPosX - 3, screenPosY);
                         break;
@@ -363,14 +363,14 @@ namespace Game
                         // Same wave layout as case 8, but driven by wormHoleAngle with 10° steps,
                         // so adjacent segments differ less in height.
                         SpaceDrawUtil.DrawSphere(8, 5, screenPosX, screenPosY, 2, entity.angle, entity.distance / 10);
-                        SpaceDrawUtil.DrawSphere(8, 9, screenPosX + 3, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 10f) * 0.017453292519943295) + 0.5), 3, entity.angle, entity.distance / 10);
-                        SpaceDrawUtil.DrawSphere(8, 5, screenPosX + 6, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 20f) * 0.017453292519943295) + 0.5), 3, entity.angle, entity.distance / 10);
+                        SpaceDrawUtil.DrawSphere(8, 9, screenPosX + 3, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 10f) * Constant.DEGREES_TO_RADIANS) + 0.5), 3, entity.angle, entity.distance / 10);
+                        SpaceDrawUtil.DrawSphere(8, 5, screenPosX + 6, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 20f) * Constant.DEGREES_TO_RADIANS) + 0.5), 3, entity.angle, entity.distance / 10);
                         // Drawn after the sphere at +3 so it sits on top. Its vertical offset uses
                         // +20°, which is the phase of the +6 segment, not the +3 one. It switches
                         // between colours 3 and 9 with ProgramState.flash.
-                        Graphics2D.DrawCharacter(ProgramState.flash ? (short)3 : (short)9, '☼', screenPosX + 3, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 20f) * 0.017453292519943295) + 0.5));
-                        SpaceDrawUtil.DrawSphere(8, 9, screenPosX + 9, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 30f) * 0.017453292519943295) + 0.5), 2, entity.angle, entity.distance / 10);
-                        SpaceDrawUtil.DrawSphere(8, 5, screenPosX + 12, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 40f) * 0.017453292519943295) + 0.5), 2, entity.angle, entity.distance / 10);
+                        Graphics2D.DrawCharacter(ProgramState.flash ? (short)3 : (short)9, '☼', screenPosX + 3, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 20f) * Constant.DEGREES_TO_RADIANS) + 0.5));
+                        SpaceDrawUtil.DrawSphere(8, 9, screenPosX + 9, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 30f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
+                        SpaceDrawUtil.DrawSphere(8, 5, screenPosX + 12, (int)(screenPosY + Math.Sin((GameState.wormHoleAngle + 40f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
                         break;
                     }
                 }
