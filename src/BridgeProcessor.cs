@@ -589,15 +589,15 @@ namespace Game
 					if (GameState.drawEvasion)
 					{
 						GameState.evasionAngle = ProgramUtil.WrapValue(GameState.evasionAngle + 18);
-						GameState.bridgeDrawOffsetX = (short)(ProgramState.midScreenX + (double)(Math.Sin(GameState.evasionAngle * Constant.DEGREES_TO_RADIANS) * 5));
+						GameState.bridgeDrawOffsetX = (short)(ProgramState.midScreenX + Math.Sin(GameState.evasionAngle * Constant.DEGREES_TO_RADIANS) * 5);
 					}
 					GameState.encounterCountdown--;
 				}
 				else
 				{
 					GameState.drawRamLines = false;
-					GameState.bridgeDrawOffsetX = (short)ProgramState.midScreenX;
-					GameState.bridgeDrawOffsetY = (short)ProgramState.midScreenY;
+					GameState.bridgeDrawOffsetX = ProgramState.midScreenX;
+					GameState.bridgeDrawOffsetY = ProgramState.midScreenY;
 				}
 				this.lastEncounterTick = currentTime;
 			}

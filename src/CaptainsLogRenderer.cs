@@ -19,7 +19,7 @@ namespace Game {
 				}
 				// The cursor sits just past the typed text and blinks with the flash flag.
 				if (ProgramState.flash) {
-					Graphics2D.DrawCharacter((short) 0xF, '▌', 2 + ProgramState.typedString.Length, 13 + GameState.captainsLogLine);
+					Graphics2D.DrawCharacter(0xF, '▌', 2 + ProgramState.typedString.Length, 13 + GameState.captainsLogLine);
 				}
 			}
         }

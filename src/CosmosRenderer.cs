@@ -197,7 +197,7 @@ namespace Game {
                 var x = system.x - GameState.cosmosPosX + ProgramState.midScreenX;
                 var z = system.z - GameState.cosmosPosZ + ProgramState.midScreenY;
                 // If the type has no entry, TryGetValue leaves c as the default char.
-                Constant.CENTRE_CHARACTERS.TryGetValue((short)system.type, out var c);
+                Constant.CENTRE_CHARACTERS.TryGetValue(system.type, out var c);
 
                 // Unknown spaceColour values fall back to 0.
                 var cc = system.spaceColour switch {
@@ -321,7 +321,7 @@ namespace Game {
 
         private void DrawUi() {
             var cs = GameUtil.GetCurrentSystem();
-            Constant.CENTRE_CHARACTERS.TryGetValue((short)cs.type, out var c);
+            Constant.CENTRE_CHARACTERS.TryGetValue(cs.type, out var c);
             Graphics2D.DrawButton($"{c} {cs.name}", ProgramState.actionInterfaceColour, 0, 0);
             // The menu box sits in the bottom six rows, and the text lines are placed at fixed
             // offsets from screenHeight inside it.

@@ -39,7 +39,7 @@ namespace Game
             DrawEntityExtras(inSystem);
             DrawEntities(inSystem);
             DrawParticles();
-            Graphics2D.DrawCharacter((short)15, Graphics2D.GetArrow12(GameState.shipDirection), ProgramState.midScreenX, ProgramState.midScreenY);
+            Graphics2D.DrawCharacter(15, Graphics2D.GetArrow12(GameState.shipDirection), ProgramState.midScreenX, ProgramState.midScreenY);
             if (ProgramState.showUi)
             {
                 DrawUi(inSystem);
@@ -112,7 +112,7 @@ namespace Game
                 {
                     continue;
                 }
-                SpaceDrawUtil.DrawCircle(coronaParticle.colour, (short)0, ProgramState.midScreenX + coronaParticle.x - GameState.systemPosX, ProgramState.midScreenY + coronaParticle.y - GameState.systemPosZ, (int)coronaParticle.radius, '≡', 20);
+                SpaceDrawUtil.DrawCircle(coronaParticle.colour, 0, ProgramState.midScreenX + coronaParticle.x - GameState.systemPosX, ProgramState.midScreenY + coronaParticle.y - GameState.systemPosZ, (int)coronaParticle.radius, '≡', 20);
             }
         }
 
@@ -149,7 +149,7 @@ namespace Game
                 var fleetShipY = entity.z - GameState.systemPosZ + ProgramState.midScreenY;
                 var targetX = entity.target.x - GameState.systemPosX + ProgramState.midScreenX;
                 var targetY = entity.target.z - GameState.systemPosZ + ProgramState.midScreenY;
-                Graphics2D.DrawLine((short)4, fleetShipX, fleetShipY, targetX, targetY);
+                Graphics2D.DrawLine(4, fleetShipX, fleetShipY, targetX, targetY);
             }
         }
 
@@ -179,7 +179,7 @@ namespace Game
                 // screen centre, which would give a zero-length line under the ship.
                 if (i == GameState.targetEntity && ProgramState.showUi && (screenPosX != ProgramState.midScreenX || screenPosY != ProgramState.midScreenY))
                 {
-                    Graphics2D.DrawLine((short)10, ProgramState.midScreenX, ProgramState.midScreenY, screenPosX, screenPosY);
+                    Graphics2D.DrawLine(10, ProgramState.midScreenX, ProgramState.midScreenY, screenPosX, screenPosY);
                 }
 
                 // In each case the highlight for the last transmission is drawn first so the body
@@ -192,13 +192,13 @@ namespace Game
                     default:
                         if (GameState.GetLastTransmission() != null && GameState.GetLastTransmission().systemIndex == GameState.inSystem && GameState.GetLastTransmission().entityIndex == i && ProgramState.showUi)
                         {
-                            Graphics2D.DrawCharacter((short)1, '►', screenPosX - 1, screenPosY);
-                            Graphics2D.DrawCharacter((short)1, '◄', screenPosX + 1, screenPosY);
-                            Graphics2D.DrawCharacter((short)1, '▼', screenPosX, screenPosY - 1);
-                            Graphics2D.DrawCharacter((short)1, '▲', screenPosX, screenPosY + 1);
+                            Graphics2D.DrawCharacter(1, '►', screenPosX - 1, screenPosY);
+                            Graphics2D.DrawCharacter(1, '◄', screenPosX + 1, screenPosY);
+                            Graphics2D.DrawCharacter(1, '▼', screenPosX, screenPosY - 1);
+                            Graphics2D.DrawCharacter(1, '▲', screenPosX, screenPosY + 1);
                         }
                         Constant.ENTITY_CHARACTERS.TryGetValue(entity.type, out var entityCharacter);
-                        Graphics2D.DrawCharacter((short)15, entityCharacter, screenPosX, screenPosY);
+                        Graphics2D.DrawCharacter(15, entityCharacter, screenPosX, screenPosY);
                         if (!ProgramState.showUi)
                         {
                             break;
@@ -213,10 +213,10 @@ namespace Game
                     {
                         if (GameState.GetLastTransmission() != null && GameState.GetLastTransmission().systemIndex == GameState.inSystem && GameState.GetLastTransmission().entityIndex == i && ProgramState.showUi)
                         {
-                            Graphics2D.DrawCharacter((short)1, '►', screenPosX - 2, screenPosY);
-                            Graphics2D.DrawCharacter((short)1, '◄', screenPosX + 2, screenPosY);
-                            Graphics2D.DrawCharacter((short)1, '▼', screenPosX, screenPosY - 2);
-                            Graphics2D.DrawCharacter((short)1, '▲', screenPosX, screenPosY + 2);
+                            Graphics2D.DrawCharacter(1, '►', screenPosX - 2, screenPosY);
+                            Graphics2D.DrawCharacter(1, '◄', screenPosX + 2, screenPosY);
+                            Graphics2D.DrawCharacter(1, '▼', screenPosX, screenPosY - 2);
+                            Graphics2D.DrawCharacter(1, '▲', screenPosX, screenPosY + 2);
                         }
                         for (var px = 0; px < 3; px++)
                         {
@@ -319,7 +319,7 @@ namespace Game
                         }
                         // Radius 19 ring drawn around this body even outside solar systems. The
                         // label uses colour 15 here, unlike 10 for the other bodies.
-                        SpaceDrawUtil.DrawCircle((short)15, screenPosX, screenPosY, 19, '≡');
+                        SpaceDrawUtil.DrawCircle(15, screenPosX, screenPosY, 19, '≡');
                         if (!ProgramState.showUi)
                         {
                             break;
@@ -336,10 +336,10 @@ namespace Game
                     case 8:
                         if (GameState.GetLastTransmission() != null && GameState.GetLastTransmission().systemIndex == GameState.inSystem && GameState.GetLastTransmission().entityIndex == i && ProgramState.showUi)
                         {
-                            Graphics2D.DrawCharacter((short)1, '►', screenPosX - 5, screenPosY);
-                            Graphics2D.DrawCharacter((short)1, '◄', screenPosX + 16, screenPosY);
-                            Graphics2D.DrawCharacter((short)1, '▼', screenPosX, screenPosY - 3);
-                            Graphics2D.DrawCharacter((short)1, '▲', screenPosX, screenPosY + 3);
+                            Graphics2D.DrawCharacter(1, '►', screenPosX - 5, screenPosY);
+                            Graphics2D.DrawCharacter(1, '◄', screenPosX + 16, screenPosY);
+                            Graphics2D.DrawCharacter(1, '▼', screenPosX, screenPosY - 3);
+                            Graphics2D.DrawCharacter(1, '▲', screenPosX, screenPosY + 3);
                         }
                         SpaceDrawUtil.DrawSphere(12, 4, screenPosX, screenPosY, 3, entity.angle, entity.distance / 10);
                         // The head sphere has no offset, so each following segment's vertical
@@ -348,17 +348,17 @@ namespace Game
                         SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 6, (int)(screenPosY + Math.Sin((GameState.wormAngle + 60f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
                         SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 9, (int)(screenPosY + Math.Sin((GameState.wormAngle + 90f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
                         SpaceDrawUtil.DrawSphere(12, 4, screenPosX + 12, (int)(screenPosY + Math.Sin((GameState.wormAngle + 120f) * Constant.DEGREES_TO_RADIANS) + 0.5), 2, entity.angle, entity.distance / 10);
-                        Graphics2D.DrawCharacter((short)7, ProgramState.wipeColour, '◄', screenPosX - 3, screenPosY - 1);
-                        Graphics2D.DrawCharacter((short)7, ProgramState.wipeColour, '◄', screenPosX - 3, screenPosY);
+                        Graphics2D.DrawCharacter(7, ProgramState.wipeColour, '◄', screenPosX - 3, screenPosY - 1);
+                        Graphics2D.DrawCharacter(7, ProgramState.wipeColour, '◄', screenPosX - 3, screenPosY);
                         break;
                     case 9:
                     {
                         if (GameState.GetLastTransmission() != null && GameState.GetLastTransmission().systemIndex == GameState.inSystem && GameState.GetLastTransmission().entityIndex == i && ProgramState.showUi)
                         {
-                            Graphics2D.DrawCharacter((short)1, '►', screenPosX - 5, screenPosY);
-                            Graphics2D.DrawCharacter((short)1, '◄', screenPosX + 16, screenPosY);
-                            Graphics2D.DrawCharacter((short)1, '▼', screenPosX, screenPosY - 3);
-                            Graphics2D.DrawCharacter((short)1, '▲', screenPosX, screenPosY + 3);
+                            Graphics2D.DrawCharacter(1, '►', screenPosX - 5, screenPosY);
+                            Graphics2D.DrawCharacter(1, '◄', screenPosX + 16, screenPosY);
+                            Graphics2D.DrawCharacter(1, '▼', screenPosX, screenPosY - 3);
+                            Graphics2D.DrawCharacter(1, '▲', screenPosX, screenPosY + 3);
                         }
                         // Same wave layout as case 8, but driven by wormHoleAngle with 10° steps,
                         // so adjacent segments differ less in height.
@@ -466,8 +466,8 @@ namespace Game
                     }
                     // Target arrows mark the fixed box edges from listWidth. The transmission
                     // markers above hug the row's actual text length.
-                    Graphics2D.DrawCharacter((short)4, '→', ProgramState.screenWidth - Constant.SIX - listWidth, Constant.TWO + i);
-                    Graphics2D.DrawCharacter((short)4, '←', ProgramState.screenWidth - Constant.THREE, Constant.TWO + i);
+                    Graphics2D.DrawCharacter(4, '→', ProgramState.screenWidth - Constant.SIX - listWidth, Constant.TWO + i);
+                    Graphics2D.DrawCharacter(4, '←', ProgramState.screenWidth - Constant.THREE, Constant.TWO + i);
                 }
 
                 // targetEntity is -1 when nothing is targeted. Any other value is used directly as
@@ -488,15 +488,15 @@ namespace Game
                         // edge of the inner box.
                         for (short i = Constant.NULL; i < entity.ratingScience; i += Constant.TEN)
                         {
-                            Graphics2D.DrawCharacter((short)9, (short)0, '■', 13 + i / Constant.TEN, 5);
+                            Graphics2D.DrawCharacter(9, 0, '■', 13 + i / Constant.TEN, 5);
                         }
                         for (short i = Constant.NULL; i < entity.ratingTourism; i += Constant.TEN)
                         {
-                            Graphics2D.DrawCharacter((short)13, (short)0, '■', 13 + i / Constant.TEN, 6);
+                            Graphics2D.DrawCharacter(13, 0, '■', 13 + i / Constant.TEN, 6);
                         }
                         for (short i = Constant.NULL; i < entity.ratingProduction; i += Constant.TEN)
                         {
-                            Graphics2D.DrawCharacter((short)10, (short)0, '■', 13 + i / Constant.TEN, 7);
+                            Graphics2D.DrawCharacter(10, 0, '■', 13 + i / Constant.TEN, 7);
                         }
                     }
                 }
