@@ -72,62 +72,62 @@ namespace Game {
             SpaceDrawUtil.DrawGalaxy(0 - GameState.cosmosPosX + ProgramState.midScreenX,
                                      0 - GameState.cosmosPosZ + ProgramState.midScreenY, 120, GameState.galaxyAngle);
             for (var i = 0; i < GameState.systemCount; i++) {
-                var sss = GameState.systems[i];
-                var nx = sss.x - GameState.cosmosPosX + ProgramState.midScreenX;
-                var nz = sss.z - GameState.cosmosPosZ + ProgramState.midScreenY;
+                var system = GameState.systems[i];
+                var nx = system.x - GameState.cosmosPosX + ProgramState.midScreenX;
+                var nz = system.z - GameState.cosmosPosZ + ProgramState.midScreenY;
                 // -1 marks a missing link. Any other value is used directly as an index into
                 // systems, so it has to be in range.
-                if (sss.n != -1) {
-                    var other = GameState.systems[sss.n];
+                if (system.n != -1) {
+                    var other = GameState.systems[system.n];
                     if (other != null) {
                         var ox = other.x - GameState.cosmosPosX + ProgramState.midScreenX;
                         var oz = other.z - GameState.cosmosPosZ + ProgramState.midScreenY;
                         // The link is drawn as two halves that meet at the integer midpoint, each
                         // with its own last argument (0 then 1). For example, links from (2, 4) to
                         // (7, 4) split at (4, 4).
-                        var tmpX = (ox + nx) / 2;
-                        var tmpZ = (oz + nz) / 2;
-                        Graphics2D.DrawLine(8, nx, nz, tmpX, tmpZ, 0);
-                        Graphics2D.DrawLine(8, tmpX, tmpZ, ox, oz, 1);
+                        var midX = (ox + nx) / 2;
+                        var midZ = (oz + nz) / 2;
+                        Graphics2D.DrawLine(8, nx, nz, midX, midZ, 0);
+                        Graphics2D.DrawLine(8, midX, midZ, ox, oz, 1);
                     }
                 }
 
-                if (sss.s != -1) {
-                    var other = GameState.systems[sss.s];
+                if (system.s != -1) {
+                    var other = GameState.systems[system.s];
                     if (other != null) {
                         var ox = other.x - GameState.cosmosPosX + ProgramState.midScreenX;
                         var oz = other.z - GameState.cosmosPosZ + ProgramState.midScreenY;
-                        var tmpX = (ox + nx) / 2;
-                        var tmpZ = (oz + nz) / 2;
+                        var midX = (ox + nx) / 2;
+                        var midZ = (oz + nz) / 2;
                         // For the s and w links, the halves are drawn starting from the other
                         // system, which is the reverse of n and e. That keeps each half's style on
                         // the same end of the link whichever system draws it.
-                        Graphics2D.DrawLine(8, ox, oz, tmpX, tmpZ, 0);
-                        Graphics2D.DrawLine(8, tmpX, tmpZ, nx, nz, 1);
+                        Graphics2D.DrawLine(8, ox, oz, midX, midZ, 0);
+                        Graphics2D.DrawLine(8, midX, midZ, nx, nz, 1);
                     }
                 }
 
-                if (sss.e != -1) {
-                    var other = GameState.systems[sss.e];
+                if (system.e != -1) {
+                    var other = GameState.systems[system.e];
                     if (other != null) {
                         var ox = other.x - GameState.cosmosPosX + ProgramState.midScreenX;
                         var oz = other.z - GameState.cosmosPosZ + ProgramState.midScreenY;
-                        var tmpX = (ox + nx) / 2;
-                        var tmpZ = (oz + nz) / 2;
-                        Graphics2D.DrawLine(8, nx, nz, tmpX, tmpZ, 0);
-                        Graphics2D.DrawLine(8, tmpX, tmpZ, ox, oz, 1);
+                        var midX = (ox + nx) / 2;
+                        var midZ = (oz + nz) / 2;
+                        Graphics2D.DrawLine(8, nx, nz, midX, midZ, 0);
+                        Graphics2D.DrawLine(8, midX, midZ, ox, oz, 1);
                     }
                 }
 
-                if (sss.w != -1) {
-                    var other = GameState.systems[sss.w];
+                if (system.w != -1) {
+                    var other = GameState.systems[system.w];
                     if (other != null) {
                         var ox = other.x - GameState.cosmosPosX + ProgramState.midScreenX;
                         var oz = other.z - GameState.cosmosPosZ + ProgramState.midScreenY;
-                        var tmpX = (ox + nx) / 2;
-                        var tmpZ = (oz + nz) / 2;
-                        Graphics2D.DrawLine(8, ox, oz, tmpX, tmpZ, 0);
-                        Graphics2D.DrawLine(8, tmpX, tmpZ, nx, nz, 1);
+                        var midX = (ox + nx) / 2;
+                        var midZ = (oz + nz) / 2;
+                        Graphics2D.DrawLine(8, ox, oz, midX, midZ, 0);
+                        Graphics2D.DrawLine(8, midX, midZ, nx, nz, 1);
                     }
                 }
             }
@@ -153,41 +153,41 @@ namespace Game {
                 if (current.n > -1 && GameState.systems[current.n] != null) {
                     var nx1 = GameState.systems[current.n].x - GameState.cosmosPosX + ProgramState.midScreenX;
                     var nz1 = GameState.systems[current.n].z - GameState.cosmosPosZ + ProgramState.midScreenY;
-                    var tmpX = (nx1 + cx) / 2;
-                    var tmpZ = (nz1 + cz) / 2;
-                    Graphics2D.DrawLine(1, cx, cz, tmpX, tmpZ, 0);
-                    Graphics2D.DrawLine(1, tmpX, tmpZ, nx1, nz1, 1);
-                    Graphics2D.DrawCharacter(10, '↑', tmpX, tmpZ);
+                    var midX = (nx1 + cx) / 2;
+                    var midZ = (nz1 + cz) / 2;
+                    Graphics2D.DrawLine(1, cx, cz, midX, midZ, 0);
+                    Graphics2D.DrawLine(1, midX, midZ, nx1, nz1, 1);
+                    Graphics2D.DrawCharacter(10, '↑', midX, midZ);
                 }
 
                 if (current.s > -1 && GameState.systems[current.s] != null) {
                     var nx1 = GameState.systems[current.s].x - GameState.cosmosPosX + ProgramState.midScreenX;
                     var nz1 = GameState.systems[current.s].z - GameState.cosmosPosZ + ProgramState.midScreenY;
-                    var tmpX = (nx1 + cx) / 2;
-                    var tmpZ = (nz1 + cz) / 2;
-                    Graphics2D.DrawLine(1, nx1, nz1, tmpX, tmpZ, 0);
-                    Graphics2D.DrawLine(1, tmpX, tmpZ, cx, cz, 1);
-                    Graphics2D.DrawCharacter(10, '↓', tmpX, tmpZ);
+                    var midX = (nx1 + cx) / 2;
+                    var midZ = (nz1 + cz) / 2;
+                    Graphics2D.DrawLine(1, nx1, nz1, midX, midZ, 0);
+                    Graphics2D.DrawLine(1, midX, midZ, cx, cz, 1);
+                    Graphics2D.DrawCharacter(10, '↓', midX, midZ);
                 }
 
                 if (current.e > -1 && GameState.systems[current.e] != null) {
                     var nx1 = GameState.systems[current.e].x - GameState.cosmosPosX + ProgramState.midScreenX;
                     var nz1 = GameState.systems[current.e].z - GameState.cosmosPosZ + ProgramState.midScreenY;
-                    var tmpX = (nx1 + cx) / 2;
-                    var tmpZ = (nz1 + cz) / 2;
-                    Graphics2D.DrawLine(1, cx, cz, tmpX, tmpZ, 0);
-                    Graphics2D.DrawLine(1, tmpX, tmpZ, nx1, nz1, 1);
-                    Graphics2D.DrawCharacter(10, '→', tmpX, tmpZ);
+                    var midX = (nx1 + cx) / 2;
+                    var midZ = (nz1 + cz) / 2;
+                    Graphics2D.DrawLine(1, cx, cz, midX, midZ, 0);
+                    Graphics2D.DrawLine(1, midX, midZ, nx1, nz1, 1);
+                    Graphics2D.DrawCharacter(10, '→', midX, midZ);
                 }
 
                 if (current.w > -1 && GameState.systems[current.w] != null) {
                     var nx1 = GameState.systems[current.w].x - GameState.cosmosPosX + ProgramState.midScreenX;
                     var nz1 = GameState.systems[current.w].z - GameState.cosmosPosZ + ProgramState.midScreenY;
-                    var tmpX = (nx1 + cx) / 2;
-                    var tmpZ = (nz1 + cz) / 2;
-                    Graphics2D.DrawLine(1, nx1, nz1, tmpX, tmpZ, 0);
-                    Graphics2D.DrawLine(1, tmpX, tmpZ, cx, cz, 1);
-                    Graphics2D.DrawCharacter(10, '←', tmpX, tmpZ);
+                    var midX = (nx1 + cx) / 2;
+                    var midZ = (nz1 + cz) / 2;
+                    Graphics2D.DrawLine(1, nx1, nz1, midX, midZ, 0);
+                    Graphics2D.DrawLine(1, midX, midZ, cx, cz, 1);
+                    Graphics2D.DrawCharacter(10, '←', midX, midZ);
                 }
             }
 
@@ -196,11 +196,11 @@ namespace Game {
                 var system = GameState.systems[j];
                 var x = system.x - GameState.cosmosPosX + ProgramState.midScreenX;
                 var z = system.z - GameState.cosmosPosZ + ProgramState.midScreenY;
-                // If the type has no entry, TryGetValue leaves c as the default char.
-                Constant.CENTRE_CHARACTERS.TryGetValue(system.type, out var c);
+                // If the type has no entry, TryGetValue leaves centreCharacter as the default char.
+                Constant.CENTRE_CHARACTERS.TryGetValue(system.type, out var centreCharacter);
 
                 // Unknown spaceColour values fall back to 0.
-                var cc = system.spaceColour switch {
+                var backColour = system.spaceColour switch {
                     1 => (short)1,
                     2 => (short)8,
                     3 => (short)5,
@@ -211,9 +211,9 @@ namespace Game {
                 // 1 and its own colour as flash toggles.
                 if (GameState.GetLastTransmission() != null && GameState.GetLastTransmission().systemIndex == j &&
                     ProgramState.showUi) {
-                    Graphics2D.DrawCharacter(15, ProgramState.flash ? (short)1 : cc, c, x, z);
+                    Graphics2D.DrawCharacter(15, ProgramState.flash ? (short)1 : backColour, centreCharacter, x, z);
                 } else {
-                    Graphics2D.DrawCharacter(15, cc, c, x, z);
+                    Graphics2D.DrawCharacter(15, backColour, centreCharacter, x, z);
                 }
             }
 
@@ -252,7 +252,7 @@ namespace Game {
             var system = GameState.systems[systemIndex];
             // The system the player is in gets colour 1 while the UI is shown. Every other system
             // uses 8.
-            var q = systemIndex == GameState.inSystem && ProgramState.showUi ? (short)1 : (short)8;
+            var lineColour = systemIndex == GameState.inSystem && ProgramState.showUi ? (short)1 : (short)8;
             var x = system.x - GameState.cosmosPosX + ProgramState.midScreenX;
             var z = system.z - GameState.cosmosPosZ + ProgramState.midScreenY;
 
@@ -265,7 +265,7 @@ namespace Game {
                     Graphics2D.DrawLine(1, x, z, nx, nz, 0);
                     Graphics2D.DrawCharacter(10, '↓', x + 1, z + 1);
                 } else {
-                    Graphics2D.DrawLine(q, x, z, nx, nz, 0);
+                    Graphics2D.DrawLine(lineColour, x, z, nx, nz, 0);
                 }
 
                 // Passing 2 (south) stops the neighbour to the north from walking straight back
@@ -280,7 +280,7 @@ namespace Game {
                     Graphics2D.DrawLine(1, x, z, ss, sz, 2);
                     Graphics2D.DrawCharacter(10, '↑', x + 1, z + 1);
                 } else {
-                    Graphics2D.DrawLine(q, x, z, ss, sz, 2);
+                    Graphics2D.DrawLine(lineColour, x, z, ss, sz, 2);
                 }
 
                 DrawLines(system.s, 0);
@@ -293,7 +293,7 @@ namespace Game {
                     Graphics2D.DrawLine(1, x, z, es, ez, 1);
                     Graphics2D.DrawCharacter(10, '←', x + 1, z + 1);
                 } else {
-                    Graphics2D.DrawLine(q, x, z, es, ez, 1);
+                    Graphics2D.DrawLine(lineColour, x, z, es, ez, 1);
                 }
 
                 DrawLines(system.e, 3);
@@ -306,7 +306,7 @@ namespace Game {
                     Graphics2D.DrawLine(1, x, z, ws, wz, 3);
                     Graphics2D.DrawCharacter(10, '→', x + 1, z + 1);
                 } else {
-                    Graphics2D.DrawLine(q, x, z, ws, wz, 3);
+                    Graphics2D.DrawLine(lineColour, x, z, ws, wz, 3);
                 }
 
                 DrawLines(system.w, 1);
@@ -320,9 +320,9 @@ namespace Game {
         }
 
         private void DrawUi() {
-            var cs = GameUtil.GetCurrentSystem();
-            Constant.CENTRE_CHARACTERS.TryGetValue(cs.type, out var c);
-            Graphics2D.DrawButton($"{c} {cs.name}", ProgramState.actionInterfaceColour, 0, 0);
+            var currentSystem = GameUtil.GetCurrentSystem();
+            Constant.CENTRE_CHARACTERS.TryGetValue(currentSystem.type, out var centreCharacter);
+            Graphics2D.DrawButton($"{centreCharacter} {currentSystem.name}", ProgramState.actionInterfaceColour, 0, 0);
             // The menu box sits in the bottom six rows, and the text lines are placed at fixed
             // offsets from screenHeight inside it.
             Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, 0, ProgramState.screenHeight - 6, 16,
