@@ -152,7 +152,7 @@ namespace Game
 						short y = (short)(GameState.bridgeDrawOffsetY - 18);
 						// Tiles are drawn with the extra edge detail only when the system type is
 						// not 1, 3 or 7.
-						bool detailed = system.type != 1 && system.type != 7 && system.type != 3;
+						bool systemLit = system.type != 1 && system.type != 7 && system.type != 3;
 
 						byte viewSide;
 						// The angle is reversed as 360 minus angle and split into quarters to pick
@@ -174,7 +174,7 @@ namespace Game
 								// and 31 come before the neighbour read and short-circuit it, so
 								// column i-1 is never read at 0 and column i+1 is never read at
 								// 31.
-								bool nextNull = viewSide switch
+								bool neighbourLit = viewSide switch
 								{
 									0 => i == 31 || inEntity.GetGroundRaw(i + 1, j) == 0,
 									1 => i != 0 && inEntity.GetGroundRaw(i - 1, j) != 0,
@@ -186,7 +186,7 @@ namespace Game
 								byte tile = inEntity.GetGroundRaw(i, j);
 								// Empty tiles (0) are skipped. The edge detail needs both the
 								// system check and the neighbour flag.
-								if (tile > 0) { TileDrawUtil.DrawAirOnGround(inEntity, tile, Constant.ITEM_PLATING, x, y, i, j, i, detailed & nextNull, 8); }
+								if (tile > 0) { TileDrawUtil.DrawAirOnGround(inEntity, tile, Constant.ITEM_PLATING, x, y, i, j, i, systemLit & neighbourLit, 8); }
 							}
 						}
 
