@@ -79,14 +79,14 @@ namespace Game
 		{
 			// Only the first menu entry whose tile matches the chosen damage is used; a shortfall
 			// stops the search without a message unless buildUnlimited is on.
-			foreach (BuildTemplate resource in Constant.REPAIR_MENU)
+			foreach (BuildTemplate repairTemplate in Constant.REPAIR_MENU)
 			{
-				if (resource.tile == GameState.damages[GameState.damageChoice])
+				if (repairTemplate.tile == GameState.damages[GameState.damageChoice])
 				{
 					bool sufficientResources = true;
-					for (int i = 0; i < resource.resources.GetLength(0); i++)
+					for (int i = 0; i < repairTemplate.resources.GetLength(0); i++)
 					{
-						if (InventoryUtil.GetAmount(GameState.inventory, resource.resources[i, 0]) < resource.resources[i, 1])
+						if (InventoryUtil.GetAmount(GameState.inventory, repairTemplate.resources[i, 0]) < repairTemplate.resources[i, 1])
 						{
 							sufficientResources = false;
 						}
@@ -108,9 +108,9 @@ namespace Game
 					}
 					else
 					{
-						for (int i = 0; i < resource.resources.GetLength(0); i++)
+						for (int i = 0; i < repairTemplate.resources.GetLength(0); i++)
 						{
-							InventoryUtil.Take(GameState.inventory, resource.resources[i, 0], resource.resources[i, 1]);
+							InventoryUtil.Take(GameState.inventory, repairTemplate.resources[i, 0], repairTemplate.resources[i, 1]);
 						}
 					}
 					return;
