@@ -84,10 +84,9 @@ internal class EngineeringRenderer
 		Graphics2D.DrawCharacter(4, '→', ProgramState.midScreenX - 20, ProgramState.midScreenY + GameState.damageChoice);
 		Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 4, ProgramState.midScreenX + 19, ProgramState.midScreenY + 4);
 		BuildTemplate buildTemplate = null;
-		BuildTemplate[] repairMenu = Constant.REPAIR_MENU;
 		// Takes the first repair template whose tile matches the selected damage code. With no
 		// match, including undamaged, no cost block is drawn.
-		foreach (BuildTemplate candidate in repairMenu)
+		foreach (BuildTemplate candidate in Constant.REPAIR_MENU)
 		{
 			if (candidate.tile == GameState.damages[GameState.damageChoice])
 			{
