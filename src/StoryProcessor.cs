@@ -61,13 +61,13 @@ namespace Game
 		}
 
 		/// <summary>
-		/// Sends story2N once while engines exist without fuel, and again only after another
+		/// Sends story2N once while a mine exists without ore, and again only after another
 		/// transmission has followed it; storyPoint stays the same.
 		/// </summary>
 		private void HandleStory2 ()
 		{
-			bool hasEngines = false;
-			bool hasFuel = false;
+			bool hasMine = false;
+			bool mineOnOre = false;
 			Entity entity = GameUtil.GetCurrentEntity ();
 			if (entity != null) {
 				// only check entity types 1 to 4
@@ -75,19 +75,19 @@ namespace Game
 					for (int x = 0; x < entity.GetWidth (); x++) {
 						for (int y = 0; y < entity.GetEditableDepth (); y++) {
 							if (entity.GetAirRaw (x, y) == Constant.TILE_MINE) {
-								hasEngines = true;
+								hasMine = true;
 								byte ground = entity.GetGroundRaw (x, y);
-								// Fuel counts only when it is under an engine cell: ground 2 to 10
+								// Ore counts only when it is under a mine cell: ground 2 to 10
 								// or 12 to 14, skipping 11.
 								if ((ground >= 2 && ground <= 10) || (ground >= 12 && ground <= 14)) {
-									hasFuel = true;
+									mineOnOre = true;
 								}
 							}
 						}
 					}
 				}
-				if (hasEngines) {
-					if (hasFuel) {
+				if (hasMine) {
+					if (mineOnOre) {
 						// story 2A
 						GameUtil.SendTransmission (0, ProgramState.text.GetText ("story2"));
 						GameState.storyPoint++;
