@@ -35,10 +35,10 @@ namespace Game
 			// placement tries, so one meteor can cost at most 16384 placement tries.
 			for (int i = 128; i > 0; i--) { // might not be able to find a landing place, so limit attempts
 				int randomSystem = random.Next (GameState.systemCount);
-				System systems = GameState.systems [randomSystem];
-				if (systems.entities.Length != 0) {
-					int randomEntityId = random.Next (systems.entities.Length);
-					Entity randomEntity = systems.entities [randomEntityId];
+				System system = GameState.systems [randomSystem];
+				if (system.entities.Length != 0) {
+					int randomEntityId = random.Next (system.entities.Length);
+					Entity randomEntity = system.entities [randomEntityId];
 					// A destroyed body leaves a null slot, which matches no case.
 					switch (randomEntity?.type) {
 					case 1:
@@ -53,7 +53,7 @@ namespace Game
 									ProgramUtil.SetMessage (ProgramState.text.GetText ("meteorLanded"));
 								}
 								// always update the headline for incoming meteors
-								GameState.headline = ProgramState.text.GetText ("eventMeteor") + randomEntity.name + ProgramState.text.GetText ("eventIn") + systems.name + ProgramState.text.GetText ("eventSystem");
+								GameState.headline = ProgramState.text.GetText ("eventMeteor") + randomEntity.name + ProgramState.text.GetText ("eventIn") + system.name + ProgramState.text.GetText ("eventSystem");
 								// done
 								return;
 							}
