@@ -220,11 +220,11 @@ namespace Game
             GameState.wormHoleTargetSystem = -1;
 
             // randomise x and y
-            int ran = random.Next(8) * 45;
+            int angle = random.Next(8) * 45;
             // The entry angle is a multiple of 45 degrees, so the ship starts on one of eight
             // points on a circle of radius 128; for example 90 degrees gives X 128 and Z 0.
-            GameState.systemPosX = (int)(128 * Math.Sin(ran * Constant.DEGREES_TO_RADIANS));
-            GameState.systemPosZ = (int)(128 * Math.Cos(ran * Constant.DEGREES_TO_RADIANS));
+            GameState.systemPosX = (int)(128 * Math.Sin(angle * Constant.DEGREES_TO_RADIANS));
+            GameState.systemPosZ = (int)(128 * Math.Cos(angle * Constant.DEGREES_TO_RADIANS));
 
             // Welcome transmissions and the visit count happen on the first entry only, because
             // visited is set straight after.

@@ -525,8 +525,8 @@ namespace Game
                     // Other systems sometimes emit slow dust from a random non type 6 entity.
                     if (random.Next(20) == 0 && inSystem.entities.Length != 0)
                     {
-                        int body = random.Next(inSystem.entities.Length);
-                        Entity entity = inSystem.entities[body];
+                        int bodyIndex = random.Next(inSystem.entities.Length);
+                        Entity entity = inSystem.entities[bodyIndex];
 
                         if (entity != null && entity.type != 6)
                         {
@@ -853,9 +853,9 @@ namespace Game
         private void EmitCoronaParticle(int radius, int ticks, short colour)
         {
             // Corona particles start at a random point on an ellipse half as tall as wide.
-            int ran = random.Next(360);
-            int x = (int)(Math.Cos(ran * Constant.DEGREES_TO_RADIANS) * radius);
-            int z = (int)(Math.Sin(ran * Constant.DEGREES_TO_RADIANS) * radius * 0.5);
+            int angle = random.Next(360);
+            int x = (int)(Math.Cos(angle * Constant.DEGREES_TO_RADIANS) * radius);
+            int z = (int)(Math.Sin(angle * Constant.DEGREES_TO_RADIANS) * radius * 0.5);
 
             if (GameState.coronaParticles[GameState.lastCoronaParticle] == null)
             {
