@@ -79,14 +79,14 @@ namespace Game
 		{
 			// Only the first menu entry whose tile matches the chosen damage is used; a shortfall
 			// stops the search without a message unless buildUnlimited is on.
-			foreach (BuildTemplate resource in Constant.REPAIR_MENU)
+			foreach (BuildTemplate repairTemplate in Constant.REPAIR_MENU)
 			{
-				if (resource.tile == GameState.damages[GameState.damageChoice])
+				if (repairTemplate.tile == GameState.damages[GameState.damageChoice])
 				{
 					bool sufficientResources = true;
-					for (int i = 0; i < resource.resources.GetLength(0); i++)
+					for (int i = 0; i < repairTemplate.resources.GetLength(0); i++)
 					{
-						if (InventoryUtil.GetAmount(GameState.inventory, resource.resources[i, 0]) < resource.resources[i, 1])
+						if (InventoryUtil.GetAmount(GameState.inventory, repairTemplate.resources[i, 0]) < repairTemplate.resources[i, 1])
 						{
 							sufficientResources = false;
 						}
@@ -108,9 +108,9 @@ namespace Game
 					}
 					else
 					{
-						for (int i = 0; i < resource.resources.GetLength(0); i++)
+						for (int i = 0; i < repairTemplate.resources.GetLength(0); i++)
 						{
-							InventoryUtil.Take(GameState.inventory, resource.resources[i, 0], resource.resources[i, 1]);
+							InventoryUtil.Take(GameState.inventory, repairTemplate.resources[i, 0], repairTemplate.resources[i, 1]);
 						}
 					}
 					return;
@@ -148,12 +148,12 @@ namespace Game
 			// Storage is capped at 15. At the cap the key does nothing, with no beep or warning.
 			if (GameState.maxPetroop < 15)
 			{
-				if (InventoryUtil.GetAmount(GameState.inventory, 130) >= 10 || GameState.buildUnlimited == true)
+				if (InventoryUtil.GetAmount(GameState.inventory, Constant.ITEM_FLUFF) >= 10 || GameState.buildUnlimited == true)
 				{
 					beeper.BeepAcknowledge();
 					if (GameState.buildUnlimited == false)
 					{
-						InventoryUtil.Take(GameState.inventory, 130, 10);
+						InventoryUtil.Take(GameState.inventory, Constant.ITEM_FLUFF, 10);
 					}
 					GameState.maxPetroop++;
 					ProgramUtil.SetMessage(ProgramState.text.GetText("petroopUpgradeSuccess"));
@@ -171,12 +171,12 @@ namespace Game
 			if (GameState.petroop < GameState.maxPetroop)
 			{
 				// Each unit of fuel costs 10 of item 138; nothing happens once the tank is full.
-				if (InventoryUtil.GetAmount(GameState.inventory, 138) >= 10 || GameState.buildUnlimited == true)
+				if (InventoryUtil.GetAmount(GameState.inventory, Constant.ITEM_FUEL) >= 10 || GameState.buildUnlimited == true)
 				{
 					beeper.BeepAcknowledge();
 					if (GameState.buildUnlimited == false)
 					{
-						InventoryUtil.Take(GameState.inventory, 138, 10);
+						InventoryUtil.Take(GameState.inventory, Constant.ITEM_FUEL, 10);
 					}
 					GameState.petroop++;
 					ProgramUtil.SetMessage(ProgramState.text.GetText("fuelConvertSuccess"));

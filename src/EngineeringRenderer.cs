@@ -84,10 +84,9 @@ internal class EngineeringRenderer
 		Graphics2D.DrawCharacter(4, '→', ProgramState.midScreenX - 20, ProgramState.midScreenY + GameState.damageChoice);
 		Graphics2D.DrawLine(15, ProgramState.midScreenX - 19, ProgramState.midScreenY + 4, ProgramState.midScreenX + 19, ProgramState.midScreenY + 4);
 		BuildTemplate buildTemplate = null;
-		BuildTemplate[] repairMenu = Constant.REPAIR_MENU;
 		// Takes the first repair template whose tile matches the selected damage code. With no
 		// match, including undamaged, no cost block is drawn.
-		foreach (BuildTemplate candidate in repairMenu)
+		foreach (BuildTemplate candidate in Constant.REPAIR_MENU)
 		{
 			if (candidate.tile == GameState.damages[GameState.damageChoice])
 			{
@@ -122,13 +121,13 @@ internal class EngineeringRenderer
 		if (GameState.maxPetroop < 15)
 		{
 			Graphics2D.DrawText(ProgramState.text.GetText("upgradePetroop"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 14, 'u');
-			Graphics2D.DrawText("(" + ProgramState.text.GetTileName(130) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 15);
+			Graphics2D.DrawText("(" + ProgramState.text.GetTileName(Constant.ITEM_FLUFF) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 15);
 		}
 		// Converting fuel is offered only when the tank is below max.
 		if (GameState.petroop < GameState.maxPetroop)
 		{
 			Graphics2D.DrawText(ProgramState.text.GetText("convertFuel"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 16, 'f');
-			Graphics2D.DrawText("(" + ProgramState.text.GetTileName(138) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 17);
+			Graphics2D.DrawText("(" + ProgramState.text.GetTileName(Constant.ITEM_FUEL) + " x" + 10 + ")", ProgramState.midScreenX - 18, ProgramState.midScreenY + 17);
 		}
 		if (GameState.destructionSystemOn && GameState.destructionCountdown > 0)
 		{
