@@ -37,9 +37,9 @@ namespace Game {
 		/// Draws map from the camera in GameState, over what the buffer holds. Cells that show no
 		/// surface are left as they are. detail3dLevel 0 casts a ray every second column and leaves
 		/// floors and ceilings untextured, 1 casts every column, and 2 also draws two texel rows per
-		/// cell with half blocks. flag (true from the maze) changes nothing here.
+		/// cell with half blocks. inMaze (true from the maze) changes nothing here.
 		/// </summary>
-		public static void Render3D(Map3D map, bool flag) {
+		public static void Render3D(Map3D map, bool inMaze) {
 			if (map == null) return;
 			// Read once, since SetUp and F4 run on the processor thread.
 			int width = viewWidth, height = viewHeight, left = viewLeft, top = viewTop;
