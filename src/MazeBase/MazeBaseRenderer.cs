@@ -16,13 +16,13 @@ namespace Game.MazeBase {
                 case MazeBaseConstant.STATE_NEW_GAME:
                     // A new game is going to start
                     Graphics2D.DrawCentreText(ProgramState.text.GetText("newGame"),
-                        (int) ProgramState.midScreenX, (int) ProgramState.midScreenY, 'n');
+                        ProgramState.midScreenX, ProgramState.midScreenY, 'n');
                     Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseBlurb0"),
-                        (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 2);
+                        ProgramState.midScreenX, ProgramState.midScreenY + 2);
                     Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseBlurb1"),
-                        (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 3);
+                        ProgramState.midScreenX, ProgramState.midScreenY + 3);
                     Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseBlurb2"),
-                        (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 4);
+                        ProgramState.midScreenX, ProgramState.midScreenY + 4);
                     break;
                 case MazeBaseConstant.STATE_GAME:
                     // The game's running
@@ -39,22 +39,22 @@ namespace Game.MazeBase {
                     if (today.Month == MazeBaseConstant.APRIL_FOOLS_MONTH &&
                         today.Day == MazeBaseConstant.APRIL_FOOLS_DAY) {
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinLolBlurb0"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY - 6);
+                            ProgramState.midScreenX, ProgramState.midScreenY - 6);
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinLolBlurb1"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY - 4);
+                            ProgramState.midScreenX, ProgramState.midScreenY - 4);
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinLolBlurb2"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY - 3);
+                            ProgramState.midScreenX, ProgramState.midScreenY - 3);
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinLolBlurb3"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY - 1);
+                            ProgramState.midScreenX, ProgramState.midScreenY - 1);
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinLolBlurb4"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY);
+                            ProgramState.midScreenX, ProgramState.midScreenY);
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinLolBlurb5"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 2);
+                            ProgramState.midScreenX, ProgramState.midScreenY + 2);
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinLolBlurb6"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 3);
+                            ProgramState.midScreenX, ProgramState.midScreenY + 3);
                     } else {
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinBlurb"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY);
+                            ProgramState.midScreenX, ProgramState.midScreenY);
                     }
                     // The maximum is the sum of the points for all levels; for example, per-level
                     // values of 1, 2, 3, 4 and 5 give 15.
@@ -64,25 +64,25 @@ namespace Game.MazeBase {
                     }
                     Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseAliensSaved") +
                                               MazeBaseGameState.points + "/" + maxPoints,
-                        (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 8);
+                        ProgramState.midScreenX, ProgramState.midScreenY + 8);
                     // The extra lines show only when every point on every level was collected.
                     if (maxPoints == MazeBaseGameState.points) {
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinCookie0"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 10);
+                            ProgramState.midScreenX, ProgramState.midScreenY + 10);
                         Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseWinCookie1"),
-                            (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 11);
+                            ProgramState.midScreenX, ProgramState.midScreenY + 11);
                     }
                     Graphics2D.DrawCentreText(ProgramState.text.GetText("back"),
-                        (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 14, 'b');
+                        ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
                     break;
                  case MazeBaseConstant.STATE_LOSE:
                      // Player lost
                      Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseLoseBlurb0"),
-                         (int) ProgramState.midScreenX, (int) ProgramState.midScreenY);
+                         ProgramState.midScreenX, ProgramState.midScreenY);
                      Graphics2D.DrawCentreText(ProgramState.text.GetText("mazeBaseLoseBlurb1"),
-                         (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 2);
+                         ProgramState.midScreenX, ProgramState.midScreenY + 2);
                      Graphics2D.DrawCentreText(ProgramState.text.GetText("back"),
-                         (int) ProgramState.midScreenX, (int) ProgramState.midScreenY + 14, 'b');
+                         ProgramState.midScreenX, ProgramState.midScreenY + 14, 'b');
                     break;
             }
 
