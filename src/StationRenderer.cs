@@ -103,7 +103,7 @@ namespace Game
 						}
 						if (this.onScreenPrompt != null)
 						{
-							Graphics2D.DrawButton(this.onScreenPrompt, ProgramState.actionInterfaceColour, (int)ProgramState.halfMidScreenX, (int)ProgramState.midScreenY, 1, this.onScreenPromptKey);
+							Graphics2D.DrawButton(this.onScreenPrompt, ProgramState.actionInterfaceColour, ProgramState.halfMidScreenX, ProgramState.midScreenY, 1, this.onScreenPromptKey);
 						}
 					}
 					break;
@@ -122,7 +122,7 @@ namespace Game
 						ImageDrawUtil.DrawScene(Resource.barcadeScene);
 						if (ProgramState.showUi)
 						{
-							Graphics2D.DrawButton(ProgramState.text.GetText("rockBlaster"), ProgramState.actionInterfaceColour, ProgramState.screenWidth - 25, (int)ProgramState.midScreenY - 13, 0, 'a');
+							Graphics2D.DrawButton(ProgramState.text.GetText("rockBlaster"), ProgramState.actionInterfaceColour, ProgramState.screenWidth - 25, ProgramState.midScreenY - 13, 0, 'a');
 						}
 					}
 					else if (GameState.inEntity % 3 == 1)
@@ -130,7 +130,7 @@ namespace Game
 						ImageDrawUtil.DrawScene(Resource.barcadeScene);
 						if (ProgramState.showUi)
 						{
-							Graphics2D.DrawButton(ProgramState.text.GetText("mazeBase"), ProgramState.actionInterfaceColour, ProgramState.screenWidth - 25, (int)ProgramState.midScreenY - 13, 0, 'a');
+							Graphics2D.DrawButton(ProgramState.text.GetText("mazeBase"), ProgramState.actionInterfaceColour, ProgramState.screenWidth - 25, ProgramState.midScreenY - 13, 0, 'a');
 						}
 					}
 					else
@@ -142,9 +142,9 @@ namespace Game
 						if (GameState.conversation == null)
 						{
 							this.DrawShop(ProgramState.text.GetText("bar" + (GameState.inEntity % 6)));
-							Graphics2D.DrawText(ProgramState.text.GetText("talk"), (int)ProgramState.midScreenX - 39, ProgramState.midScreenY + 10, 't');
-							Graphics2D.DrawText(ProgramState.text.GetText("playSpacejack"), (int)ProgramState.midScreenX - 19, ProgramState.midScreenY + 10, 'p');
-							Graphics2D.DrawText(ProgramState.text.GetText("work"), (int)ProgramState.midScreenX, ProgramState.midScreenY + 10, 'o');
+							Graphics2D.DrawText(ProgramState.text.GetText("talk"), ProgramState.midScreenX - 39, ProgramState.midScreenY + 10, 't');
+							Graphics2D.DrawText(ProgramState.text.GetText("playSpacejack"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 10, 'p');
+							Graphics2D.DrawText(ProgramState.text.GetText("work"), ProgramState.midScreenX, ProgramState.midScreenY + 10, 'o');
 						}
 						else
 						{
@@ -204,31 +204,31 @@ namespace Game
 					if (ProgramState.showUi)
 					{
 						// menu
-						Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, (int)ProgramState.midScreenX - 40, (int)ProgramState.midScreenY - 5, (int)ProgramState.midScreenX + 20, (int)ProgramState.midScreenY + 10);
-						Graphics2D.DrawText(ProgramState.text.GetText("addonsShop"), (int)ProgramState.midScreenX - 39, (int)ProgramState.midScreenY - 4);
-						Graphics2D.DrawRightText("¢"+GameState.chits, (int)ProgramState.midScreenX + 18, (int)ProgramState.midScreenY - 4);
-						Graphics2D.DrawRightText(ProgramState.text.GetText("buy"), (int)ProgramState.midScreenX + 18, (int)ProgramState.midScreenY - 2);
+						Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, ProgramState.midScreenX - 40, ProgramState.midScreenY - 5, ProgramState.midScreenX + 20, ProgramState.midScreenY + 10);
+						Graphics2D.DrawText(ProgramState.text.GetText("addonsShop"), ProgramState.midScreenX - 39, ProgramState.midScreenY - 4);
+						Graphics2D.DrawRightText("¢"+GameState.chits, ProgramState.midScreenX + 18, ProgramState.midScreenY - 4);
+						Graphics2D.DrawRightText(ProgramState.text.GetText("buy"), ProgramState.midScreenX + 18, ProgramState.midScreenY - 2);
 						// The arrow's row is midScreenY + menuChoice, so menuChoice must stay
 						// within 0..6 to line up with the seven add-on rows below.
-						Graphics2D.DrawCharacter(4, '→', (int)ProgramState.midScreenX - 23, (int)ProgramState.midScreenY + GameState.menuChoice);
-						Graphics2D.DrawText(ProgramState.text.GetText("grabberAddon"), (int)ProgramState.midScreenX - 22, (int)ProgramState.midScreenY);
+						Graphics2D.DrawCharacter(4, '→', ProgramState.midScreenX - 23, ProgramState.midScreenY + GameState.menuChoice);
+						Graphics2D.DrawText(ProgramState.text.GetText("grabberAddon"), ProgramState.midScreenX - 22, ProgramState.midScreenY);
 						// Column 1 of each ADDONS_MENU row is the displayed price; row order must
 						// match the item labels drawn here.
-						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[0, 1], (int)ProgramState.midScreenX + 18, (int)ProgramState.midScreenY);
-						Graphics2D.DrawText(ProgramState.text.GetText("wormHoleAddon"), (int)ProgramState.midScreenX - 22, ProgramState.midScreenY + 1);
-						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[1, 1], (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 1);
-						Graphics2D.DrawText(ProgramState.text.GetText("pinkThrusters"), (int)ProgramState.midScreenX - 22, ProgramState.midScreenY + 2);
-						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[2, 1], (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 2);
-						Graphics2D.DrawText(ProgramState.text.GetText("mintThrusters"), (int)ProgramState.midScreenX - 22, ProgramState.midScreenY + 3);
-						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[3, 1], (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 3);
-						Graphics2D.DrawText(ProgramState.text.GetText("cyanThrusters"), (int)ProgramState.midScreenX - 22, ProgramState.midScreenY + 4);
-						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[4, 1], (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 4);
-						Graphics2D.DrawText(ProgramState.text.GetText("zoomDriveAddon"), (int)ProgramState.midScreenX - 22, ProgramState.midScreenY + 5);
-						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[5, 1], (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 5);
-						Graphics2D.DrawText(ProgramState.text.GetText("radiationCompensator"), (int)ProgramState.midScreenX - 22, ProgramState.midScreenY + 6);
-						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[6, 1], (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 6);
+						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[0, 1], ProgramState.midScreenX + 18, ProgramState.midScreenY);
+						Graphics2D.DrawText(ProgramState.text.GetText("wormHoleAddon"), ProgramState.midScreenX - 22, ProgramState.midScreenY + 1);
+						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[1, 1], ProgramState.midScreenX + 18, ProgramState.midScreenY + 1);
+						Graphics2D.DrawText(ProgramState.text.GetText("pinkThrusters"), ProgramState.midScreenX - 22, ProgramState.midScreenY + 2);
+						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[2, 1], ProgramState.midScreenX + 18, ProgramState.midScreenY + 2);
+						Graphics2D.DrawText(ProgramState.text.GetText("mintThrusters"), ProgramState.midScreenX - 22, ProgramState.midScreenY + 3);
+						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[3, 1], ProgramState.midScreenX + 18, ProgramState.midScreenY + 3);
+						Graphics2D.DrawText(ProgramState.text.GetText("cyanThrusters"), ProgramState.midScreenX - 22, ProgramState.midScreenY + 4);
+						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[4, 1], ProgramState.midScreenX + 18, ProgramState.midScreenY + 4);
+						Graphics2D.DrawText(ProgramState.text.GetText("zoomDriveAddon"), ProgramState.midScreenX - 22, ProgramState.midScreenY + 5);
+						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[5, 1], ProgramState.midScreenX + 18, ProgramState.midScreenY + 5);
+						Graphics2D.DrawText(ProgramState.text.GetText("radiationCompensator"), ProgramState.midScreenX - 22, ProgramState.midScreenY + 6);
+						Graphics2D.DrawRightText("¢"+Constant.ADDONS_MENU[6, 1], ProgramState.midScreenX + 18, ProgramState.midScreenY + 6);
 
-						Graphics2D.DrawText(ProgramState.text.GetText("leave"), (int)ProgramState.midScreenX - 39, ProgramState.midScreenY + 8, 'l');
+						Graphics2D.DrawText(ProgramState.text.GetText("leave"), ProgramState.midScreenX - 39, ProgramState.midScreenY + 8, 'l');
 					}
 					break;
 				case 0:
@@ -236,29 +236,29 @@ namespace Game
 					if (ProgramState.showUi)
 					{
 						// [database popup]
-						Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, (int)ProgramState.midScreenX - 30, (int)ProgramState.midScreenY - 10, (int)ProgramState.midScreenX + 30, (int)ProgramState.midScreenY + 10);
-						Graphics2D.DrawText(ProgramState.text.GetText("database"), (int)ProgramState.midScreenX - 29, (int)ProgramState.midScreenY - 9);
+						Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, ProgramState.midScreenX - 30, ProgramState.midScreenY - 10, ProgramState.midScreenX + 30, ProgramState.midScreenY + 10);
+						Graphics2D.DrawText(ProgramState.text.GetText("database"), ProgramState.midScreenX - 29, ProgramState.midScreenY - 9);
 						if (isPiratePort)
 						{
 							// Database text is a 2D array of [page, line]; GameState.page must
 							// stay below GetLength(0) for whichever database is shown.
 							for (int i = 0; i < ProgramState.text.pirateDatabase.GetLength(1); i++)
 							{
-								Graphics2D.DrawText(ProgramState.text.pirateDatabase[GameState.page, i], (int)ProgramState.midScreenX - 29, (int)ProgramState.midScreenY - 7 + i);
+								Graphics2D.DrawText(ProgramState.text.pirateDatabase[GameState.page, i], ProgramState.midScreenX - 29, ProgramState.midScreenY - 7 + i);
 							}
 							// Page is stored zero-based and shown one-based, e.g. page 0 of 3
 							// reads as page 1 of 3.
-							Graphics2D.DrawRightText(ProgramState.text.GetText("page")+(GameState.page + 1)+ProgramState.text.GetText("of")+ProgramState.text.pirateDatabase.GetLength(0), (int)ProgramState.midScreenX + 28, (int)ProgramState.midScreenY + 8);
+							Graphics2D.DrawRightText(ProgramState.text.GetText("page")+(GameState.page + 1)+ProgramState.text.GetText("of")+ProgramState.text.pirateDatabase.GetLength(0), ProgramState.midScreenX + 28, ProgramState.midScreenY + 8);
 						}
 						else
 						{
 							for (int i = 0; i < ProgramState.text.database.GetLength(1); i++)
 							{
-								Graphics2D.DrawText(ProgramState.text.database[GameState.page, i], (int)ProgramState.midScreenX - 29, (int)ProgramState.midScreenY - 7 + i);
+								Graphics2D.DrawText(ProgramState.text.database[GameState.page, i], ProgramState.midScreenX - 29, ProgramState.midScreenY - 7 + i);
 							}
-							Graphics2D.DrawRightText(ProgramState.text.GetText("page")+(GameState.page + 1)+ProgramState.text.GetText("of")+ProgramState.text.database.GetLength(0), (int)ProgramState.midScreenX + 28, (int)ProgramState.midScreenY + 8);
+							Graphics2D.DrawRightText(ProgramState.text.GetText("page")+(GameState.page + 1)+ProgramState.text.GetText("of")+ProgramState.text.database.GetLength(0), ProgramState.midScreenX + 28, ProgramState.midScreenY + 8);
 						}
-						Graphics2D.DrawText(ProgramState.text.GetText("leave"), (int)ProgramState.midScreenX - 29, ProgramState.midScreenY + 8, 'l');
+						Graphics2D.DrawText(ProgramState.text.GetText("leave"), ProgramState.midScreenX - 29, ProgramState.midScreenY + 8, 'l');
 					}
 					break;
 				case 8:
@@ -282,34 +282,34 @@ namespace Game
 					if (ProgramState.showUi)
 					{
 						// menu
-						Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, (int)ProgramState.midScreenX - 20, (int)ProgramState.midScreenY - 5, (int)ProgramState.midScreenX + 20, (int)ProgramState.midScreenY + 8);
-						Graphics2D.DrawText(ProgramState.text.GetText("bank"), (int)ProgramState.midScreenX - 19, (int)ProgramState.midScreenY - 4);
-						Graphics2D.DrawText(ProgramState.text.GetText("you")+": ¢"+GameState.chits, (int)ProgramState.midScreenX - 18, (int)ProgramState.midScreenY - 1);
-						Graphics2D.DrawRightText(ProgramState.text.GetText("inBank")+": ¢"+GameState.bankChits, (int)ProgramState.midScreenX + 18, (int)ProgramState.midScreenY - 1);
-						Graphics2D.DrawCentreText(ProgramState.text.GetText("increase"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY + 1, 'i');
-						Graphics2D.DrawCentreText("¢"+GameState.bankTransactionSize, (int)ProgramState.midScreenX, (int)ProgramState.midScreenY + 2);
-						Graphics2D.DrawCentreText(ProgramState.text.GetText("decrease"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY + 3, 'e');
-						Graphics2D.DrawText(ProgramState.text.GetText("withdraw"), (int)ProgramState.midScreenX - 18, ProgramState.midScreenY + 4, 'w');
-						Graphics2D.DrawRightText(ProgramState.text.GetText("deposit"), (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 4, 'd');
-						Graphics2D.DrawText(ProgramState.text.GetText("leave"), (int)ProgramState.midScreenX - 19, ProgramState.midScreenY + 6, 'l');
+						Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, ProgramState.midScreenX - 20, ProgramState.midScreenY - 5, ProgramState.midScreenX + 20, ProgramState.midScreenY + 8);
+						Graphics2D.DrawText(ProgramState.text.GetText("bank"), ProgramState.midScreenX - 19, ProgramState.midScreenY - 4);
+						Graphics2D.DrawText(ProgramState.text.GetText("you")+": ¢"+GameState.chits, ProgramState.midScreenX - 18, ProgramState.midScreenY - 1);
+						Graphics2D.DrawRightText(ProgramState.text.GetText("inBank")+": ¢"+GameState.bankChits, ProgramState.midScreenX + 18, ProgramState.midScreenY - 1);
+						Graphics2D.DrawCentreText(ProgramState.text.GetText("increase"), ProgramState.midScreenX, ProgramState.midScreenY + 1, 'i');
+						Graphics2D.DrawCentreText("¢"+GameState.bankTransactionSize, ProgramState.midScreenX, ProgramState.midScreenY + 2);
+						Graphics2D.DrawCentreText(ProgramState.text.GetText("decrease"), ProgramState.midScreenX, ProgramState.midScreenY + 3, 'e');
+						Graphics2D.DrawText(ProgramState.text.GetText("withdraw"), ProgramState.midScreenX - 18, ProgramState.midScreenY + 4, 'w');
+						Graphics2D.DrawRightText(ProgramState.text.GetText("deposit"), ProgramState.midScreenX + 18, ProgramState.midScreenY + 4, 'd');
+						Graphics2D.DrawText(ProgramState.text.GetText("leave"), ProgramState.midScreenX - 19, ProgramState.midScreenY + 6, 'l');
 					}
 					break;
 				case 12:
 					ImageDrawUtil.DrawScene(Resource.administrationScene);
 					if (ProgramState.showUi)
 					{
-						ImageDrawUtil.DrawCharacterFrame(26, (int)ProgramState.midScreenX - 3, 16);
-						Graphics2D.DrawRoundedBox(4, (int)ProgramState.midScreenX - 42, (int)ProgramState.midScreenY - 6, (int)ProgramState.midScreenX + 42, (int)ProgramState.midScreenY + 9);
-						Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, (int)ProgramState.midScreenX - 40, (int)ProgramState.midScreenY - 5, (int)ProgramState.midScreenX + 40, (int)ProgramState.midScreenY + 8);
-						Graphics2D.DrawText(ProgramState.text.GetText("administration"), (int)ProgramState.midScreenX - 39, (int)ProgramState.midScreenY - 4);
-						Graphics2D.DrawRightText(ProgramState.text.GetText("you")+": ¢"+GameState.chits, (int)ProgramState.midScreenX + 38, ProgramState.midScreenY - 4);
-						Graphics2D.DrawRightText(ProgramState.text.GetText("yourBank")+": ¢"+GameState.bankChits, (int)ProgramState.midScreenX + 38, (int)ProgramState.midScreenY - 3);
+						ImageDrawUtil.DrawCharacterFrame(26, ProgramState.midScreenX - 3, 16);
+						Graphics2D.DrawRoundedBox(4, ProgramState.midScreenX - 42, ProgramState.midScreenY - 6, ProgramState.midScreenX + 42, ProgramState.midScreenY + 9);
+						Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, ProgramState.midScreenX - 40, ProgramState.midScreenY - 5, ProgramState.midScreenX + 40, ProgramState.midScreenY + 8);
+						Graphics2D.DrawText(ProgramState.text.GetText("administration"), ProgramState.midScreenX - 39, ProgramState.midScreenY - 4);
+						Graphics2D.DrawRightText(ProgramState.text.GetText("you")+": ¢"+GameState.chits, ProgramState.midScreenX + 38, ProgramState.midScreenY - 4);
+						Graphics2D.DrawRightText(ProgramState.text.GetText("yourBank")+": ¢"+GameState.bankChits, ProgramState.midScreenX + 38, ProgramState.midScreenY - 3);
 						// The fine text is assembled from three localised fragments around the
 						// amount and station name.
-						Graphics2D.DrawCentreText(ProgramState.text.GetText("fine1")+GameState.fine, (int)ProgramState.midScreenX, (int)ProgramState.midScreenY - 1);
-						Graphics2D.DrawCentreText(ProgramState.text.GetText("fine2")+entity.name+ProgramState.text.GetText("fine3"), (int)ProgramState.midScreenX, (int)ProgramState.midScreenY + 1);
-						Graphics2D.DrawText(ProgramState.text.GetText("pay"), (int)ProgramState.midScreenX - 39, (int)ProgramState.midScreenY + 6, 'p');
-						Graphics2D.DrawRightText(ProgramState.text.GetText("leave"), (int)ProgramState.midScreenX + 38, ProgramState.midScreenY + 6, 'l');
+						Graphics2D.DrawCentreText(ProgramState.text.GetText("fine1")+GameState.fine, ProgramState.midScreenX, ProgramState.midScreenY - 1);
+						Graphics2D.DrawCentreText(ProgramState.text.GetText("fine2")+entity.name+ProgramState.text.GetText("fine3"), ProgramState.midScreenX, ProgramState.midScreenY + 1);
+						Graphics2D.DrawText(ProgramState.text.GetText("pay"), ProgramState.midScreenX - 39, ProgramState.midScreenY + 6, 'p');
+						Graphics2D.DrawRightText(ProgramState.text.GetText("leave"), ProgramState.midScreenX + 38, ProgramState.midScreenY + 6, 'l');
 					}
 					break;
 			}
@@ -345,13 +345,13 @@ namespace Game
 		private void DrawShop(string title)
 		{
 			// menu
-			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, (int)ProgramState.midScreenX - 40, (int)ProgramState.midScreenY - 10, (int)ProgramState.midScreenX + 20, (int)ProgramState.midScreenY + 12);
-			Graphics2D.DrawText(title, (int)ProgramState.midScreenX - 39, (int)ProgramState.midScreenY - 9);
+			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, ProgramState.midScreenX - 40, ProgramState.midScreenY - 10, ProgramState.midScreenX + 20, ProgramState.midScreenY + 12);
+			Graphics2D.DrawText(title, ProgramState.midScreenX - 39, ProgramState.midScreenY - 9);
 			var chitsText = ProgramState.text.GetText("chits") + ": ¢" + GameState.chits;
-			Graphics2D.DrawColouredText(chitsText, 4, (int)ProgramState.midScreenX + 18 - chitsText.Length, (int)ProgramState.midScreenY - 9);
-			Graphics2D.DrawRightText(ProgramState.text.GetText("you"), (int)ProgramState.midScreenX + 7, (int)ProgramState.midScreenY - 7);
-			Graphics2D.DrawRightText(ProgramState.text.GetText("buy"), (int)ProgramState.midScreenX + 12, (int)ProgramState.midScreenY - 7);
-			Graphics2D.DrawRightText(ProgramState.text.GetText("sell"), (int)ProgramState.midScreenX + 18, (int)ProgramState.midScreenY - 7);
+			Graphics2D.DrawColouredText(chitsText, 4, ProgramState.midScreenX + 18 - chitsText.Length, ProgramState.midScreenY - 9);
+			Graphics2D.DrawRightText(ProgramState.text.GetText("you"), ProgramState.midScreenX + 7, ProgramState.midScreenY - 7);
+			Graphics2D.DrawRightText(ProgramState.text.GetText("buy"), ProgramState.midScreenX + 12, ProgramState.midScreenY - 7);
+			Graphics2D.DrawRightText(ProgramState.text.GetText("sell"), ProgramState.midScreenX + 18, ProgramState.midScreenY - 7);
 			if (GameState.currentMenu != null)
 			{
 				// Shows six rows, two above and three below the selection, spaced two lines apart;
@@ -370,58 +370,58 @@ namespace Game
 					{
 						row -= GameState.currentMenu.GetLength(0);
 					}
-					Graphics2D.DrawText(ProgramState.text.GetTileName((byte)GameState.currentMenu[row].ItemId), (int)ProgramState.midScreenX - 19, ProgramState.midScreenY - 2 + i * 2);
+					Graphics2D.DrawText(ProgramState.text.GetTileName((byte)GameState.currentMenu[row].ItemId), ProgramState.midScreenX - 19, ProgramState.midScreenY - 2 + i * 2);
 					// The top row gets no separator line above it.
 					if (i > -2)
 					{
-						Graphics2D.DrawLine(15, (int)ProgramState.midScreenX - 20, (int)ProgramState.midScreenY - 3 + i * 2, (int)ProgramState.midScreenX + 18, (int)ProgramState.midScreenY - 3 + i * 2);
+						Graphics2D.DrawLine(15, ProgramState.midScreenX - 20, ProgramState.midScreenY - 3 + i * 2, ProgramState.midScreenX + 18, ProgramState.midScreenY - 3 + i * 2);
 					}
 					var amount = InventoryUtil.GetAmount(GameState.inventory, (byte)GameState.currentMenu[row].ItemId);
 					// Owned counts above zero use colour 4 and zero uses colour 15.
-					Graphics2D.DrawColouredText("x"+amount, amount > 0 ? (short)4 : (short)15, (int)ProgramState.midScreenX + 2, ProgramState.midScreenY - 2 + (i * 2));
+					Graphics2D.DrawColouredText("x"+amount, amount > 0 ? (short)4 : (short)15, ProgramState.midScreenX + 2, ProgramState.midScreenY - 2 + (i * 2));
 					// A negative buy price marks an item the shop only buys, so its buy column is
 					// left blank.
 					if (GameState.currentMenu[row].BuyPrice > -1)
 					{
-						Graphics2D.DrawRightText("¢"+GameUtil.AdjustBuyPrice(GameState.currentMenu[row].BuyPrice, GameState.inEntity), (int)ProgramState.midScreenX + 12, ProgramState.midScreenY - 2 + (i * 2));
+						Graphics2D.DrawRightText("¢"+GameUtil.AdjustBuyPrice(GameState.currentMenu[row].BuyPrice, GameState.inEntity), ProgramState.midScreenX + 12, ProgramState.midScreenY - 2 + (i * 2));
 					}
-					Graphics2D.DrawRightText("¢"+GameUtil.AdjustSellPrice(GameState.currentMenu[row].SellPrice, GameState.inEntity), (int)ProgramState.midScreenX + 18, ProgramState.midScreenY - 2 + (i * 2));
+					Graphics2D.DrawRightText("¢"+GameUtil.AdjustSellPrice(GameState.currentMenu[row].SellPrice, GameState.inEntity), ProgramState.midScreenX + 18, ProgramState.midScreenY - 2 + (i * 2));
 				}
 				Graphics2D.DrawCharacter(4, '→', ProgramState.midScreenX - 20, ProgramState.midScreenY - 2);
 
 				// item preview
-				Graphics2D.DrawRoundedBox(0, (int)ProgramState.midScreenX - 39, (int)ProgramState.midScreenY - 5, (int)ProgramState.midScreenX - 21, (int)ProgramState.midScreenY + 3);
-				ImageDrawUtil.DrawImage(Resource.items[GameState.currentMenu[GameState.menuChoice].ItemId], (int)ProgramState.midScreenX - 38, (int)ProgramState.midScreenY - 4);
+				Graphics2D.DrawRoundedBox(0, ProgramState.midScreenX - 39, ProgramState.midScreenY - 5, ProgramState.midScreenX - 21, ProgramState.midScreenY + 3);
+				ImageDrawUtil.DrawImage(Resource.items[GameState.currentMenu[GameState.menuChoice].ItemId], ProgramState.midScreenX - 38, ProgramState.midScreenY - 4);
 			}
 			// Column dividers between the name, owned, buy and sell columns.
-			Graphics2D.DrawLine(15, (int)ProgramState.midScreenX + 1, (int)ProgramState.midScreenY - 7, (int)ProgramState.midScreenX + 1, (int)ProgramState.midScreenY + 4);
-			Graphics2D.DrawLine(15, (int)ProgramState.midScreenX + 8, (int)ProgramState.midScreenY - 7, (int)ProgramState.midScreenX + 8, (int)ProgramState.midScreenY + 4);
-			Graphics2D.DrawLine(15, (int)ProgramState.midScreenX + 13, (int)ProgramState.midScreenY - 7, (int)ProgramState.midScreenX + 13, (int)ProgramState.midScreenY + 4);
-			Graphics2D.DrawColouredText(ProgramState.text.GetText("buyHelp"), 4, (int)ProgramState.midScreenX - 19, (int)ProgramState.midScreenY + 6);
-			Graphics2D.DrawColouredText(ProgramState.text.GetText("sellHelp"), 4, (int)ProgramState.midScreenX + 18 - ProgramState.text.GetText("sellHelp").Length, ProgramState.midScreenY + 6);
-			Graphics2D.DrawLine(15, (int)ProgramState.midScreenX - 39, ProgramState.midScreenY + 8, (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 8);
-			Graphics2D.DrawRightText(ProgramState.text.GetText("leave"), (int)ProgramState.midScreenX + 18, ProgramState.midScreenY + 10, 'l');
+			Graphics2D.DrawLine(15, ProgramState.midScreenX + 1, ProgramState.midScreenY - 7, ProgramState.midScreenX + 1, ProgramState.midScreenY + 4);
+			Graphics2D.DrawLine(15, ProgramState.midScreenX + 8, ProgramState.midScreenY - 7, ProgramState.midScreenX + 8, ProgramState.midScreenY + 4);
+			Graphics2D.DrawLine(15, ProgramState.midScreenX + 13, ProgramState.midScreenY - 7, ProgramState.midScreenX + 13, ProgramState.midScreenY + 4);
+			Graphics2D.DrawColouredText(ProgramState.text.GetText("buyHelp"), 4, ProgramState.midScreenX - 19, ProgramState.midScreenY + 6);
+			Graphics2D.DrawColouredText(ProgramState.text.GetText("sellHelp"), 4, ProgramState.midScreenX + 18 - ProgramState.text.GetText("sellHelp").Length, ProgramState.midScreenY + 6);
+			Graphics2D.DrawLine(15, ProgramState.midScreenX - 39, ProgramState.midScreenY + 8, ProgramState.midScreenX + 18, ProgramState.midScreenY + 8);
+			Graphics2D.DrawRightText(ProgramState.text.GetText("leave"), ProgramState.midScreenX + 18, ProgramState.midScreenY + 10, 'l');
 		}
 
 		private void DrawGeneralUi()
 		{
-			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, 0, (int)ProgramState.screenHeight - 4, 16, (int)ProgramState.screenHeight);
-			Graphics2D.DrawText(ProgramState.text.GetText("quit"),  1, (int)ProgramState.screenHeight - 2, 'q');
+			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, 0, ProgramState.screenHeight - 4, 16, ProgramState.screenHeight);
+			Graphics2D.DrawText(ProgramState.text.GetText("quit"),  1, ProgramState.screenHeight - 2, 'q');
 
-			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, (int)ProgramState.screenWidth - 16, (int)ProgramState.screenHeight - 8, (int)ProgramState.screenWidth, (int)ProgramState.screenHeight);
-			Graphics2D.DrawText(ProgramState.text.GetText("log"),  (int)ProgramState.screenWidth - 15, (int)ProgramState.screenHeight - 7, '`');
-			Graphics2D.DrawText(ProgramState.text.GetText("transmissions")+(GameState.flashTransmission ? "‼" : ""),  (int)ProgramState.screenWidth - 15, (int)ProgramState.screenHeight - 6, 'r');
+			Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, ProgramState.screenWidth - 16, ProgramState.screenHeight - 8, ProgramState.screenWidth, ProgramState.screenHeight);
+			Graphics2D.DrawText(ProgramState.text.GetText("log"),  ProgramState.screenWidth - 15, ProgramState.screenHeight - 7, '`');
+			Graphics2D.DrawText(ProgramState.text.GetText("transmissions")+(GameState.flashTransmission ? "‼" : ""),  ProgramState.screenWidth - 15, ProgramState.screenHeight - 6, 'r');
 			// Room 5 adds a walk hint to the bottom-right panel.
 			if (GameState.room == 5)
 			{
-				Graphics2D.DrawText(ProgramState.text.GetText("walk"),  (int)ProgramState.screenWidth - 15, (int)ProgramState.screenHeight - 2);
+				Graphics2D.DrawText(ProgramState.text.GetText("walk"),  ProgramState.screenWidth - 15, ProgramState.screenHeight - 2);
 			}
 
 			// The banner flashes by alternating two texts on flashTransmission while the newest
 			// transmission is unseen.
 			if (GameState.GetLastTransmission() != null && !GameState.GetLastTransmission().seen)
 			{
-				Graphics2D.DrawButton(GameState.flashTransmission ? ProgramState.text.GetText("incomingTransmission") : ProgramState.text.GetText("incomingTransmissionBlank"), ProgramState.actionInterfaceColour, (int)ProgramState.midScreenX - 13, -1, 2, 'r');
+				Graphics2D.DrawButton(GameState.flashTransmission ? ProgramState.text.GetText("incomingTransmission") : ProgramState.text.GetText("incomingTransmissionBlank"), ProgramState.actionInterfaceColour, ProgramState.midScreenX - 13, -1, 2, 'r');
 			}
 		}
 	}
