@@ -975,7 +975,7 @@ namespace Game
                 if (GameState.chits >= adjustedPrice || GameState.buildUnlimited)
                 {
                     GameState.chits -= adjustedPrice;
-                    InventoryUtil.Give(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
+                    InventoryUtil.Give(GameState.inventory, GameState.currentMenu[GameState.menuChoice].ItemId);
 
                     // Trading in the pirate shop sets the headline with the entity's name on every
                     // purchase and sale.
@@ -999,10 +999,10 @@ namespace Game
         {
             // Selling works only while the player holds the item, so it never drives inventory
             // below zero.
-            if (InventoryUtil.Contains(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId))
+            if (InventoryUtil.Contains(GameState.inventory, GameState.currentMenu[GameState.menuChoice].ItemId))
             {
                 GameState.chits += GameUtil.AdjustSellPrice(GameState.currentMenu[GameState.menuChoice].SellPrice, GameState.inEntity);
-                InventoryUtil.Take(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
+                InventoryUtil.Take(GameState.inventory, GameState.currentMenu[GameState.menuChoice].ItemId);
 
                 if (GameState.room == 8)
                 {

@@ -370,13 +370,13 @@ namespace Game
 					{
 						row -= GameState.currentMenu.GetLength(0);
 					}
-					Graphics2D.DrawText(ProgramState.text.GetTileName((byte)GameState.currentMenu[row].ItemId), ProgramState.midScreenX - 19, ProgramState.midScreenY - 2 + i * 2);
+					Graphics2D.DrawText(ProgramState.text.GetTileName(GameState.currentMenu[row].ItemId), ProgramState.midScreenX - 19, ProgramState.midScreenY - 2 + i * 2);
 					// The top row gets no separator line above it.
 					if (i > -2)
 					{
 						Graphics2D.DrawLine(15, ProgramState.midScreenX - 20, ProgramState.midScreenY - 3 + i * 2, ProgramState.midScreenX + 18, ProgramState.midScreenY - 3 + i * 2);
 					}
-					var amount = InventoryUtil.GetAmount(GameState.inventory, (byte)GameState.currentMenu[row].ItemId);
+					var amount = InventoryUtil.GetAmount(GameState.inventory, GameState.currentMenu[row].ItemId);
 					// Owned counts above zero use colour 4 and zero uses colour 15.
 					Graphics2D.DrawColouredText("x"+amount, amount > 0 ? (short)4 : (short)15, ProgramState.midScreenX + 2, ProgramState.midScreenY - 2 + (i * 2));
 					// A negative buy price marks an item the shop only buys, so its buy column is
