@@ -408,10 +408,10 @@ namespace Game
         {
             // The first visit awards collectible 253 and sets the headline once; later visits skip
             // this because the collectible is already held.
-            if (!AttributeUtil.Contains(GameState.collectibles, 253))
+            if (!AttributeUtil.Contains(GameState.collectibles, Constant.ITEM_FLAG))
             {
-                AttributeUtil.Add(GameState.collectibles, 253);
-                ProgramUtil.SetMessage(ProgramState.text.GetText("collectedCollectible") + ProgramState.text.GetTileName(253));
+                AttributeUtil.Add(GameState.collectibles, Constant.ITEM_FLAG);
+                ProgramUtil.SetMessage(ProgramState.text.GetText("collectedCollectible") + ProgramState.text.GetTileName(Constant.ITEM_FLAG));
                 GameState.headline = ProgramState.text.GetText("eventCollectible") + entity.name;
             }
             GameState.room = 8;
