@@ -493,7 +493,7 @@ namespace Game.MazeBase {
                         bool doorZ1 = MiniGameUtil.WallIsDoor(GameState.wall3dTiles[i, k - 1]);
                         bool doorZ2 = MiniGameUtil.WallIsDoor(GameState.wall3dTiles[i, k + 1]);
 
-                        if (random.Next((int) MazeBaseConstant.JEFFERIES_TUBE_CHANCE) == 0) {
+                        if (random.Next(MazeBaseConstant.JEFFERIES_TUBE_CHANCE) == 0) {
                             // Rejection criteria
                             if (!(wallX1 && wallX2 && (passableZ1 && !doorZ1 && passableZ2 && !doorZ2 ||
                                                        !passableZ1 && passableZ2 && !doorZ2 ||
