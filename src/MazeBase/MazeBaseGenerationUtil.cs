@@ -70,7 +70,7 @@ namespace Game.MazeBase {
             for (int i = 0; i < MazeBaseConstant.MAP_SIZE; i++) {
                 for (int k = 0; k < MazeBaseConstant.MAP_SIZE; k++) {
                     GameState.wall3dTiles[i, k] = Id3d.WALL_3D;
-                    temporaryTiles[i, k] = 0;
+                    temporaryTiles[i, k] = Id3d.EMPTY_3D;
                     GameState.floor3dTiles[i, k] = 0;
                     GameState.ceiling3dTiles[i, k] = 0;
                 }
@@ -194,14 +194,14 @@ namespace Game.MazeBase {
             // Merge temporary tiles
             for (int i = 0; i < MazeBaseConstant.MAP_SIZE; i++) {
                 for (int k = 0; k < MazeBaseConstant.MAP_SIZE; k++) {
-                    if (GameState.wall3dTiles[i, k] == Id3d.EMPTY_3D && temporaryTiles[i, k] != 0) {
+                    if (GameState.wall3dTiles[i, k] == Id3d.EMPTY_3D && temporaryTiles[i, k] != Id3d.EMPTY_3D) {
                         GameState.wall3dTiles[i, k] = temporaryTiles[i, k];
                     }
                 }
             }
             // Clears the starting tile after the merge so that a door or goal merged there can
             // never block the player's spawn.
-            GameState.wall3dTiles[MazeBaseConstant.MAP_STARTING_POINT, MazeBaseConstant.MAP_STARTING_POINT] = 0;
+            GameState.wall3dTiles[MazeBaseConstant.MAP_STARTING_POINT, MazeBaseConstant.MAP_STARTING_POINT] = Id3d.EMPTY_3D;
 
             // Fill ceiling/floor
             for (int i = 0; i < MazeBaseConstant.MAP_SIZE; i++) {
