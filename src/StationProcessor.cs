@@ -714,11 +714,11 @@ namespace Game
             int task = (GameState.inSystem + GameState.inEntity + entity.varC) % Constant.WORK_OPTIONS.GetLength(0);
             byte resource = (byte)Constant.WORK_OPTIONS[task, 0];
             short resourceAmount = Constant.WORK_OPTIONS[task, 1];
-            byte frame = (byte)Constant.WORK_OPTIONS[task, 2];
+            byte species = (byte)Constant.WORK_OPTIONS[task, 2];
             short jobReward = Constant.WORK_OPTIONS[task, 3];
             byte ratingUp = (byte)Constant.WORK_OPTIONS[task, 4];
 
-            byte tile = GameUtil.GetRandomFrame(frame);
+            byte frame = GameUtil.GetRandomFrame(species);
 
             string jobPhrase;
             switch(ratingUp)
@@ -739,7 +739,7 @@ namespace Game
             jobPhrase = jobPhrase.Replace("{amount}", resourceAmount.ToString()).Replace("{resource}", ProgramState.text.GetTileName(resource)).Replace("{reward}", jobReward.ToString());
             // The job index is kept so the hand-in reads the same WORK_OPTIONS row that was shown.
             GameState.jobIndex = task;
-            GameState.conversation = new Transmission(tile, -1, -1, -1, -1, jobPhrase);
+            GameState.conversation = new Transmission(frame, -1, -1, -1, -1, jobPhrase);
         }
 
         private void HandleConversation(Entity entity)
