@@ -155,11 +155,11 @@ namespace Game
 							// row of WORK_OPTIONS whose column 4 picks the delegate type.
 							if (GameState.jobIndex > -1)
 							{
-								var stationType = Constant.WORK_OPTIONS[GameState.jobIndex, 4];
-								switch (stationType)
+								var delegateType = Constant.WORK_OPTIONS[GameState.jobIndex, 4];
+								switch (delegateType)
 								{
 									case 0:
-									// Unknown station types are labelled as science delegates.
+									// Unknown delegate types are labelled as science delegates.
 									default:
 										Graphics2D.DrawText(ProgramState.text.GetText("scienceDelegate"), 11, 21);
 										break;
