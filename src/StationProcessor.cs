@@ -408,10 +408,10 @@ namespace Game
         {
             // The first visit awards collectible 253 and sets the headline once; later visits skip
             // this because the collectible is already held.
-            if (!AttributeUtil.Contains(GameState.collectibles, 253))
+            if (!AttributeUtil.Contains(GameState.collectibles, Constant.ITEM_FLAG))
             {
-                AttributeUtil.Add(GameState.collectibles, 253);
-                ProgramUtil.SetMessage(ProgramState.text.GetText("collectedCollectible") + ProgramState.text.GetTileName(253));
+                AttributeUtil.Add(GameState.collectibles, Constant.ITEM_FLAG);
+                ProgramUtil.SetMessage(ProgramState.text.GetText("collectedCollectible") + ProgramState.text.GetTileName(Constant.ITEM_FLAG));
                 GameState.headline = ProgramState.text.GetText("eventCollectible") + entity.name;
             }
             GameState.room = 8;
@@ -714,11 +714,11 @@ namespace Game
             int task = (GameState.inSystem + GameState.inEntity + entity.completedJobs) % Constant.WORK_OPTIONS.GetLength(0);
             byte resource = (byte)Constant.WORK_OPTIONS[task, 0];
             short resourceAmount = Constant.WORK_OPTIONS[task, 1];
-            byte frame = (byte)Constant.WORK_OPTIONS[task, 2];
+            byte species = (byte)Constant.WORK_OPTIONS[task, 2];
             short jobReward = Constant.WORK_OPTIONS[task, 3];
             byte ratingUp = (byte)Constant.WORK_OPTIONS[task, 4];
 
-            byte tile = GameUtil.GetRandomFrame(frame);
+            byte frame = GameUtil.GetRandomFrame(species);
 
             string jobPhrase;
             switch(ratingUp)
@@ -739,7 +739,7 @@ namespace Game
             jobPhrase = jobPhrase.Replace("{amount}", resourceAmount.ToString()).Replace("{resource}", ProgramState.text.GetTileName(resource)).Replace("{reward}", jobReward.ToString());
             // The job index is kept so the hand-in reads the same WORK_OPTIONS row that was shown.
             GameState.jobIndex = task;
-            GameState.conversation = new Transmission(tile, -1, -1, -1, -1, jobPhrase);
+            GameState.conversation = new Transmission(frame, -1, -1, -1, -1, jobPhrase);
         }
 
         private void HandleConversation(Entity entity)
@@ -975,7 +975,7 @@ namespace Game
                 if (GameState.chits >= adjustedPrice || GameState.buildUnlimited)
                 {
                     GameState.chits -= adjustedPrice;
-                    InventoryUtil.Give(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
+                    InventoryUtil.Give(GameState.inventory, GameState.currentMenu[GameState.menuChoice].ItemId);
 
                     // Trading in the pirate shop sets the headline with the entity's name on every
                     // purchase and sale.
@@ -999,10 +999,10 @@ namespace Game
         {
             // Selling works only while the player holds the item, so it never drives inventory
             // below zero.
-            if (InventoryUtil.Contains(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId))
+            if (InventoryUtil.Contains(GameState.inventory, GameState.currentMenu[GameState.menuChoice].ItemId))
             {
                 GameState.chits += GameUtil.AdjustSellPrice(GameState.currentMenu[GameState.menuChoice].SellPrice, GameState.inEntity);
-                InventoryUtil.Take(GameState.inventory, (byte)GameState.currentMenu[GameState.menuChoice].ItemId);
+                InventoryUtil.Take(GameState.inventory, GameState.currentMenu[GameState.menuChoice].ItemId);
 
                 if (GameState.room == 8)
                 {

@@ -70,7 +70,7 @@ namespace Game.MazeBase {
             for (int i = 0; i < MazeBaseConstant.MAP_SIZE; i++) {
                 for (int k = 0; k < MazeBaseConstant.MAP_SIZE; k++) {
                     GameState.wall3dTiles[i, k] = Id3d.WALL_3D;
-                    temporaryTiles[i, k] = 0;
+                    temporaryTiles[i, k] = Id3d.EMPTY_3D;
                     GameState.floor3dTiles[i, k] = 0;
                     GameState.ceiling3dTiles[i, k] = 0;
                 }
@@ -194,14 +194,14 @@ namespace Game.MazeBase {
             // Merge temporary tiles
             for (int i = 0; i < MazeBaseConstant.MAP_SIZE; i++) {
                 for (int k = 0; k < MazeBaseConstant.MAP_SIZE; k++) {
-                    if (GameState.wall3dTiles[i, k] == Id3d.EMPTY_3D && temporaryTiles[i, k] != 0) {
+                    if (GameState.wall3dTiles[i, k] == Id3d.EMPTY_3D && temporaryTiles[i, k] != Id3d.EMPTY_3D) {
                         GameState.wall3dTiles[i, k] = temporaryTiles[i, k];
                     }
                 }
             }
             // Clears the starting tile after the merge so that a door or goal merged there can
             // never block the player's spawn.
-            GameState.wall3dTiles[MazeBaseConstant.MAP_STARTING_POINT, MazeBaseConstant.MAP_STARTING_POINT] = 0;
+            GameState.wall3dTiles[MazeBaseConstant.MAP_STARTING_POINT, MazeBaseConstant.MAP_STARTING_POINT] = Id3d.EMPTY_3D;
 
             // Fill ceiling/floor
             for (int i = 0; i < MazeBaseConstant.MAP_SIZE; i++) {
@@ -493,7 +493,7 @@ namespace Game.MazeBase {
                         bool doorZ1 = MiniGameUtil.WallIsDoor(GameState.wall3dTiles[i, k - 1]);
                         bool doorZ2 = MiniGameUtil.WallIsDoor(GameState.wall3dTiles[i, k + 1]);
 
-                        if (random.Next((int) MazeBaseConstant.JEFFERIES_TUBE_CHANCE) == 0) {
+                        if (random.Next(MazeBaseConstant.JEFFERIES_TUBE_CHANCE) == 0) {
                             // Rejection criteria
                             if (!(wallX1 && wallX2 && (passableZ1 && !doorZ1 && passableZ2 && !doorZ2 ||
                                                        !passableZ1 && passableZ2 && !doorZ2 ||
