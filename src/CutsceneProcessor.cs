@@ -21,7 +21,7 @@ namespace Game
 		public void Process ()
 		{
 			if (this.input.GetAnyKey ()) {
-				ProgramState.mode = 5;
+				ProgramState.mode = Constant.PROGRAM_MODE_GAME;
 			}
 
 			long now = ProgramUtil.GetMillis ();
@@ -38,7 +38,7 @@ namespace Game
 					if (GameState.cutscene == 0) {
 						ProgramUtil.SetWarning (ProgramState.text.GetText ("selfDestructed"));
 					}
-					ProgramState.mode = 5;
+					ProgramState.mode = Constant.PROGRAM_MODE_GAME;
 				} else if (frameCount > Resource.cutsceneSlides [GameState.cutsceneSlide].displayFor) {
 					frameCount = 0;
 					GameState.cutsceneSlide++;

@@ -36,7 +36,7 @@ namespace Game
             if (input.GetAnyKey())
             {
                 beeper.BeepAcknowledge();
-                ProgramState.mode = 4;
+                ProgramState.mode = Constant.PROGRAM_MODE_MENU;
             }
         }
 
@@ -53,7 +53,7 @@ namespace Game
                 // Past the last slide, the intro ends instead of indexing beyond the array.
                 if (GameState.introSlide >= Resource.introSlides.Length)
                 {
-                    ProgramState.mode = 4;
+                    ProgramState.mode = Constant.PROGRAM_MODE_MENU;
                 }
                 else
                 {

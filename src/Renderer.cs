@@ -38,9 +38,9 @@ namespace Game {
         }
 
         public void Start() {
-            // The loop ends only when mode is set to 0; case 0 in the switch is never reached
+            // The loop ends only when mode is set to stopped; that case in the switch is never reached
             // inside the loop.
-            while (ProgramState.mode != 0) {
+            while (ProgramState.mode != Constant.PROGRAM_MODE_STOPPED) {
                 long startTime = ProgramUtil.GetMillis();
 
                 // Clearing the buffer
@@ -49,31 +49,31 @@ namespace Game {
 
                 switch (ProgramState.mode) {
                 // Saving & exiting game
-                case 1:
+                case Constant.PROGRAM_MODE_LOADING:
                     savingRenderer.Draw();
                     break;
                 // Splash screen
-                case 2:
+                case Constant.PROGRAM_MODE_SPLASH:
                     splashRenderer.Draw();
                     break;
                 // Main menu
-                case 4:
+                case Constant.PROGRAM_MODE_MENU:
                     menuRenderer.Draw();
                     break;
                 // Game itself
-                case 5:
+                case Constant.PROGRAM_MODE_GAME:
                     gameRenderer.Draw();
                     break;
                 // Falling from space story intro
-                case 3:
+                case Constant.PROGRAM_MODE_INTRO:
                     introRenderer.Draw();
                     break;
                 // Other cutscenes
-                case 6:
+                case Constant.PROGRAM_MODE_CUTSCENE:
                     cutsceneRenderer.Draw();
                     break;
                 // Quitting
-                case 0:
+                case Constant.PROGRAM_MODE_STOPPED:
                     break;
                 default:
                     break;
@@ -81,7 +81,7 @@ namespace Game {
 
                 // The saving and splash screens do not show messages. A warning is drawn after the
                 // message at the same place, so the warning covers it.
-                if (ProgramState.mode != 2 && ProgramState.mode != 1) {
+                if (ProgramState.mode != Constant.PROGRAM_MODE_SPLASH && ProgramState.mode != Constant.PROGRAM_MODE_LOADING) {
                     if (ProgramState.message != null) {
                         Graphics2D.DrawButton(ProgramState.message, 9, 1, 2);
                     }
