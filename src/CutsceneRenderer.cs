@@ -13,7 +13,7 @@ namespace Game {
 			CutsceneSlide slide = Resource.cutsceneSlides[GameState.cutsceneSlide];
 			switch (slide.mode) {
 				// Mode 0 shows a single still image; without one only the text is drawn.
-				case 0: {
+				case Constant.CUTSCENE_DIALOUGE: {
 					if (slide.hasImage1) {
 						ImageDrawUtil.DrawImage(slide.image1, ProgramState.midScreenX - 16, ProgramState.midScreenY - 6);
 					}
@@ -33,7 +33,7 @@ namespace Game {
 					Graphics2D.DrawCentreText(slide.bottomLine, ProgramState.midScreenX, (ProgramState.midScreenY + 8) + 2);
 					break;
 				}
-				case 2: {
+				case Constant.CUTSCENE_NARRATIVE: {
 					if (slide.hasImage1 && slide.hasImage2 && slide.hasImage3) {
 						// Mode 2 cycles three images; frame 7 gives 7 % 3 = 1, so image2 is shown.
 						switch (GameState.cutsceneFrame % 3) {
