@@ -155,9 +155,9 @@ namespace Game
 				ProgramState.generalAngle += 2;
 				if (ProgramState.generalAngle - 360 >= 0)
 					ProgramState.generalAngle = 0;
-				GameState.animatedFlatSampleU = Math.Cos(ProgramState.generalAngle * 0.017453292519943295)
-					* -Math.Sin(ProgramState.generalAngle * 0.017453292519943295) * 0.3;
-				GameState.animatedFlatSampleV = Math.Cos(ProgramState.generalAngle * 0.017453292519943295) * 0.3;
+				GameState.animatedFlatSampleU = Math.Cos(ProgramState.generalAngle * Constant.DEGREES_TO_RADIANS)
+					* -Math.Sin(ProgramState.generalAngle * Constant.DEGREES_TO_RADIANS) * 0.3;
+				GameState.animatedFlatSampleV = Math.Cos(ProgramState.generalAngle * Constant.DEGREES_TO_RADIANS) * 0.3;
 				lastGeneralAngleUpdate = millis;
 			}
 		}
