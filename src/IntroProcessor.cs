@@ -103,14 +103,14 @@ namespace Game
                             // screen, dissolving rather than fading evenly; picks may repeat.
                             for (int nonsense = 0; nonsense < 300; nonsense++)
                             {
-                                GameState.fadeImage[random.Next((int)ProgramState.midScreenX), random.Next((int)ProgramState.screenHeight)] = 0;
+                                GameState.fadeImage[random.Next(ProgramState.midScreenX), random.Next(ProgramState.screenHeight)] = 0;
                             }
                         }
                         else
                         {
                             for (int nonsense = 0; nonsense < 300; nonsense++)
                             {
-                                GameState.fadeImage[random.Next((int)ProgramState.midScreenX), random.Next((int)ProgramState.screenHeight)] = 16;
+                                GameState.fadeImage[random.Next(ProgramState.midScreenX), random.Next(ProgramState.screenHeight)] = 16;
                             }
                         }
 

@@ -29,10 +29,10 @@ namespace Game
 				}
 				ImageDrawUtil.DrawImage(GameState.bufferedIntroImage, 0, 0);
 				// Four boxes mask a 16-unit border around the slide.
-				Graphics2D.DrawBox(0, 0, 0, 16, (int)ProgramState.screenHeight);
-				Graphics2D.DrawBox(0, (int)ProgramState.screenWidth - 16, 0, (int)ProgramState.screenWidth, (int)ProgramState.screenHeight);
-				Graphics2D.DrawBox(0, 16, 0, (int)ProgramState.screenWidth - 16, 16);
-				Graphics2D.DrawBox(0, 16, (int)ProgramState.screenHeight - 16, (int)ProgramState.screenWidth - 16, (int)ProgramState.screenHeight);
+				Graphics2D.DrawBox(0, 0, 0, 16, ProgramState.screenHeight);
+				Graphics2D.DrawBox(0, ProgramState.screenWidth - 16, 0, ProgramState.screenWidth, ProgramState.screenHeight);
+				Graphics2D.DrawBox(0, 16, 0, ProgramState.screenWidth - 16, 16);
+				Graphics2D.DrawBox(0, 16, ProgramState.screenHeight - 16, ProgramState.screenWidth - 16, ProgramState.screenHeight);
 				// textLength counts typed characters across all three lines in order; each line
 				// shows only what remains after the lines above it, e.g. with line lengths 10 and
 				// 8, textLength 13 shows all of the top line and 3 characters of the middle.
@@ -40,7 +40,7 @@ namespace Game
 				{
 					if (slide.textLength < slide.topLineLength)
 					{
-						Graphics2D.DrawText(slide.topLine.Substring(0, (int)slide.textLength), slide.textX, slide.textY);
+						Graphics2D.DrawText(slide.topLine.Substring(0, slide.textLength), slide.textX, slide.textY);
 					}
 					else
 					{
@@ -51,7 +51,7 @@ namespace Game
 				{
 					if (slide.textLength - slide.topLineLength < slide.middleLineLength)
 					{
-						Graphics2D.DrawText(slide.middleLine.Substring(0, (int)(slide.textLength - slide.topLineLength)), slide.textX, slide.textY + 1);
+						Graphics2D.DrawText(slide.middleLine.Substring(0, slide.textLength - slide.topLineLength), slide.textX, slide.textY + 1);
 					}
 					else
 					{
@@ -62,7 +62,7 @@ namespace Game
 				{
 					if (slide.textLength - slide.topLineLength - slide.middleLineLength < slide.bottomLineLength)
 					{
-						Graphics2D.DrawText(slide.bottomLine.Substring(0, (int)(slide.textLength - slide.topLineLength - slide.middleLineLength)), slide.textX, slide.textY + 2);
+						Graphics2D.DrawText(slide.bottomLine.Substring(0, slide.textLength - slide.topLineLength - slide.middleLineLength), slide.textX, slide.textY + 2);
 					}
 					else
 					{
@@ -71,9 +71,9 @@ namespace Game
 				}
 				// The fade image is drawn into all four quadrants to cover the whole screen.
 				ImageDrawUtil.DrawImage(GameState.fadeImage, 0, 0);
-				ImageDrawUtil.DrawImage(GameState.fadeImage, (int)ProgramState.midScreenX, 0);
-				ImageDrawUtil.DrawImage(GameState.fadeImage, 0, (int)ProgramState.midScreenY);
-				ImageDrawUtil.DrawImage(GameState.fadeImage, (int)ProgramState.midScreenX, (int)ProgramState.midScreenY);
+				ImageDrawUtil.DrawImage(GameState.fadeImage, ProgramState.midScreenX, 0);
+				ImageDrawUtil.DrawImage(GameState.fadeImage, 0, ProgramState.midScreenY);
+				ImageDrawUtil.DrawImage(GameState.fadeImage, ProgramState.midScreenX, ProgramState.midScreenY);
 			}
 		}
 	}

@@ -148,7 +148,7 @@ namespace Game {
                     // also lights columns above 192.
                     bool isDay = (column > daylightMinX && column < daylightMaxX) || (column > RENDER + daylightMinX) || (column < daylightMaxX - RENDER);
 
-                    bool isFront = GameState.planetCloudMap[(int)(realCol * 1f), (int)(y * 1f)];
+                    bool isFront = GameState.planetCloudMap[realCol, y];
 
                     TileDrawUtil.DrawScaledAirOnGround(entity, entity.GetAirRaw(column, y), entity.GetGroundRaw(column, y), midX, midY, x, y, column, isDay && !isFront, defaultSoilColour, ProgramState.menuZoom);
                 }
@@ -292,8 +292,8 @@ namespace Game {
                 }
 
                 // Item name
-                if (Resource.items[(int)ProgramState.debugItem] != null) {
-                    ImageDrawUtil.DrawImage(Resource.items[(int)ProgramState.debugItem], 0, 0);
+                if (Resource.items[ProgramState.debugItem] != null) {
+                    ImageDrawUtil.DrawImage(Resource.items[ProgramState.debugItem], 0, 0);
                     Graphics2D.DrawText(ProgramState.text.GetTileName(ProgramState.debugItem), 0, 7);
                 }
             }
