@@ -189,7 +189,7 @@ namespace Game {
 
                 for (int y = 0; y < 80; y++) {
 
-                    bool spookyGhostPositioner = false; // Set when the cloud cell is surrounded by cloud, which draws a denser character
+                    bool surroundedByCloud = false; // Set when the cloud cell is surrounded by cloud, which draws a denser character
 
                     // Rows are doubled because a character cell is about twice as tall as it is
                     // wide, which makes the disc look round rather than flat.
@@ -200,7 +200,7 @@ namespace Game {
 
                         // All four neighbours are cloud
                         if (realCol > 0 && realCol < 319 && y > 0 && y < 79 && GameState.planetCloudMap[realCol - 1, y] && GameState.planetCloudMap[realCol + 1, y] && GameState.planetCloudMap[realCol, y - 1] && GameState.planetCloudMap[realCol, y + 1]) {
-                            spookyGhostPositioner = true;
+                            surroundedByCloud = true;
                         }
 
                         // This chooses the bright colours (15 in front, 11 behind); any other cell
@@ -212,15 +212,15 @@ namespace Game {
                             // horizontally (midX + 160 - x) so it looks like the far side of the
                             // sphere.
                             Graphics2D.DrawCharacter(front ? (short)15
-                                                          : (short)11, front ? spookyGhostPositioner
+                                                          : (short)11, front ? surroundedByCloud
                                                                                     ? '█' : '▓'
-                                                                                    : spookyGhostPositioner
+                                                                                    : surroundedByCloud
                                                                                         ? '▓' : '▒',
                                                                                         (int)((front ? midX + x : midX + 160 - x) * ProgramState.menuZoom),
                                                                                         (int)((midY + y) * ProgramState.menuZoom));
                         }
                         else {
-                            Graphics2D.DrawCharacter(front ? (short)8 : (short)1, front ? spookyGhostPositioner ? '█' : '▓' : spookyGhostPositioner ? '▓' : '▒', (int)((front ? midX + x : midX + 160 - x) * ProgramState.menuZoom), (int)((midY + y) * ProgramState.menuZoom));
+                            Graphics2D.DrawCharacter(front ? (short)8 : (short)1, front ? surroundedByCloud ? '█' : '▓' : surroundedByCloud ? '▓' : '▒', (int)((front ? midX + x : midX + 160 - x) * ProgramState.menuZoom), (int)((midY + y) * ProgramState.menuZoom));
                         }
                     }
 
@@ -373,7 +373,7 @@ namespace Game {
         /// </summary>
         static void DrawOptions() {
             byte j = 0;
-            byte numColours = 0;
+            byte neutralColourRow = 0;
             string[] options = ProgramUtil.isWindows ? Constant.WINDOWS_OPTIONS : Constant.LINUX_OPTIONS;
             // j counts alongside i and gives the row number for each option.
             for (int i = 0; i < options.Length; i++, j++) {
@@ -405,7 +405,7 @@ namespace Game {
                     Graphics2D.DrawText(ProgramState.text.GetColourName(ProgramState.neutralInterfaceColour), ProgramState.midScreenX + 3, ProgramState.midScreenY + (j * 2) - 8);
                     // Records the row of the neutral colour option so the sample text can be drawn
                     // beside it.
-                    numColours = j;
+                    neutralColourRow = j;
                     break;
                 case "actionInterfaceColour":
                     Graphics2D.DrawText(ProgramState.text.GetColourName(ProgramState.actionInterfaceColour), ProgramState.midScreenX + 3, ProgramState.midScreenY + (j * 2) - 8);
@@ -415,10 +415,10 @@ namespace Game {
                 }
             }
 
-            // numColours stays 0 if the list has no neutralInterfaceColour entry, and then the
+            // neutralColourRow stays 0 if the list has no neutralInterfaceColour entry, and then the
             // sample text shows while the first option is selected.
-            if (ProgramState.optionsChoice == numColours) {
-                Graphics2D.DrawButton(ProgramState.text.GetText("sampleText"), ProgramState.neutralInterfaceColour, ProgramState.screenWidth - ProgramState.halfMidScreenY, ProgramState.midScreenY + (numColours * 2) - 8);
+            if (ProgramState.optionsChoice == neutralColourRow) {
+                Graphics2D.DrawButton(ProgramState.text.GetText("sampleText"), ProgramState.neutralInterfaceColour, ProgramState.screenWidth - ProgramState.halfMidScreenY, ProgramState.midScreenY + (neutralColourRow * 2) - 8);
             }
 
             // The arrow sits just left of the selected label's text. optionsChoice must be a valid
