@@ -101,14 +101,14 @@ namespace Game
                         {
                             // Each tick sets 300 random pixels to 0 or 16 in the left half of the
                             // screen, dissolving rather than fading evenly; picks may repeat.
-                            for (int nonsense = 0; nonsense < 300; nonsense++)
+                            for (int pixel = 0; pixel < 300; pixel++)
                             {
                                 GameState.fadeImage[random.Next(ProgramState.midScreenX), random.Next(ProgramState.screenHeight)] = 0;
                             }
                         }
                         else
                         {
-                            for (int nonsense = 0; nonsense < 300; nonsense++)
+                            for (int pixel = 0; pixel < 300; pixel++)
                             {
                                 GameState.fadeImage[random.Next(ProgramState.midScreenX), random.Next(ProgramState.screenHeight)] = 16;
                             }
