@@ -36,7 +36,7 @@ namespace Game
             if (input.GetAnyKey())
             {
                 beeper.BeepAcknowledge();
-                ProgramState.mode = 4;
+                ProgramState.mode = Constant.PROGRAM_MODE_MENU;
             }
         }
 
@@ -53,7 +53,7 @@ namespace Game
                 // Past the last slide, the intro ends instead of indexing beyond the array.
                 if (GameState.introSlide >= Resource.introSlides.Length)
                 {
-                    ProgramState.mode = 4;
+                    ProgramState.mode = Constant.PROGRAM_MODE_MENU;
                 }
                 else
                 {
@@ -101,16 +101,16 @@ namespace Game
                         {
                             // Each tick sets 300 random pixels to 0 or 16 in the left half of the
                             // screen, dissolving rather than fading evenly; picks may repeat.
-                            for (int nonsense = 0; nonsense < 300; nonsense++)
+                            for (int pixel = 0; pixel < 300; pixel++)
                             {
-                                GameState.fadeImage[random.Next((int)ProgramState.midScreenX), random.Next((int)ProgramState.screenHeight)] = 0;
+                                GameState.fadeImage[random.Next(ProgramState.midScreenX), random.Next(ProgramState.screenHeight)] = 0;
                             }
                         }
                         else
                         {
-                            for (int nonsense = 0; nonsense < 300; nonsense++)
+                            for (int pixel = 0; pixel < 300; pixel++)
                             {
-                                GameState.fadeImage[random.Next((int)ProgramState.midScreenX), random.Next((int)ProgramState.screenHeight)] = 16;
+                                GameState.fadeImage[random.Next(ProgramState.midScreenX), random.Next(ProgramState.screenHeight)] = 16;
                             }
                         }
 
