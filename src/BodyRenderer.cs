@@ -371,8 +371,8 @@ namespace Game
                             {
                                 // Ship tiles (type 7) are drawn only where the ground is non-zero.
                                 // The raw ground byte is passed in the air slot, over a fixed
-                                // ground tile.
-                                TileDrawUtil.DrawAirOnGround(entity, groundRaw, 134, drawStartX, drawStartY, x, z, x, systemLit && neighbourLit, 8);
+                                // plating ground tile, as on the bridge viewscreen.
+                                TileDrawUtil.DrawAirOnGround(entity, groundRaw, Constant.ITEM_PLATING, drawStartX, drawStartY, x, z, x, systemLit && neighbourLit, 8);
                             }
                         }
                     }
